@@ -12,7 +12,6 @@ using TALRORO.WindowsPhoneDataEntities.MOD;
 using SecCamSystem.Forms;
 using SecCamSystem.ViewModels;
 using System.Runtime.InteropServices;
-using SecCamSystem.Drawing;
 using SecCamSystem.Controls;
 using TALRORO.APILibrary;
 
@@ -131,11 +130,11 @@ namespace SecCamSystem {
         private bool CheckLogInfo() {
             if (String.IsNullOrEmpty(this.tbUsername.Text.Trim())) {
 
-                MessageBoxBingLing.Show(this, AppResource.logonnameNull);
+                MessageBoxGalriTra.Show(this, AppResource.logonnameNull);
                 return false;
             }
             if (String.IsNullOrEmpty(this.tbPassword.Text.Trim())) {
-                MessageBoxBingLing.Show(this, AppResource.logonpasswordNull);
+                MessageBoxGalriTra.Show(this, AppResource.logonpasswordNull);
                 return false;
             }
             return true;
@@ -218,6 +217,10 @@ namespace SecCamSystem {
                                     this.pnlLog.BringToFront();
                                     this.controlLoadingCircle1.Stop();
                                 }
+                                else {
+                                    // The computer is now authorised: the logon goes on.
+                                    this.checkAndLogin();
+                                }
                             }), null);
                         }
                         else {
@@ -250,7 +253,7 @@ namespace SecCamSystem {
                                         }
                                         if (Program.Conf.Locked && fres.Description.Equals("The username or password is incorrect."))
                                             Enabled = true;
-                                        MessageBoxBingLing.Show(this, fres.Description);
+                                        MessageBoxGalriTra.Show(this, fres.Description);
                                     }), null);
                                 });
                             }
@@ -265,7 +268,7 @@ namespace SecCamSystem {
                                     }
                                     if (Program.Conf.Locked && fres.Description.Equals("The username or password is incorrect."))
                                         Enabled = true;
-                                    MessageBoxBingLing.Show(this, fres.Description);
+                                    MessageBoxGalriTra.Show(this, fres.Description);
                                 }), null);
                             }
                         }
@@ -309,32 +312,32 @@ namespace SecCamSystem {
         }
         private bool CheckRegInfo() {
             if (String.IsNullOrEmpty(this.tbRegName.Text.Trim())) {
-                MessageBoxBingLing.Show(this, AppResource.NullForUserName);
+                MessageBoxGalriTra.Show(this, AppResource.NullForUserName);
                 return false;
             }
 
             if (!LogUtil.IsIsAvailableUserName(this.tbRegName.Text.Trim())) {
-                MessageBoxBingLing.Show(this, AppResource.InvalidCreatName);
+                MessageBoxGalriTra.Show(this, AppResource.InvalidCreatName);
                 return false;
             }
             if (tbRegEmail.Text.Trim() == "") {
-                MessageBoxBingLing.Show(this, AppResource.NullForEmail);
+                MessageBoxGalriTra.Show(this, AppResource.NullForEmail);
                 return false;
             }
             if (!LogUtil.IsIsAvailableEmailAddress(this.tbRegEmail.Text.Trim())) {
-                MessageBoxBingLing.Show(this, AppResource.InvalidEmailAddress);
+                MessageBoxGalriTra.Show(this, AppResource.InvalidEmailAddress);
                 return false;
             }
             if (tbRegPassword.Text.Trim() == "") {
-                MessageBoxBingLing.Show(this, AppResource.NullForPassword);
+                MessageBoxGalriTra.Show(this, AppResource.NullForPassword);
                 return false;
             }
             if (tbRegConfirmPassword.Text.Trim() == "") {
-                MessageBoxBingLing.Show(this, AppResource.NullForConfirmPassword);
+                MessageBoxGalriTra.Show(this, AppResource.NullForConfirmPassword);
                 return false;
             }
             if (!tbRegConfirmPassword.Text.Trim().Equals(tbRegPassword.Text.Trim())) {
-                MessageBoxBingLing.Show(this, AppResource.DifferentNewPassword);
+                MessageBoxGalriTra.Show(this, AppResource.DifferentNewPassword);
                 return false;
             }
             return true;
@@ -350,20 +353,20 @@ namespace SecCamSystem {
             username = username.ToLower();
             password = password.ToLower();
             if (username == password) {
-                MessageBoxBingLing.Show(this, "The username and password are the same.");
+                MessageBoxGalriTra.Show(this, "The username and password are the same.");
                 return true;
             }
             // This also catches a password that is part of the name, such as "smith" under
             // "johnsmith". CheckRegInfo has already refused an empty password, which IndexOf would
             // find at 0.
             if (username.IndexOf(password) >= 0) {
-                MessageBoxBingLing.Show(this, "The password is a substring of username.");
+                MessageBoxGalriTra.Show(this, "The password is a substring of username.");
                 return true;
             }
 
             // Any dot in the username refuses sign-up, whatever the password.
             if (username.Contains(".")) {
-                MessageBoxBingLing.Show(this, "The password can't contain '.',please enter new username.");
+                MessageBoxGalriTra.Show(this, "The password can't contain '.',please enter new username.");
                 return true;
             }
 
@@ -371,12 +374,12 @@ namespace SecCamSystem {
             // here with this message. With username "bob", "bob1234" leaves "1234" (4 characters)
             // and is refused, while "bob12345" leaves 5 and goes on.
             if (password.Replace(username, "").Length < 5) {
-                MessageBoxBingLing.Show(this, "The password is username + very simple string.");
+                MessageBoxGalriTra.Show(this, "The password is username + very simple string.");
                 return true;
             }
 
             if (password.Length < 7) {
-                MessageBoxBingLing.Show(this, "The password requires at least 7 characters.");
+                MessageBoxGalriTra.Show(this, "The password requires at least 7 characters.");
                 return true;
             }
             for (int i = 0; i < LoginForm.weakPasswords.Length; i++) {
@@ -384,12 +387,12 @@ namespace SecCamSystem {
                 // at most one extra character is refused. "password1" leaves "1" and fails;
                 // "password12" leaves "12" and passes this entry.
                 if (password.Replace(LoginForm.weakPasswords[i], "").Length < 2) {
-                    MessageBoxBingLing.Show(this, "The new password is too weak. Please use a strong password.");
+                    MessageBoxGalriTra.Show(this, "The new password is too weak. Please use a strong password.");
                     return true;
                 }
             }
             if (GetNumberOfDifferentChars(password) < 5) {
-                MessageBoxBingLing.Show(this, "The password requires at least 5 different characters.");
+                MessageBoxGalriTra.Show(this, "The password requires at least 5 different characters.");
                 return true;
             }
             return false;
@@ -422,23 +425,23 @@ namespace SecCamSystem {
                     // made. Only the NotLogOn description leads straight into a logon with the new
                     // credentials.
                     if (fres.ObjValue) {
-                        MessageBoxBingLing.Show(this, "Your account has been created successfully.");
+                        MessageBoxGalriTra.Show(this, "Your account has been created successfully.");
                         LogUtil.LogInfo(string.Format(AppResource.InfoSignUp, tbRegName.Text.Trim(), tbRegEmail.Text.Trim()));
                         if (fres.Description.Equals(DictUtil.GetResource("API.NotLogOn"))) {
                             this.login(tbRegName.Text.Trim(), tbRegPassword.Text.Trim());
                         }
                         else {
-                            MessageBoxBingLing.Show(this, fres.Description);
+                            MessageBoxGalriTra.Show(this, fres.Description);
                         }
                     }
                     else {
                         pnlLoading.Hide();
-                        MessageBoxBingLing.Show(this, fres.Description);
+                        MessageBoxGalriTra.Show(this, fres.Description);
                     }
                 }
                 else {
                     pnlLoading.Hide();
-                    MessageBoxBingLing.Show(this, fres.Description);
+                    MessageBoxGalriTra.Show(this, fres.Description);
                 }
             }));
         }

@@ -4,10 +4,8 @@ using System.Data;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using TALRORO.Common.Base.Controller;
 using SecCamSystem.Forms;
 using TALRORO.Common.Util;
-using TALRORO.Common.SSLWeb.Util;
 using SecCamSystem.Controls;
 using System.Data.Common;
 using System.IO;
@@ -425,7 +423,7 @@ namespace SecCamSystem
         {
             if (!InternetUtil.IsConnected())
             {
-                MessageBoxBingLing.Show(this, "Please check your network.");
+                MessageBoxGalriTra.Show(this, "Please check your network.");
             }
             else
             {
@@ -611,7 +609,7 @@ namespace SecCamSystem
             catch (Exception ex)
             {
                 LogUtil.LogError(ex);
-                MessageBoxBingLing.Show(this, ex.Message);
+                MessageBoxGalriTra.Show(this, ex.Message);
             }
         }
 
@@ -704,7 +702,7 @@ namespace SecCamSystem
 
         private void header1_LogoffClick(object sender, EventArgs e)
         {
-            if (MessageBoxBingLing.Show(this, AppResource.Areyousuretologoff, "", MessageBoxButtons.YesNo) == DialogResult.Yes)
+            if (MessageBoxGalriTra.Show(this, AppResource.Areyousuretologoff, "", MessageBoxButtons.YesNo) == DialogResult.Yes)
             {
                 Logoff();
             }

@@ -18,7 +18,6 @@ using AForge.Video.FFMPEG;
 using AForge.Vision.Motion;
 
 using TALRORO.Common;
-using TALRORO.Common.Adapter;
 using TALRORO.Common.Enums;
 using TALRORO.Common.Data;
 using TALRORO.Common.Util;
@@ -29,9 +28,8 @@ using Windows.UI.Popups;
 using SecCamSystem.AppCode;
 using TALRORO.WindowsPhoneDataEntities.MOD;
 using System.Runtime.InteropServices.WindowsRuntime;
-using TALRORO.Common.CustomGridView;
 using SecCamSystem.ViewModels;
-using SecCamSystem.ViewModels.StaticViewModels;
+using static SecCamSystem.ViewModels.StaticViewModels;
 using SecCamSystem.Models;
 using SecCamSystem.Controls;
 using SecCamSystem.Forms;
@@ -841,7 +839,7 @@ namespace SecCamSystem
                 }
                 // The drive name is the media directory's root, upper-cased, such as "C:\".
                 string message = Unenoughmemory + footage+ NL+NL + string.Format(AppResource.Localwarning, info.Name.ToUpper());
-                MessageBoxBingLing.Show(this, message, AppResource.Sys_Warning);
+                MessageBoxGalriTra.Show(this, message, AppResource.Sys_Warning);
             }
         }
 

@@ -13,23 +13,19 @@ using System.Windows.Forms;
 using System.Web.Services;
 using Google.GData.YouTube;
 using Google.YouTube;
-using TALRORO.Common.Streaming;
 using AForge.Video.DirectShow;
 using ONVIF;
 using ptz;
 using TALRORO.Common.Util;
-using TALRORO.Common.Messaging;
 using TALRORO.Common.WebRTC;
-using TALRORO.Common.Streaming.Rtsp;
 using Video.DirectShow;
 using TALRORO.Common;
+using EventHandlers = TALRORO.Common.EventHandlers;
 using SecCamSystem.Type;
 using SecCamSystem.Controls;
 using SecCamSystem.Forms;
 using TALRORO.Common.Enums;
-using TALRORO.APILibrary.Classes;
 using SecCamSystem.Resources;
-using TALRORO.APILibrary.MOD;
 using SecCamSystem.ViewModels;
 using System.Globalization;
 using System.Runtime.InteropServices;
@@ -140,7 +136,7 @@ namespace SecCamSystem
                 var cameraAccount = StaticViewModels.VMCameraAccount.CameraAccount;
                 if (cameraAccount == null)
                 {
-                    AppCode.MessageBoxBingLing.Show(CurrentMainForm, "You are not logged in. Please log in first to continue.");
+                    AppCode.MessageBoxGalriTra.Show(CurrentMainForm, "You are not logged in. Please log in first to continue.");
                     return;
                 }
 
@@ -149,7 +145,7 @@ namespace SecCamSystem
                 // branch.
                 if (cameraAccount.LicenceUsed >= cameraAccount.LicenceSum + 2)
                 {
-                    AppCode.MessageBoxBingLing.Show(CurrentMainForm, $"You don't have enough camera licenses (used {cameraAccount.LicenceUsed} of max {cameraAccount.LicenceSum} camera licenses), Please order more camera licenses on SelneTor.com.");
+                    AppCode.MessageBoxGalriTra.Show(CurrentMainForm, $"You don't have enough camera licenses (used {cameraAccount.LicenceUsed} of max {cameraAccount.LicenceSum} camera licenses), Please order more camera licenses on SelneTor.com.");
                     // A cloud camera can be deleted to free a licence only while fewer than
                     // LicenceSum + 2 camera views are on the panel. Otherwise the licence message
                     // is the only outcome.
@@ -170,7 +166,7 @@ namespace SecCamSystem
                     // camera.
                     if (cameraAccount.LicenceUsed >= cameraAccount.LicenceSum && cameraAccount.LicenceUsed < cameraAccount.LicenceSum + 3)
                     {
-                        AppCode.MessageBoxBingLing.Show(CurrentMainForm, $"You don't have enough camera licenses (used {cameraAccount.LicenceUsed} of max {cameraAccount.LicenceSum} camera licenses), After adding this camera, please order more camera licenses on SelneTor.com ASAP.");
+                        AppCode.MessageBoxGalriTra.Show(CurrentMainForm, $"You don't have enough camera licenses (used {cameraAccount.LicenceUsed} of max {cameraAccount.LicenceSum} camera licenses), After adding this camera, please order more camera licenses on SelneTor.com ASAP.");
                     }
                     InitialNewCamera(objc);
                 }

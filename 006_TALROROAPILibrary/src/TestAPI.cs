@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using TALRORO.WindowsPhoneDataEntities.MOD;
-using TALRORO.WindowsPhoneDataEntities.MOD.Enum;
 using TALRORO.APILibrary.API;
 using System;
 using TALRORO.Common.Util.Encryption;

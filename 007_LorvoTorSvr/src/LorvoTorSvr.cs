@@ -7,7 +7,7 @@ using System.ComponentModel;
 namespace LorvoTorSvr
 {
     /// <summary>
-    /// Windows service that hosts one ServerSvc on a local named pipe and keeps LorvoTor.exe
+    /// Windows service that hosts one ServerSvc on a local TCP port (127.0.0.1) and keeps LorvoTor.exe
     /// running through it.
     /// </summary>
     public class LorvoTorSvr : ServiceBase
@@ -69,11 +69,11 @@ namespace LorvoTorSvr
 
         private void CreateService()
         {
-            var binding = new NetNamedPipeBinding();
-            // With no receive timeout, an idle pipe session is not dropped, so the program's
+            var binding = new NetTcpBinding(SecurityMode.None);
+            // With no receive timeout, an idle session is not dropped, so the program's
             // callback channel stays usable.
             binding.ReceiveTimeout = System.TimeSpan.MaxValue;
-            _host = new ServiceHost(svc, new System.Uri("net.pipe://localhost"));
+            _host = new ServiceHost(svc, new System.Uri("net.tcp://127.0.0.1:8731"));
             _host.AddServiceEndpoint(typeof(IServerCallback), binding, "VSSSVC");
             _host.Open();
 

@@ -86,10 +86,11 @@ namespace LorvoTorSvr
         {
             get
             {
-                // An empty string means not yet computed; after the first call the path is cached.
-                // The trailing backslash is required because XML_FOLDER is appended by plain
+                // Empty or null means not yet computed (null while vssserver's constructor reads
+                // Conf, before _appdatapath's initializer runs); after the first call the path is
+                // cached. The trailing backslash is required because XML_FOLDER is appended by plain
                 // concatenation.
-                if (_appdatapath != "") return _appdatapath;
+                if (!string.IsNullOrEmpty(_appdatapath)) return _appdatapath;
 
                 _appdatapath = System.Environment.GetFolderPath(System.Environment.SpecialFolder.CommonApplicationData) + "\\WellaNo\\LorvoTorSvc\\";
                 if (!Directory.Exists(_appdatapath))
@@ -146,7 +147,7 @@ namespace LorvoTorSvr
         /// <summary>
         /// Writes to a "~" copy in the same folder and replaces the target only after serialization
         /// succeeds, so a failed write leaves the old file intact. Example: "...\XML\config.xml" is
-        /// written as "...\XML\~config.xml". fileName must contain a backslash. A serialization
+        /// written as "...\XML\~config.xml". fileName must contain a directory separator. A serialization
         /// error is only logged and still returns true; false means an exception escaped.
         /// </summary>
         public static bool SaveXml(Type type, object contentobj, string fileName, System.IO.FileMode fm = System.IO.FileMode.Create)
@@ -154,14 +155,14 @@ namespace LorvoTorSvr
             try
             {
                 XmlSerializer serializer = new XmlSerializer(type);
-                string directory = fileName.Substring(0, fileName.LastIndexOf('\\'));
-                string newfile = "~" + fileName.Substring(fileName.LastIndexOf("\\") + 1);
+                string directory = fileName.Substring(0, fileName.LastIndexOf(Path.DirectorySeparatorChar));
+                string newfile = "~" + fileName.Substring(fileName.LastIndexOf(Path.DirectorySeparatorChar) + 1);
                 if (!System.IO.Directory.Exists(directory))
                 {
                     System.IO.Directory.CreateDirectory(directory);
                 }
 
-                newfile = directory + "\\" + newfile;
+                newfile = directory + Path.DirectorySeparatorChar + newfile;
                 bool saved = false;
 
                 // FileShare.None keeps others out of the temp file while it is written.

@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.IO;
 using System.Xml;
 using TALRORO.Common.Util;
@@ -119,6 +120,68 @@ namespace Tests.CommonTests
             LogUtil.LogError(new InvalidOperationException("error " + stamp));
             Assert.Contains("info " + stamp, File.ReadAllText(LogUtil.GetLogFile((int)enuLogType.Information)));
             Assert.Contains("error " + stamp, File.ReadAllText(LogUtil.GetLogFile((int)enuLogType.Error)));
+        }
+
+        [Fact]
+        public void SafeBitmapCloneOwnsItsPixelsAndDisposeTwiceIsSafe()
+        {
+            var safe = new SafeBitmap(new Bitmap(4, 3));
+            SafeBitmap copy = safe.Clone();
+            safe.LockandExecute(() => safe.Bitmap.SetPixel(0, 0, Color.Red));
+            safe.Dispose();
+            safe.Dispose();
+            bool ran = false;
+            safe.LockandExecute(() => ran = true);
+            Assert.False(ran);
+            Assert.Equal(Color.FromArgb(0, 0, 0, 0).ToArgb(), copy.Bitmap.GetPixel(0, 0).ToArgb());
+            Assert.Equal(4, copy.Bitmap.Width);
+            copy.Dispose();
+        }
+
+        [Fact]
+        public void CopyAllFilesKeepsExistingFilesUnlessOverwriting()
+        {
+            string src = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            string dst = src + "_dst";
+            Directory.CreateDirectory(Path.Combine(src, "sub"));
+            File.WriteAllText(Path.Combine(src, "a.xml"), "new");
+            File.WriteAllText(Path.Combine(src, "sub", "b.xml"), "b");
+            Directory.CreateDirectory(dst);
+            File.WriteAllText(Path.Combine(dst, "a.xml"), "user");
+            FileSystemUtil.CopyAllFiles(src, dst, true, false, true, default(FileAttributes));
+            Assert.Equal("user", File.ReadAllText(Path.Combine(dst, "a.xml")));
+            Assert.Equal("b", File.ReadAllText(Path.Combine(dst, "sub", "b.xml")));
+            FileSystemUtil.CopyAllFiles(src, dst, true, true, true, 0);
+            Assert.Equal("new", File.ReadAllText(Path.Combine(dst, "a.xml")));
+            Assert.Equal("\\A", FileSystemUtil.GetParnetFolderPath("\\A\\B\\"));
+            Assert.Equal("\\", FileSystemUtil.GetParnetFolderPath("\\A"));
+        }
+
+        [Fact]
+        public void WeakPasswordsAreRefused()
+        {
+            Assert.NotNull(PasswordPolicy.WeakReason("bob", "bob1234"));
+            Assert.NotNull(PasswordPolicy.WeakReason("bob", "password1"));
+            Assert.NotNull(PasswordPolicy.WeakReason("", "aaaabbbb"));
+            Assert.Null(PasswordPolicy.WeakReason("bob", "Tr4ck-Gl1de"));
+        }
+
+        [Fact]
+        public void FileEncryptionRoundTripWithAnRsaKeyPair()
+        {
+            string pub, priv;
+            using (var rsa = new System.Security.Cryptography.RSACryptoServiceProvider(1024))
+            {
+                pub = Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(rsa.ToXmlString(false)));
+                priv = rsa.ToXmlString(true);
+            }
+            string file = Path.GetTempFileName();
+            File.WriteAllText(file, "video bytes");
+            FileEncryption.Encrypt(file, file + ".enc3", pub);
+            Assert.DoesNotContain("video", File.ReadAllText(file + ".enc3"));
+            FileEncryption.Decrypt(file + ".enc3", file + ".out", priv);
+            Assert.Equal("video bytes", File.ReadAllText(file + ".out"));
+            Assert.Equal("key", RSA.DecryptXMLKey(priv, RSA.EncryptXMLKey(pub, "key")));
         }
     }
 }

@@ -1347,7 +1347,7 @@ namespace SecCamSystem.AppCode
                     // shuts down.
                     if ((DateTime.Now - _recordingStartTime).TotalSeconds > MaxRecordtime + MainForm.BUFFERSECONDS)
                     {
-                        while (!DriveHQSystem.Instance.IsShuttingDown)
+                        while (!WellaNoSystem.Instance.IsShuttingDown)
                         {
                             IsStopWrite = true;
 

@@ -4,11 +4,9 @@ using AForge.Audio;
 using AForge.Controls;
 using AForge.Imaging;
 using AForge.Imaging.Filters;
-using AForge.Math.Geometry;
 using AForge.Vision.Motion;
 using TALRORO.Common.EventHandlers;
 using TALRORO.Common.Util;
-using TALRORO.Common.tuple;
 using TALRORO.WindowsPhoneDataEntities.MOD;
 using SecCamSystem.AppCode;
 using System;
@@ -23,14 +21,11 @@ using Video.DirectShow.Internals;
 using Point = System.Drawing.Point;
 using Image = System.Drawing.Image;
 using TALRORO.Common;
-using XmlSerial;
 using System.Xml.Serialization;
 using System.Windows.Forms;
 using Video.DirectShow.VideoStream.ScreenCapture;
-using AForge.Vision.Motion.AForge;
 using System.Runtime.InteropServices;
 using NAudio.CoreAudioApi;
-using rectangle = TALRORO.Common.rectangle;
 
 namespace SecCamSystem.Controls
 {
@@ -1223,5 +1218,21 @@ namespace SecCamSystem.Controls
 
 
         public System.Drawing.Image Mask { get; set; }
+
+        /// <summary>The camera's settings.</summary>
+        public objectsCamera Config
+        {
+            get { return CameraControl != null ? CameraControl.Camobject : null; }
+        }
+
+        /// <summary>A copy of the last frame painted, for the caller to dispose; null before the first.</summary>
+        public SafeBitmap LastFrame
+        {
+            get
+            {
+                SafeBitmap frame = CameraControl != null ? CameraControl.paintFrame : null;
+                return frame != null ? frame.Clone() : null;
+            }
+        }
     }
 }

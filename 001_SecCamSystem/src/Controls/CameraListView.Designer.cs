@@ -37,7 +37,7 @@ namespace SecCamSystem.Controls
             this.rbtn8 = new System.Windows.Forms.RadioButton();
             this.rbtn4 = new System.Windows.Forms.RadioButton();
             this.rbtn1 = new System.Windows.Forms.RadioButton();
-            this.imageButton1 = new SecCamSystem.ImageButton();
+            this.imageButton1 = new SecCamSystem.Controls.ImageButton();
             this.cBtnMax = new SecCamSystem.Controls.ControlButton();
             this.SuspendLayout();
             // 

@@ -25,7 +25,6 @@ using Timer = System.Windows.Forms.Timer;
 
 using System.ServiceModel;
 using System.Drawing.Imaging;
-using Accord.Vision.Detection;
 
 
 using ServiceSharedInterface;
@@ -44,7 +43,6 @@ using Point = System.Drawing.Point;
 using Accord.Vision.Motion;
 using System.Windows.Threading;
 using static System.Windows.Forms.LinkLabel;
-using TALRORO.WindowsPhoneDataEntities.API;
 
 namespace SecCamSystem.Forms
 {

@@ -3,7 +3,6 @@ using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using TALRORO.Common.Enums;
 using TALRORO.Common.Util;
-using TALRORO.Common.Localization;
 using TALRORO.Common;
 
 namespace SecCamSystem.Forms

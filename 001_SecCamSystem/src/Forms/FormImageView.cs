@@ -6,7 +6,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using System.ServiceProcess;
-using TALRORO.Common.Localization;
 using System.Timers;
 
 

@@ -6,7 +6,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Collections.Generic;
 using TALRORO.Common;
-using TALRORO.Common.Localization;
 using TALRORO.Common.EventHandlers;
 using TALRORO.Common.Util;
 using System.Web;

@@ -342,7 +342,7 @@ namespace SecCamSystem.Forms
 					{
 						string message = string.Format(SecCamSystem.Resources.AppResource.AccessDenied, _videoDevices[comwebcam.SelectedIndex].Name);
 
-						if (AppCode.MessageBoxBingLing.Show(this, message + " Are you sure to open sysytem settings?", "", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
+						if (AppCode.MessageBoxGalriTra.Show(this, message + " Are you sure to open sysytem settings?", "", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
 						{
 							try
 							{
@@ -544,7 +544,7 @@ namespace SecCamSystem.Forms
 		{
 			if (this.lblConected.Visible)
 			{
-				AppCode.MessageBoxBingLing.Show(this, "This screen is already used.", Resources.AppResource.Note);
+				AppCode.MessageBoxGalriTra.Show(this, "This screen is already used.", Resources.AppResource.Note);
 				return;
 			}
 			// Settings are read from the controls before the sources stop and the form closes.

@@ -1,7 +1,6 @@
 using TALRORO.APILibrary;
 using TALRORO.Common.Enums;
 using TALRORO.Common.Util;
-using TALRORO.WindowsPhoneDataEntities.DTO;
 using TALRORO.WindowsPhoneDataEntities.MOD;
 using SecCamSystem.AppCode;
 using SecCamSystem.Controls;

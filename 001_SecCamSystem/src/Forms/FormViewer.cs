@@ -1,13 +1,10 @@
 using AForge.Video;
 using AForge.Video.DirectShow;
 using SelneTorCore;
-using TALRORO.APILibrary.DTO;
-using TALRORO.APILibrary.Util;
 using TALRORO.Common.Enums;
 using TALRORO.Common;
 using TALRORO.Common.Util;
 using TALRORO.FluentFTPExtended;
-using TALRORO.WindowsPhoneDataEntities.DTO;
 using TALRORO.WindowsPhoneDataEntities.MOD;
 using Newtonsoft.Json.Linq;
 using SecCamSystem.AppCode;

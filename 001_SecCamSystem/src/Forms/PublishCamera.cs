@@ -7,7 +7,6 @@ using TALRORO.APILibrary;
 using TALRORO.APILibrary.API;
 using TALRORO.Common;
 using TALRORO.Common.Util;
-using TALRORO.Common.Util.Json;
 using TALRORO.WindowsPhoneDataEntities.MOD;
 using SecCamSystem.AppCode;
 using SecCamSystem.Controls;
@@ -161,7 +160,7 @@ namespace SecCamSystem.Forms
                             // after the warning.
                             if (!objCategoryID.Result)
                             {
-                                MessageBoxBingLing.Show(this, "Failed to connect to " + WellaNoSystem.Instance.UrlBase + ". Please check your Internet connection status, or try again later.", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                                MessageBoxGalriTra.Show(this, "Failed to connect to " + WellaNoSystem.Instance.UrlBase + ". Please check your Internet connection status, or try again later.", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Information);
                                 this.Close();
                                 return;
 
@@ -211,11 +210,11 @@ namespace SecCamSystem.Forms
                             // "parentID12/shareID34/modelive/nameGate". The same shape is rebuilt
                             // after a new publish and in linkLabURL_Click, so all three must
                             // change together.
-                            this.url = WellaNoSystem.Instance.UrlBase + API.APIURLsPool.API_GetPublicURL + "parentID" + this.parentID.ToString() + "/shareID" + this.shareID.ToString() + "/modelive/name" + this.textBoPublish.Text;
+                            this.url = WellaNoSystem.Instance.UrlBase + APIURLsPool.API_GetPublicURL + "parentID" + this.parentID.ToString() + "/shareID" + this.shareID.ToString() + "/modelive/name" + this.textBoPublish.Text;
 
                             this.linkLabURL.Text = this.url;
 
-                            this.shareurl = WellaNoSystem.Instance.UrlBase + API.APIURLsPool.API_GetShareURL + "parentID" + this.parentID.ToString() + "/shareID" + this.shareID.ToString() + "/isEmbeddedtrue/" + this.textBoPublish.Text;
+                            this.shareurl = WellaNoSystem.Instance.UrlBase + APIURLsPool.API_GetShareURL + "parentID" + this.parentID.ToString() + "/shareID" + this.shareID.ToString() + "/isEmbeddedtrue/" + this.textBoPublish.Text;
                             FuncResult<Sharedetails> objsharedetails = APIUtil.Instance.SyncAPIGetsharedetails(this.shareID);
 
                             StaticViewModels.VMCameraAccount.Sharedetails = objsharedetails.ObjValue;
@@ -229,7 +228,7 @@ namespace SecCamSystem.Forms
                             {
                                 this.checkBox1.Checked = false;
                             }
-                            this.html = WellaNoSystem.Instance.UrlBase + API.APIURLsPool.API_GetEmbeddedHtml + "parentID=" + this.parentID.ToString() + "&shareID=" + this.shareID.ToString() + "&isEmbedded=true&mode=live";
+                            this.html = WellaNoSystem.Instance.UrlBase + APIURLsPool.API_GetEmbeddedHtml + "parentID=" + this.parentID.ToString() + "&shareID=" + this.shareID.ToString() + "&isEmbedded=true&mode=live";
                             
                             for (int i1 = 0; i1 < 11; i1++)
                             {
@@ -244,7 +243,7 @@ namespace SecCamSystem.Forms
                             this.groupBox2.Visible = true;
                             this.groupBox2.Enabled = true;
                             this.textBox1.Visible = false;
-                            this.html = WellaNoSystem.Instance.UrlBase + API.APIURLsPool.API_GetEmbeddedHtml + "parentID=" + this.parentID.ToString() + "&shareID=" + this.shareID.ToString() + "&isEmbedded=true&mode=live";
+                            this.html = WellaNoSystem.Instance.UrlBase + APIURLsPool.API_GetEmbeddedHtml + "parentID=" + this.parentID.ToString() + "&shareID=" + this.shareID.ToString() + "&isEmbedded=true&mode=live";
 
                             // The iframe takes its size from the recorder resolution. A 640 x 480
                             // recorder gives width="640" and height="480".
@@ -287,7 +286,7 @@ namespace SecCamSystem.Forms
                 e.Handled = false;
             else
             {
-                MessageBoxBingLing.Show(this, "You can only enter numbers, letters, -, _ or space.", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                MessageBoxGalriTra.Show(this, "You can only enter numbers, letters, -, _ or space.", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Information);
                 e.Handled = true;
             }
         }
@@ -301,12 +300,12 @@ namespace SecCamSystem.Forms
             //保存时验证
             if (this.textBoPublish.Text == "")
             {
-                MessageBoxBingLing.Show(this, "Publish Name can't be empty, Please enter numbers, letters, -, _ or space.", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                MessageBoxGalriTra.Show(this, "Publish Name can't be empty, Please enter numbers, letters, -, _ or space.", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Information);
                 return;
             }
             if (this.textBoDescription.Text == "")
             {
-                MessageBoxBingLing.Show(this, "Description can't be empty, Please enter message.", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                MessageBoxGalriTra.Show(this, "Description can't be empty, Please enter message.", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Information);
                 return;
             }
 
@@ -314,17 +313,17 @@ namespace SecCamSystem.Forms
             {
                 if (!this.checkBox3.Checked)
                 {
-                    MessageBoxBingLing.Show(this, "Please read the Membership Agreement and check 'Yes,I agree'.", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                    MessageBoxGalriTra.Show(this, "Please read the Membership Agreement and check 'Yes,I agree'.", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Information);
                     return;
                 }
 
-                if (MessageBoxBingLing.Show(this, "Are you sure you want to publish this camera?", "Publish Camera", MessageBoxButtons.YesNo) == DialogResult.No)
+                if (MessageBoxGalriTra.Show(this, "Are you sure you want to publish this camera?", "Publish Camera", MessageBoxButtons.YesNo) == DialogResult.No)
                 {
                     return;
                 }
                 if (this.combCategory.SelectedIndex == -1)
                 {
-                    MessageBoxBingLing.Show(this, "Category can't be empty, Please select.", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                    MessageBoxGalriTra.Show(this, "Category can't be empty, Please select.", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Information);
                     return;
                 }
 
@@ -355,7 +354,7 @@ namespace SecCamSystem.Forms
                             {
                                 // A null list means the request failed, so the form closes without
                                 // publishing.
-                                MessageBoxBingLing.Show(this, "Failed to connect to " + WellaNoSystem.Instance.UrlBase + ". Please check your Internet connection status, or try again later.", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                                MessageBoxGalriTra.Show(this, "Failed to connect to " + WellaNoSystem.Instance.UrlBase + ". Please check your Internet connection status, or try again later.", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Information);
                                 this.Close();
                                 return;
                             }
@@ -415,12 +414,12 @@ namespace SecCamSystem.Forms
                                 this.cw.published = true;
                                 this.shareID = StringUtil.StrToLong(objeditshare.ObjValue.ShareID, 0);
                                 this.parentID = this.foleid;
-                                this.url = WellaNoSystem.Instance.UrlBase + API.APIURLsPool.API_GetPublicURL + "parentID" + this.parentID.ToString() + "/shareID" + this.shareID.ToString() + "/modelive/name" + this.textBoPublish.Text;
+                                this.url = WellaNoSystem.Instance.UrlBase + APIURLsPool.API_GetPublicURL + "parentID" + this.parentID.ToString() + "/shareID" + this.shareID.ToString() + "/modelive/name" + this.textBoPublish.Text;
                                 this.linkLabURL.Text = this.url;
-                                this.shareurl = WellaNoSystem.Instance.UrlBase + API.APIURLsPool.API_GetShareURL + "parentID" + this.parentID.ToString() + "/shareID" + this.shareID.ToString() + "/isEmbeddedtrue/" + this.textBoPublish.Text;
+                                this.shareurl = WellaNoSystem.Instance.UrlBase + APIURLsPool.API_GetShareURL + "parentID" + this.parentID.ToString() + "/shareID" + this.shareID.ToString() + "/isEmbeddedtrue/" + this.textBoPublish.Text;
                                 FuncResult<Sharedetails> objsharedetails = APIUtil.Instance.SyncAPIGetsharedetails(this.shareID);
                                 StaticViewModels.VMCameraAccount.Sharedetails = objsharedetails.ObjValue;
-                                this.html = WellaNoSystem.Instance.UrlBase + API.APIURLsPool.API_GetEmbeddedHtml + "parentID=" + this.parentID.ToString() + "&shareID=" + this.shareID.ToString() + "&isEmbedded=true&mode=live";
+                                this.html = WellaNoSystem.Instance.UrlBase + APIURLsPool.API_GetEmbeddedHtml + "parentID=" + this.parentID.ToString() + "&shareID=" + this.shareID.ToString() + "&isEmbedded=true&mode=live";
 
                                 this.embeddedhtml = "   <iframe src=\"" + this.html + "\"\r\n   width=\"" + this.cw.Camobject.recorder.recordWidth.ToString()
                                                       + "\"height=\"" + this.cw.Camobject.recorder.recordHeight.ToString() + "\"style=\"border:0px;overflow:hidden;\"scrolling=\"no\">\r\n   </iframe>";
@@ -430,7 +429,7 @@ namespace SecCamSystem.Forms
                             }
                             else
                             {
-                                MessageBoxBingLing.Show(this, "Publish this camera failed.", "Publish Camera", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                                MessageBoxGalriTra.Show(this, "Publish this camera failed.", "Publish Camera", MessageBoxButtons.OK, MessageBoxIcon.Information);
                                 LogUtil.LogError(objeditshare.Description);
                             }
                         });
@@ -446,7 +445,7 @@ namespace SecCamSystem.Forms
                 
                 if (!objsharedetails.Result)
                 {
-                    MessageBoxBingLing.Show(this, "Failed to connect to " + WellaNoSystem.Instance.UrlBase + ". Please check your Internet connection status, or try again later.", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                    MessageBoxGalriTra.Show(this, "Failed to connect to " + WellaNoSystem.Instance.UrlBase + ". Please check your Internet connection status, or try again later.", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Information);
                     this.Close();
                     return;
                 }
@@ -500,12 +499,12 @@ namespace SecCamSystem.Forms
 
                 if (objeditshare.Result == true)
                 {
-                    MessageBoxBingLing.Show(this, "Update this camera publish successfully.", "Update Publish", MessageBoxButtons.OK);
+                    MessageBoxGalriTra.Show(this, "Update this camera publish successfully.", "Update Publish", MessageBoxButtons.OK);
                     LogUtil.LogInfo("Update camera publish " + this.cw.Camobject.name + " successfully.");
                 }
                 else
                 {
-                    MessageBoxBingLing.Show(this, "Update this camera publish failed.", "Update Publish", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                    MessageBoxGalriTra.Show(this, "Update this camera publish failed.", "Update Publish", MessageBoxButtons.OK, MessageBoxIcon.Information);
                     LogUtil.LogError(objeditshare.Description);
                 }
                 // The form closes after an update whether or not the server accepted it.
@@ -526,7 +525,7 @@ namespace SecCamSystem.Forms
         {
             // The browser is sent through an auto-logon URL built from the relative public path,
             // not from the absolute link shown in linkLabURL.
-            String url = WellaNoSystem.Instance.GetAutoLogonUrl(API.APIURLsPool.API_GetPublicURL + "parentID" + this.parentID.ToString() + "/shareID" + this.shareID.ToString() + "/modelive/name" + this.textBoPublish.Text);
+            String url = WellaNoSystem.Instance.GetAutoLogonUrl(APIURLsPool.API_GetPublicURL + "parentID" + this.parentID.ToString() + "/shareID" + this.shareID.ToString() + "/modelive/name" + this.textBoPublish.Text);
             BrowserUtil.Navigate(url);
         }
 
@@ -568,7 +567,7 @@ namespace SecCamSystem.Forms
 
         private void Delete_Click(object sender, EventArgs e)
         {
-            if (MessageBoxBingLing.Show(this, "Are you sure you want to delete this camera publish?", "Delete Publish", MessageBoxButtons.YesNo) == DialogResult.No)
+            if (MessageBoxGalriTra.Show(this, "Are you sure you want to delete this camera publish?", "Delete Publish", MessageBoxButtons.YesNo) == DialogResult.No)
             {
                 return;
             }
@@ -579,14 +578,14 @@ namespace SecCamSystem.Forms
             if (objdeleteshare.Result == true)
             {
                 this.cw.published = false;
-                MessageBoxBingLing.Show(this, "Delete this camera publish successfully.", "Delete Publish", MessageBoxButtons.OK);
+                MessageBoxGalriTra.Show(this, "Delete this camera publish successfully.", "Delete Publish", MessageBoxButtons.OK);
                 LogUtil.LogInfo("Delete camera publish " + this.cw.Camobject.name + " successfully.");
                 this.Close();
             }
             else
             {
                 // On a failed delete the form stays open and the camera keeps its published flag.
-                MessageBoxBingLing.Show(this, "Delete camera publish failed.", "Delete Publish", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                MessageBoxGalriTra.Show(this, "Delete camera publish failed.", "Delete Publish", MessageBoxButtons.OK, MessageBoxIcon.Information);
                 LogUtil.LogError(objdeleteshare.Description);
             }
         }
@@ -612,7 +611,7 @@ namespace SecCamSystem.Forms
             {
                 if (this.texturl.Text == "" || this.textkey.Text == "")
                 {
-                    MessageBoxBingLing.Show(this, "RTMP Server and Youtube Security Key cannot be empty.", "Warning", MessageBoxButtons.OK);
+                    MessageBoxGalriTra.Show(this, "RTMP Server and Youtube Security Key cannot be empty.", "Warning", MessageBoxButtons.OK);
                     return;
                 }
                 string videosourcestring = this.cw.Camobject.settings.videosourcestring;
@@ -631,7 +630,7 @@ namespace SecCamSystem.Forms
                     cw.Camobject.url = this.texturl.Text;
                     cw.Camobject.key = this.textkey.Text;
 
-                    MessageBoxBingLing.Show(this, "Save the setting successfully.", "", MessageBoxButtons.OK);
+                    MessageBoxGalriTra.Show(this, "Save the setting successfully.", "", MessageBoxButtons.OK);
                     this.Close();
 
                 }
@@ -664,12 +663,12 @@ namespace SecCamSystem.Forms
                                     cw.Camobject.disablelive = false;
                                     cw.Camobject.url = this.texturl.Text;
                                     cw.Camobject.key = this.textkey.Text;
-                                    MessageBoxBingLing.Show(this, "Save the setting successfully.", "", MessageBoxButtons.OK);
+                                    MessageBoxGalriTra.Show(this, "Save the setting successfully.", "", MessageBoxButtons.OK);
                                     this.Close();
                                 }
                                 else
                                 {
-                                    MessageBoxBingLing.Show(this, "Please enter correct RTMP Server and Youtube Security Key.", "Warning", MessageBoxButtons.OK);
+                                    MessageBoxGalriTra.Show(this, "Please enter correct RTMP Server and Youtube Security Key.", "Warning", MessageBoxButtons.OK);
                                 }
                             });
                         });

@@ -1,13 +1,12 @@
 using AForge.Video.DirectShow;
 using TALRORO.APILibrary;
 using TALRORO.Common;
-using TALRORO.Common.Classes;
 using TALRORO.Common.Util;
 using SecCamSystem;
 using SecCamSystem.AppCode;
 using SecCamSystem.AppCode.Services;
 using SecCamSystem.Forms;
-using SecCamSystem.ViewModels.StaticViewModels;
+using static SecCamSystem.ViewModels.StaticViewModels;
 using ServiceSharedInterface;
 using System;
 using System.Diagnostics;
@@ -22,7 +21,7 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Forms;
 using Application = System.Windows.Forms.Application;
-namespace LorvoTor
+namespace SecCamSystem
 {
     static class Program
     {
@@ -189,7 +188,7 @@ namespace LorvoTor
                             }
                             else
                             {
-                                SecCamSystem.Forms.VSSLocalPlayer form = new SecCamSystem.Forms.VSSLocalPlayer(args[0]);
+                                SecCamSystem.Forms.FormLocalPlayer form = new SecCamSystem.Forms.FormLocalPlayer(args[0]);
                                 form.Show();
                                 Application.Run();
                             }
@@ -430,6 +429,13 @@ namespace LorvoTor
         public static bool RunningInMonitor = false;
         public static bool RunningInStore = false;
         public static bool isComments = false;
+        /// <summary>Set to add a short screen recording to the event log sent to support.</summary>
+        public static bool StartRecordvideo = false;
+        /// <summary>Folder of the crash dumps (Setdump), sent with the event log.</summary>
+        public static string AppDir
+        {
+            get { return AppDataPath; }
+        }
         public static bool Subscribe = false;
         public static SecCamSystem.AppCode.SvcClient ServiceClient = null;
         public static Mutex mutex = new Mutex();

@@ -885,6 +885,12 @@ namespace SecCamSystem.Resources {
             }
         }
         
+        internal static string Progressing {
+            get {
+                return ResourceManager.GetString("Progressing", resourceCulture);
+            }
+        }
+        
         internal static string PTZ {
             get {
                 return ResourceManager.GetString("PTZ", resourceCulture);
@@ -1116,6 +1122,12 @@ namespace SecCamSystem.Resources {
         internal static string SendEmailSuccessful {
             get {
                 return ResourceManager.GetString("SendEmailSuccessful", resourceCulture);
+            }
+        }
+        
+        internal static string SendEmailSuccessfulRecord {
+            get {
+                return ResourceManager.GetString("SendEmailSuccessfulRecord", resourceCulture);
             }
         }
         

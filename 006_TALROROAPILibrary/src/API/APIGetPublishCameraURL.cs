@@ -18,7 +18,7 @@ namespace TALRORO.APILibrary.API
 
         public override void SendRequestToServer()
         {
-            string url = string.Format("{0}path={1}",
+            string url = string.Format("{0}&path={1}",
                GetBaseUrlWithSessionID(APIURLsPool.API_GetPublishUrl),
                StringUtil.GetAPIEscapeDataString(cameraID));
 

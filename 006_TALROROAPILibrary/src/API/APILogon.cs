@@ -55,6 +55,10 @@ namespace TALRORO.APILibrary.API
                         {
                             fRet.Description = DictUtil.GetResource("API.NotActivated"); //"Logon failed with status:21 - Account not activated.";
                         }
+                        else if (val == "2")
+                        {
+                            fRet.Description = DictUtil.GetResource("API.InvalidIDorPassword");
+                        }
                         else
                         {
                             fRet.Description = DictUtil.GetResource("API.LogonFailed"); //"Logon failed with unknown error";
@@ -103,6 +107,9 @@ namespace TALRORO.APILibrary.API
             cu.Username = mUsername;
             cu.Password = mPassword;
             cu.UserType = utype;
+            cu.EmailAddress = this.mapResults.ContainsKey("RETURN_EMAIL") ? this.mapResults["RETURN_EMAIL"] : "";
+            cu.FirstName = this.mapResults.ContainsKey("RETURN_FIRSTNAME") ? this.mapResults["RETURN_FIRSTNAME"] : "";
+            cu.LastName = this.mapResults.ContainsKey("RETURN_LASTNAME") ? this.mapResults["RETURN_LASTNAME"] : "";
 
             this.SesID = sid;
             WellaNoSystem.Instance.Customer = cu;

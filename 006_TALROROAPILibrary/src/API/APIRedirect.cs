@@ -1,6 +1,7 @@
 using System;
 using TALRORO.Common;
 using TALRORO.Common.Util;
+using TALRORO.WindowsPhoneDataEntities.MOD;
 
 namespace TALRORO.APILibrary.API
 {
