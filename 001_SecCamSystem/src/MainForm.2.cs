@@ -16,7 +16,6 @@ using Newtonsoft.Json.Linq;
 using Newtonsoft.Json;
 using SecCamSystem.AppCode;
 using TALRORO.Common;
-using SecCamSystem.Business;
 using AForge.Imaging;
 
 namespace SecCamSystem

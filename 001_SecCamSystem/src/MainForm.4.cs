@@ -23,14 +23,11 @@ using TALRORO.Common.Data;
 using TALRORO.Common.Util;
 
 using TALRORO.APILibrary;
-using Windows.ApplicationModel.Core;
 using Windows.UI.Popups;
 using SecCamSystem.AppCode;
 using TALRORO.WindowsPhoneDataEntities.MOD;
-using System.Runtime.InteropServices.WindowsRuntime;
 using SecCamSystem.ViewModels;
 using static SecCamSystem.ViewModels.StaticViewModels;
-using SecCamSystem.Models;
 using SecCamSystem.Controls;
 using SecCamSystem.Forms;
 using SecCamSystem.Resources;

@@ -47,6 +47,8 @@ namespace SecCamSystem
         private bool monitorTurnedOff = false;
         private Point dragOffset;
         private CameraWindow dragWindow;
+        private DateTime lastBalanceCheckTime = DateTime.Now;
+        private static DateTime lastAudioErrorTime = DateTime.MinValue;
 
         public MainForm()
         {
@@ -102,6 +104,8 @@ namespace SecCamSystem
                     lockWindow(true);
             }
             MonitorturnoffTime = DateTime.Now;
+            // The first health check comes five minutes after the cameras started.
+            lastCheckListTime = DateTime.Now;
             timerMain.Start();
             if (Program.RunningInmin || Program.RunningInService)
             {
@@ -685,6 +689,10 @@ namespace SecCamSystem
         /// <summary>Reloads the camera account (raising its Loaded or FailLoaded) and the balance.</summary>
         public void RefreshAccount()
         {
+            if (WellaNoSystem.Instance.IsShuttingDown)
+            {
+                return;
+            }
             lastFreshAccountTime = DateTime.Now;
             ThreadPool.QueueUserWorkItem(delegate
             {
@@ -1170,8 +1178,9 @@ namespace SecCamSystem
                 {
                     RefreshAccount();
                 }
-                else if (DateTimeUtil.TotalMinutesMoreThan(1, lastFreshTime.AddSeconds(-55)) && StaticViewModels.VmBalance.IsLoaded)
+                else if (DateTimeUtil.TotalMinutesMoreThan(1, lastBalanceCheckTime) && StaticViewModels.VmBalance.IsLoaded)
                 {
+                    lastBalanceCheckTime = now;
                     getBalanceInfo();
                 }
                 if (DateTimeUtil.TotalMinutesMoreThan(60, lastFreshlicenseTime))
@@ -1208,7 +1217,7 @@ namespace SecCamSystem
                     }
                     catch (Exception ex)
                     {
-                        LogUtil.LogError(ex, 3600, ref lastLogAccountErrorTime);
+                        LogUtil.LogError(ex, 3600, ref lastAudioErrorTime);
                     }
                 }
                 if (DateTimeUtil.TotalMinutesMoreThan(5, lastCheckListTime))

@@ -147,7 +147,7 @@ namespace SecCamSystem
 
         #region Snapshots
         private static ImageCodecInfo _encoder;
-        public static EncoderParameters EncoderParams;
+        public static EncoderParameters EncoderParams = CreateEncoderParams();
         #endregion
 
         /// <summary>The camera makers and their stream address patterns (XML\Sources.xml).</summary>

@@ -11,17 +11,14 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.Windows.Forms;
 using System.Web.Services;
-using Google.GData.YouTube;
 using Google.YouTube;
 using AForge.Video.DirectShow;
 using ONVIF;
-using ptz;
 using TALRORO.Common.Util;
 using TALRORO.Common.WebRTC;
 using Video.DirectShow;
 using TALRORO.Common;
 using EventHandlers = TALRORO.Common.EventHandlers;
-using SecCamSystem.Type;
 using SecCamSystem.Controls;
 using SecCamSystem.Forms;
 using TALRORO.Common.Enums;
@@ -29,6 +26,9 @@ using SecCamSystem.Resources;
 using SecCamSystem.ViewModels;
 using System.Globalization;
 using System.Runtime.InteropServices;
+using TALRORO.Common.ServiceFTP;
+using TALRORO.FluentFTPExtended;
+using SecCamSystem.AppCode;
 
 namespace SecCamSystem
 {

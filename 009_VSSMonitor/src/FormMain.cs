@@ -173,8 +173,8 @@ namespace VSSMonitor
                                 LogUtil.LogInfo(String.Format("SendMessageToTargetWindow: can not find {0}!", title));
                                 return;
                             }
-                            // 0x9803 equals 39171, the same quit request used in the XP branch.
-                            IntPtr result = NativeCalls.SendMessage(windowsHandle, 0X9803, IntPtr.Zero, IntPtr.Zero);
+                            // 0x9903 equals 39171, the same quit request used in the XP branch.
+                            IntPtr result = NativeCalls.SendMessage(windowsHandle, 0X9903, IntPtr.Zero, IntPtr.Zero);
 
                             if ((int)result < 0)
                             {

@@ -795,7 +795,7 @@ namespace WebApiServer
             for (int n = 1; File.Exists(file) && !r.Flag("overwrite"); n++)
                 file = Path.Combine(dir, Path.GetFileNameWithoutExtension(name) + " (" + n + ")" + Path.GetExtension(name));
             // The body goes to a part file first: only a whole body becomes the file.
-            string part = file + ".part";
+            string part = file + "." + Guid.NewGuid().ToString("N") + ".part";
             long length = 0;
             try
             {

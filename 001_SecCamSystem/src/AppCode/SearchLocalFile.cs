@@ -411,7 +411,9 @@ namespace SecCamSystem.AppCode
             int height = StringUtil.StrToInt(messageJObject["height"].ToString(), 0);
 
             string returnSets = messageJObject["ReturnSets"].ToString();
-            string thumbpath = path + @"thumbs\";
+            // Spelled as FileInfo.FullName spells it, so that the Replace below finds it (Mono gives '/').
+            path = new DirectoryInfo(path).FullName;
+            string thumbpath = Path.Combine(path, "thumbs") + Path.DirectorySeparatorChar;
             JObject resultJObject = new JObject();
             resultJObject["type"] = "GetCameraThumbnail";
             resultJObject["CameraDate"] = messageJObject["CameraDate"];

@@ -91,7 +91,7 @@ namespace SecCamSystem.AppCode
                 // already live. Otherwise the viewer is told playback ended.
                 if (lstplay.Count == 0)
                 {
-                    if (DriveHQSystem.Instance.EnableLiveViewing
+                    if (WellaNoSystem.Instance.EnableLiveViewing
                          && cw.cameraStatus != CameraStatus.LiveViewing)
                         ChangeToLive(DateTime.MaxValue);
                     else
@@ -195,7 +195,7 @@ namespace SecCamSystem.AppCode
             bool isseek = false;
             try
             {
-                while (!cancellationToken.IsCancellationRequested && !DriveHQSystem.Instance.IsShuttingDown)
+                while (!cancellationToken.IsCancellationRequested && !WellaNoSystem.Instance.IsShuttingDown)
                 {
                     try
                     {
@@ -328,7 +328,7 @@ namespace SecCamSystem.AppCode
 
             int waittime = 1; double totalCount = 1;
 
-            while (!cancellationToken.IsCancellationRequested && !DriveHQSystem.Instance.IsShuttingDown)
+            while (!cancellationToken.IsCancellationRequested && !WellaNoSystem.Instance.IsShuttingDown)
             {
                 if (paused == true)
                 {
@@ -347,7 +347,7 @@ namespace SecCamSystem.AppCode
                         bool isCamconnected = cw.Camobject.detector.isconnected
                                         && !cw.Camobject.settings.IsStopCamera;
 
-                        if (DriveHQSystem.Instance.EnableLiveViewing 
+                        if (WellaNoSystem.Instance.EnableLiveViewing 
                             && isCamconnected)
                             ChangeToLive(DateTime.MaxValue);
                         else
@@ -564,7 +564,7 @@ namespace SecCamSystem.AppCode
 
                 byte[] raw = null;
 
-                while (!cancellationToken.IsCancellationRequested && !DriveHQSystem.Instance.IsShuttingDown)
+                while (!cancellationToken.IsCancellationRequested && !WellaNoSystem.Instance.IsShuttingDown)
                 {
                     try
                     {
@@ -645,7 +645,7 @@ namespace SecCamSystem.AppCode
             int count = 0;
             int waittime = 1;
             double totalCount = 1;
-            while (!cancellationToken.IsCancellationRequested && !DriveHQSystem.Instance.IsShuttingDown)
+            while (!cancellationToken.IsCancellationRequested && !WellaNoSystem.Instance.IsShuttingDown)
             {
                 if (paused == true)
                 {
@@ -759,7 +759,7 @@ namespace SecCamSystem.AppCode
                 DateTime beforeSend = DateTime.MinValue;
                 DateTime speedUpdate = DateTime.MinValue;
 
-                while (!cancellationToken.IsCancellationRequested && !DriveHQSystem.Instance.IsShuttingDown)
+                while (!cancellationToken.IsCancellationRequested && !WellaNoSystem.Instance.IsShuttingDown)
                 {
                     try
                     {
@@ -790,7 +790,7 @@ namespace SecCamSystem.AppCode
                                 bool isCamconnected = cw.Camobject.detector.isconnected
                                                 && !cw.Camobject.settings.IsStopCamera;
 
-                                if (DriveHQSystem.Instance.EnableLiveViewing
+                                if (WellaNoSystem.Instance.EnableLiveViewing
                                 && isCamconnected)
                                     ChangeToLive(DateTime.MaxValue);
                                 else
@@ -1134,7 +1134,7 @@ namespace SecCamSystem.AppCode
                 if (image.Width == 1366)
                 {
                     //1366 resolution, white screen
-                    image = image.ImageResize(1368.StrToInt(), image.Height.StrToInt());
+                    image = (Bitmap)ImageUtil.ImageResize(image, 1368, image.Height);
                 }
 
                 // The 24-bit RGB lock matches the EncodeRGB24to420 input.

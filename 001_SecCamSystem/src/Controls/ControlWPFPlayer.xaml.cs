@@ -410,6 +410,7 @@ namespace SecCamSystem.Controls
             DateTime starttime = file.LastWriteTime.AddSeconds(-videolength);
             // Drops the minutes but keeps the seconds. The labels therefore show hh:mm only.
             DateTime hourtime = starttime.AddMinutes(-starttime.Minute);
+            TimeLineStartTime = starttime.Date.AddHours(starttime.Hour);
 
             this.timeAxis.X2 = this.Width -30;
             float width = (int)this.timeAxis.X2;
@@ -1102,6 +1103,11 @@ namespace SecCamSystem.Controls
             }
         }
         public int ChangeSecond;
+        /// <summary>
+        /// The whole hour the current clip starts in, set by DrawScale: the ruler's step 15, so its
+        /// left edge (where ChangeSecond counts from) is 15 minutes earlier.
+        /// </summary>
+        public DateTime TimeLineStartTime { get; private set; }
         private void PointCanvas_MouseMove(object sender, System.Windows.Input.MouseEventArgs e)
         {
             if (isdown)

@@ -6,7 +6,6 @@ using System.Threading.Tasks;
 using System.Threading;
 using ONVIF;
 using ONVIF.Data;
-using ONVIF.Data.IPCamera;
 using TALRORO.Common.Util;
 using TALRORO.Common.Enums;
 using System.Drawing;

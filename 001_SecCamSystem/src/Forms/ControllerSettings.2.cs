@@ -10,6 +10,7 @@ using System.Linq;
 using System.Management;
 using System.Reflection;
 using System.ServiceModel;
+using System.ServiceProcess;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
@@ -23,10 +24,8 @@ using TALRORO.Common.Util;
 using TALRORO.Common.WebRTC;
 using TALRORO.WindowsPhoneDataEntities.MOD;
 using AForge.Video.FFMPEG;
-using Google.GData.Extensions;
 using Newtonsoft.Json;
 using SecCamSystem.AppCode;
-using SecCamSystem.AppCode.CoTURNServer;
 using SecCamSystem.Controls;
 using SecCamSystem.Resources;
 using SecCamSystem.ViewModels;
@@ -111,191 +110,136 @@ namespace SecCamSystem.Forms
         }
 
         /// <summary>
-        /// Gathers the recording and log files, then either emails at once (when stopped) or
-        /// uploads the files one by one before emailing support.
+        /// Sends the event log to support: the program's settings file and any screen recording are
+        /// uploaded to the support drop box, then support gets an email with the service state.
         /// </summary>
         private void btnSendEmail_Click(object sender, EventArgs e)
         {
-            try
-            {
-                // Reset on each click so an earlier scan does not carry over.
+
+           // This catch covers only the work done before the pool item is queued.
+           try {
                 enablesenddmp = false;
-                // A fresh list each time, because the send callbacks set mFiles to null when they
-                // finish.
                 mFiles = new List<UploadFileInfo>();
-                var dmpFiles = new List<UploadFileInfo>();
-                var ename = Assembly.GetEntryAssembly().GetName().Name;
-                var dir = System.Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + @"\WellaNo\" + ename + @"\";
-                var fdir = new DirectoryInfo(dir);
-                foreach (var fileinfo in fdir.GetFiles())
+                List<UploadFileInfo> dmpFiles = new List<UploadFileInfo>();
+                string selfname = Assembly.GetEntryAssembly().GetName().Name;
+                string dir = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "\\WellaNo\\" + selfname+"\\";
+                DirectoryInfo fdir = new DirectoryInfo(dir);
+                foreach (FileInfo fileinfo in fdir.GetFiles())
                 {
-                    // The extension compare ignores case, so "crash.DMP" counts. The "Sent" check
-                    // is case-sensitive.
-                    if (!fileinfo.Name.Contains("Sent") && (".dmp".Equals(Path.GetExtension(fileinfo.FullName), StringComparison.OrdinalIgnoreCase)))
+                    // Any dump file whose name lacks "Sent" marks this send as carrying an unsent
+                    // crash dump. sendLogEmail then records the send time.
+                    if (!fileinfo.Name.Contains("Sent")&&string.Equals(Path.GetExtension(fileinfo.FullName), ".dmp", StringComparison.OrdinalIgnoreCase))
                     {
                         enablesenddmp = true;
                         break;
                     }
                 }
-                MainForm.CurrentMainForm.FormErrorlog(this);
-                if (enablesend)
+                MainForm.CurrentMainForm.FormErrorlog(this); 
+                // enablesend is read right after FormErrorlog returns. When it is false, the send
+                // is abandoned without a message.
+                if (enablesend == false)
                 {
-                    ShowMessage("Get VSS running state...");
-                    ThreadPool.QueueUserWorkItem(delegate
-                    {
-                        ThreadPool.QueueUserWorkItem(delegate
-                       {
-                           var action = new Action<ProgressInfo>(updateProgressCallback);
-                           uploadfilepath = Program.Conf.UsernameSelneTor;
-                           if (Program.StartRecordvideo)
-                           {
-                               if (cam == null)
-                               {
-                                   CreateCamera();
-                               }
-                               cam.Start();
-                               // dir ends in a backslash, so the clip is written as rec.mp4 in the
-                               // data folder itself, where Screenrecording later looks for .mp4
-                               // files.
-                               var folder = dir + @"rec";
-                               int w = 320;
-                               int h = 240;
-                               int recordWidth = Convert.ToInt32(Program.Conf.ResWidth);
-                               int recordHeight = Convert.ToInt32(Program.Conf.ResHeight);
-
-                               // Float ratio must match 16/9 exactly. 1920x1080 does and records
-                               // at 448x256. 1366x768 gives 1.7786 and falls back to 320x240. A
-                               // height of 0 yields Infinity or NaN, not an exception, and also
-                               // falls back.
-                               if ((recordWidth / (float)recordHeight) == (16 / (float)9))
-                               {
-                                   w = 448;
-                                   h = 256;
-                               }
-                               mUISync.Execute(() =>
-                               {
-                                   var count = MonitorControl.Items.Count;
-                                   for (var i = 0; i < count; i++)
-                                   {
-                                       var item = MonitorControl[i];
-
-                                       if (item is ControlGroup)
-                                       {
-                                           var group = item as ControlGroup;
-                                           var count1 = group.Items.Count;
-                                           for (var i1 = 0; i1 < count1; i1++)
-                                           {
-                                               item = group.Items[i1];
-                                               if (item is CameraWindow)
-                                               {
-                                                   var cameraWindow1 = item as CameraWindow;
-                                                   var camera = cameraWindow1.Camera;
-                                                   if (!camera.Config.ExcludeRecording)
-                                                   {
-                                                       // Queues each recording-enabled camera's last frame
-                                                       // once, so the clip starts with a frame per camera.
-                                                       NewImgFrame(null, new NewSafeFrameEventArgs(camera.Camera.LastFrame));
-                                                   }
-                                               }
-                                           }
-                                       }
-                                   }
-                                   Screenrecording();
-                               });
-                               if (!Writer.IsOpen)
-                               {
-                                   System.Diagnostics.Debug.WriteLine(DateTime.Now + "启动recording");
-                                   openWriter(folder + ".mp4", w, h);
-                               }
-                               // Polls once a second until at least 1024 bytes are gathered or
-                               // stopsendemail is set. Each pass lists the folder afresh and adds
-                               // every matching log file and its length again.
-                               while (totalSize < 1024 && !stopsendemail)
-                               {
-                                   Thread.Sleep(1000);
-                                   getLogFiles();
-                               }
-                           }
-                           tResetWindows(MainForm.CurrentMainForm.preventwindows);
-                           mUISync.Execute(new Action(() =>
-                           {
-                               MainForm.CurrentMainForm.form.Show();
-                               MainForm.CurrentMainForm.Show();
-                           }));
-                           // With nothing gathered, no upload or email happens.
-                           if (mFiles == null || mFiles.Count == 0) return;
-                           // True only when the folder holds a .dmp file whose name lacks "Sent"
-                           // in that exact case.
-                           if (enablesenddmp)
-                           {
-                               var enosvc = new enuSystemServicesResult();
-                               enosvc.bsSuccess = "1";
-                               enosvc.enuTransLatencyStatus = "Get VSS running state...";
-                               enosvc.enuDNSStatus = "Get Memory running state...";
-                               if (stopsendemail)
-                               {
-                                   mUISync.Execute(new Action(() =>
-                                   {
-                                       ShowMessage("Sending email...");
-                                   }));
-                                   var email = string.Empty;
-                                   // If the account cannot be read, the error is shown and the
-                                   // subject carries an empty email.
-                                   try
-                                   {
-                                       email = StaticViewModels.VMCameraAccount.CameraAccount.LoginEmail;
-                                   }
-                                   catch (Exception ex)
-                                   {
-                                       MessageBoxGalriTra.Show(this, ex.Message);
-                                   }
-                                   mUISync.Execute(new Action(() =>
-                                   {
-                                       MainForm.CurrentMainForm.form.Close();
-                                       ShowMessage(AppResource.Progressing);
-                                   }));
-                                   APIUtil.Instance.ThreadAPISendEmail(supportemail, string.Format("Summary of VSS Issues Reported by the customer—{0} ({1})", Program.Conf.UsernameSelneTor, email), body, (r1) =>
-                                   {
-                                       HideMessage();
-                                       mFiles.Clear();
-                                       mFiles = null;
-                                       if (enablesenddmp)
-                                       {
-                                           MainForm.CurrentMainForm.lastsendemail = DateTime.Now;
-                                       }
-                                       MainForm.CurrentMainForm.form.Close();
-                                       Close();
-                                       if (r1.Result && r1.ObjValue)
-                                       {
-                                           MessageBoxGalriTra.Show(MainForm.CurrentMainForm, AppResource.SendEmailSuccessful);
-                                       }
-                                       else
-                                       {
-                                           MessageBoxGalriTra.Show(MainForm.CurrentMainForm, r1.Description);
-                                       }
-                                   });
-                               }
-                               else
-                               {
-                                   mUISync.Execute(new Action(() =>
-                                   {
-                                       ShowMessage("Sending start...");
-                                   }));
-                                   startSendEmail();
-                               }
-                           }
-                           else
-                           {
-                               mUISync.Execute(new Action(() =>
-                               {
-                                   HideMessage();
-                                   MessageBoxGalriTra.Show(this, AppResource.SendEmailSuccessfulRecord);
-                                   Close();
-                               }));
-                           }
-                       });
-                    });
+                    return;
                 }
+                ShowMessage("Get VSS running state...");
+                // All gathering runs on a pool thread because Screenrecording blocks for the
+                // length of the clip. UI work from here on must go through mUISync.
+                ThreadPool.QueueUserWorkItem((object o) => {  
+                    // Recipient and subject as sendemail() sets them.
+                    supportemail = DictUtil.GetValue("supportemail");
+                    if (string.IsNullOrEmpty(supportemail))
+                    {
+                        supportemail = "support@vss-support.example";
+                    }
+                    subject = "Virtual Security System Event Log  --" + WellaNoSystem.Instance.Customer.Username;
+                    ServiceController[] services = ServiceController.GetServices();
+                    var servicecontroller = services.FirstOrDefault(s => s.ServiceName == "LorvoTorSvr");
+                    string server_run_state = "";
+                    // The state stays empty when the service is not installed.
+                    if (servicecontroller != null)
+                    {
+                        server_run_state = servicecontroller.Status.ToString();
+                    }
+
+                    UploadFileInfo fileCamerFTPsetting = new UploadFileInfo();
+                    fileCamerFTPsetting.CreateTime = DateTime.Now;
+                    fileCamerFTPsetting.FileName = "camerFTP.config";
+                    fileCamerFTPsetting.FilePath = Path.GetDirectoryName(Program.GetCameraAccountXMLPath(Program.XML_CONFPATH));
+                    fileCamerFTPsetting.Filesize = 0;
+                    fileCamerFTPsetting.FileContentCompressed = false;
+                    fileCamerFTPsetting.FileStreamReader = null;
+
+                    // The config entry is added even when the file is missing. In that case it has
+                    // size 0 and no stream.
+                    if (File.Exists(Program.GetCameraAccountXMLPath(Program.XML_CONFPATH)))
+                    {
+                        FileInfo f = new FileInfo(Program.GetCameraAccountXMLPath(Program.XML_CONFPATH));
+                        fileCamerFTPsetting.CreateTime = f.CreationTime;
+                        fileCamerFTPsetting.FileName = f.Name;
+                        fileCamerFTPsetting.FilePath = f.DirectoryName;
+                        fileCamerFTPsetting.Filesize = f.Length;
+                        fileCamerFTPsetting.FileContentCompressed = false;
+                        fileCamerFTPsetting.FileStreamReader = new FileStream(f.FullName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
+                        totalSize += f.Length;
+                    }
+                    mFiles.Add(fileCamerFTPsetting);
+
+                    Screenrecording();
+
+                    // Each send starts a fresh body. sendemailprogress appends the logs, and
+                    // sendLogEmail prepends the upload location.
+                    body = "Server error or customer error empty!" + Environment.NewLine;
+
+                    body = body + Environment.NewLine + "Server run state: " + server_run_state;
+
+                    body = body + Environment.NewLine + "Machine name:" + System.Environment.MachineName;
+                    body = body + Environment.NewLine +"all resources:"+ GetNC();
+                    body = body + Environment.NewLine +"usage of resources:"+ GetNCZYL() + "%";
+
+                    if (mFiles.Count == 0)
+                    {
+                        APIUtil.Instance.ThreadAPISendEmail(supportemail, subject, body, (r1) =>
+                        {
+
+                            mUISync.Execute(() => {
+
+                                HideMessage();
+                                this.Close();
+                                Close();
+                                if (r1.Result && r1.ObjValue)
+                                {
+                                    MessageBoxGalriTra.Show(this, AppResource.SendEmailSuccessful);
+                                }
+                                else
+                                {
+                                    MessageBoxGalriTra.Show(this, r1.Description);
+                                }
+                            });
+
+                        });
+                    }
+                    else
+                    {
+                        Action<ProgressInfo> updateProgress = new Action<ProgressInfo>(updateProgressCallback);
+                        // The upload folder is taken from config. sendLogEmail later names this
+                        // same folder in the email body.
+                        uploadfilepath = Program.Conf.UsernameSelneTor;
+                        CancellationTokenSource cts = new CancellationTokenSource();
+
+                        APIUtil.Instance.ThreadAPIUploadDropbox(uploadfilepath, mFiles, updateProgress, true, (r) => {
+                            if (r.Result && !cts.IsCancellationRequested)
+                            {
+                                sendLogEmail();
+                            }
+                            else
+                            {
+                                sendLogEmail();
+                            }
+                        }, cts.Token);
+
+                    }
+                });
+
             }
             catch (Exception ex)
             {

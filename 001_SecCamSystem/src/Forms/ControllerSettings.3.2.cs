@@ -17,9 +17,6 @@ using TALRORO.WindowsPhoneDataEntities.MOD;
 using Microsoft.VisualBasic.Devices;
 using SecCamSystem.AppCode;
 using SecCamSystem.Controls;
-using SecCamSystem.DataLayer;
-using SecCamSystem.Helpers;
-using SecCamSystem.Sound;
 using ComputerInfo = Microsoft.VisualBasic.Devices.ComputerInfo;
 using Timer = System.Windows.Forms.Timer;
 
@@ -53,17 +50,6 @@ namespace SecCamSystem.Forms
             Thread.CurrentThread.Name = "Recording Screen Thread ";
             Screenrecording();
         }
-        private  class ButtonPanelMap
-        {
-            public ControlTabLabel TabButton;
-            public Panel ControlPanel;
-            public Panel ButtonsPanel;
-            public Button DefaultButton;
-            public bool ClickDefaultBtn;
-            public bool Loaded;
-
-        }
-
         private void sendemail()
         {
             // Filled and read on a thread-pool thread; only the newest dump is kept, and the rest
@@ -81,7 +67,7 @@ namespace SecCamSystem.Forms
                     // always has a recipient.
                     supportemail = "support@vss-support.example";
                 }
-                subject = "Virtual Security System Event Log  --" + DriveHQSystem.Instance.Customer.Username;
+                subject = "Virtual Security System Event Log  --" + WellaNoSystem.Instance.Customer.Username;
                 ComputerInfo myComputerInfo = new ComputerInfo();
 
                 Process procgl = Process.GetCurrentProcess();
@@ -121,7 +107,7 @@ namespace SecCamSystem.Forms
                 {
                     camstatus += item.Camobject.name + ". is recording: " + item.IsRecording + ". Last upload time: " + item.lastUploadTime + ". URL: " + item.Camobject.settings.videosourcestring + Environment.NewLine;
                 }
-                body = errormes + Environment.NewLine + info + Environment.NewLine + camstatus + Environment.NewLine + "This is the event log of " + DriveHQSystem.Instance.Customer.Username;
+                body = errormes + Environment.NewLine + info + Environment.NewLine + camstatus + Environment.NewLine + "This is the event log of " + WellaNoSystem.Instance.Customer.Username;
                 if (enablesenddmp == true)
                 {
                     DirectoryInfo fdir = new DirectoryInfo(Program.AppDir);

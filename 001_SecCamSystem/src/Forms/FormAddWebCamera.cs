@@ -31,6 +31,7 @@ namespace SecCamSystem.Forms
         private bool isrefresh;
         private int selectednum;
         private int cbCapabilitiesselect;
+        private bool fillingCapabilities;
         public FormAddWebCamera(objectsCamera oc,
           string camerasourcestring = "")
         {
@@ -501,6 +502,106 @@ namespace SecCamSystem.Forms
             {
                 LogUtil.LogError(ex);
             }
+        }
+
+        /// <summary>
+        /// Opens the webcam chosen in comboVideoDevice for the preview. When the device changed its
+        /// capabilities are listed in cbCapabilities, in the order SetupVideoSource indexes them.
+        /// A webcam that another camera already uses is not opened: the label then says so, which
+        /// btnNext checks.
+        /// </summary>
+        private void changeWebVideoSource()
+        {
+            try
+            {
+                stopVideoSource();
+                picBox.Image = null;
+                int index = comboVideoDevice.SelectedIndex;
+                if (_videoDevices == null || index < 0 || index >= _videoDevices.Count)
+                {
+                    webCameraEnabled = false;
+                    cbCapabilities.Items.Clear();
+                    return;
+                }
+                string moniker = _videoDevices[index].MonikerString;
+                // Editing keeps the camera's own webcam; any other camera's webcam is refused.
+                if (moniker != VideoSourceString && MainForm.CurrentMainForm != null && MainForm.CurrentMainForm.ExistCamera(moniker))
+                {
+                    webCameraEnabled = false;
+                    selectednum = index;
+                    cbCapabilities.Items.Clear();
+                    lblConected.Text = AppResource.CameraAdded;
+                    lblConected.Visible = true;
+                    btnReconnect.Visible = false;
+                    return;
+                }
+                videoSource = new VideoCaptureDevice(moniker);
+                var capabilities = videoSource.VideoCapabilities.OrderBy(x => x.FrameSize.Width).OrderBy(x => x.FrameSize.Height).ToList();
+                if (index != selectednum || cbCapabilities.Items.Count != capabilities.Count)
+                {
+                    selectednum = index;
+                    fillingCapabilities = true;
+                    cbCapabilities.Items.Clear();
+                    foreach (var c in capabilities)
+                    {
+                        cbCapabilities.Items.Add(c.FrameSize.Width + " x " + c.FrameSize.Height + ", " + c.FrameRate + " fps");
+                    }
+                    // The saved choice when editing this webcam, otherwise the first size of at
+                    // least 480 lines (or the largest).
+                    int choice = capabilities.FindIndex(x => x.FrameSize.Height >= 480);
+                    if (choice < 0)
+                    {
+                        choice = capabilities.Count - 1;
+                    }
+                    if (moniker == VideoSourceString && Camobject.settings.webframeratenum >= 0 && Camobject.settings.webframeratenum < capabilities.Count)
+                    {
+                        choice = Camobject.settings.webframeratenum;
+                    }
+                    cbCapabilitiesselect = choice;
+                    cbCapabilities.SelectedIndex = choice;
+                    fillingCapabilities = false;
+                }
+                if (cbCapabilitiesselect >= 0 && cbCapabilitiesselect < capabilities.Count)
+                {
+                    videoSource.VideoResolution = capabilities[cbCapabilitiesselect];
+                }
+                videoSource.NewFrame += NewImgFrame;
+                videoSource.VideoSourceError += SourceVideoSourceError;
+                webCameraEnabled = true;
+                // Shown until the first frame arrives (NewImgFrame hides both).
+                lblConected.Text = AppResource.Connecting;
+                lblConected.Visible = true;
+                btnReconnect.Visible = true;
+                videoSource.Start();
+                reconnect.Start();
+            }
+            catch (Exception ex)
+            {
+                fillingCapabilities = false;
+                LogUtil.LogError(ex);
+            }
+        }
+
+        private void stopVideoSource()
+        {
+            if (videoSource != null)
+            {
+                videoSource.NewFrame -= NewImgFrame;
+                videoSource.VideoSourceError -= SourceVideoSourceError;
+                videoSource.Stop();
+                videoSource = null;
+            }
+        }
+
+        /// <summary>Reopens the webcam at the chosen frame size and rate.</summary>
+        private void cbCapabilities_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            if (fillingCapabilities || cbCapabilities.SelectedIndex < 0 || cbCapabilities.SelectedIndex == cbCapabilitiesselect)
+            {
+                return;
+            }
+            cbCapabilitiesselect = cbCapabilities.SelectedIndex;
+            changeWebVideoSource();
         }
     }
 }

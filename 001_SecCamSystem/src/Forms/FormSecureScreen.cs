@@ -44,6 +44,7 @@ namespace SecCamSystem.Forms
 		System.Drawing.Point normallocation;
 
 		int cbCapabilitiesselect = 0;
+		bool fillingCapabilities = false;
 		/// <summary>
 		/// Each entry pairs with a comcapture item by index and holds minutes between webcam
 		/// recordings: 0 is "Always", -1 is "Do not record". It is saved as seconds (index 3: 10 *
@@ -838,6 +839,113 @@ namespace SecCamSystem.Forms
 			{
 				TALRORO.Common.Util.LogUtil.LogError(ex.Message);
 			}
+		}
+
+		/// <summary>
+		/// Opens the webcam chosen in comwebcam for the picture in picture, through a Camera like
+		/// the screen itself. "No Webcam" (the last item) closes it. When the device changed its
+		/// capabilities are listed in comcapabilities (smallest first, the order webframeratenum
+		/// indexes). A webcam that another camera uses is not opened.
+		/// </summary>
+		private void changeWebVideoSource()
+		{
+			try
+			{
+				stopWebcam();
+				int index = comwebcam.SelectedIndex;
+				if (_videoDevices == null || index < 0 || index >= _videoDevices.Count)
+				{
+					isusewebcam = false;
+					selectednum = index;
+					comcapabilities.Items.Clear();
+					lbwebcam.Visible = false;
+					webcam.Visible = false;
+					return;
+				}
+				string moniker = _videoDevices[index].MonikerString;
+				if (moniker != Camobject.settings.webcamvideosource && MainForm.CurrentMainForm != null && MainForm.CurrentMainForm.ExistCamera(moniker))
+				{
+					isusewebcam = false;
+					selectednum = index;
+					comcapabilities.Items.Clear();
+					webcam.Visible = false;
+					lbwebcam.Text = Resources.AppResource.SelectADifferentCamera;
+					lbwebcam.Visible = true;
+					return;
+				}
+				videoSource = new AForge.Video.DirectShow.VideoCaptureDevice(moniker);
+				var capabilities = videoSource.VideoCapabilities.OrderBy(x => x.FrameSize.Width).OrderBy(x => x.FrameSize.Height).ToList();
+				if (index != selectednum || comcapabilities.Items.Count != capabilities.Count)
+				{
+					selectednum = index;
+					fillingCapabilities = true;
+					comcapabilities.Items.Clear();
+					foreach (var c in capabilities)
+					{
+						comcapabilities.Items.Add(c.FrameSize.Width + " x " + c.FrameSize.Height + ", " + c.FrameRate + " fps");
+					}
+					// The saved choice when editing with this webcam, otherwise the smallest size.
+					int choice = 0;
+					if (moniker == Camobject.settings.webcamvideosource && Camobject.settings.webframeratenum >= 0 && Camobject.settings.webframeratenum < capabilities.Count)
+					{
+						choice = Camobject.settings.webframeratenum;
+					}
+					cbCapabilitiesselect = choice;
+					if (capabilities.Count > 0)
+					{
+						comcapabilities.SelectedIndex = choice;
+					}
+					fillingCapabilities = false;
+				}
+				if (cbCapabilitiesselect >= 0 && cbCapabilitiesselect < capabilities.Count)
+				{
+					videoSource.VideoResolution = capabilities[cbCapabilitiesselect];
+				}
+				videoSource.VideoSourceError += SourceVideoSourceError;
+				cam = new Controls.Camera(videoSource, null);
+				cam.CameraControl = new Controls.CameraWindow(Camobject, false);
+				cam.NewFrame += new Action<SafeBitmap>(NewImgFrameProcessed);
+				lbwebcam.Text = Resources.AppResource.Connecting;
+				lbwebcam.Visible = true;
+				// Runs only while the webcam is enabled; cbremoteview_CheckedChanged starts and
+				// stops it with the check box.
+				if (cbEnablewebcam.Checked)
+				{
+					cam.Start();
+				}
+			}
+			catch (Exception ex)
+			{
+				fillingCapabilities = false;
+				LogUtil.LogError(ex);
+			}
+		}
+
+		private void stopWebcam()
+		{
+			if (cam != null)
+			{
+				cam.NewFrame -= NewImgFrameProcessed;
+				cam.Stop();
+				cam = null;
+			}
+			if (videoSource != null)
+			{
+				videoSource.VideoSourceError -= SourceVideoSourceError;
+				videoSource.Stop();
+				videoSource = null;
+			}
+		}
+
+		/// <summary>Reopens the webcam at the chosen frame size and rate.</summary>
+		private void comcapabilities_SelectedIndexChanged(object sender, EventArgs e)
+		{
+			if (fillingCapabilities || comcapabilities.SelectedIndex < 0 || comcapabilities.SelectedIndex == cbCapabilitiesselect)
+			{
+				return;
+			}
+			cbCapabilitiesselect = comcapabilities.SelectedIndex;
+			changeWebVideoSource();
 		}
 	}
 }

@@ -1,6 +1,5 @@
 using AForge.Video;
 using AForge.Video.DirectShow;
-using SelneTorCore;
 using TALRORO.Common.Enums;
 using TALRORO.Common;
 using TALRORO.Common.Util;
@@ -9,8 +8,6 @@ using TALRORO.WindowsPhoneDataEntities.MOD;
 using Newtonsoft.Json.Linq;
 using SecCamSystem.AppCode;
 using SecCamSystem.Controls;
-using SecCamSystem.Controls.Camera;
-using SecCamSystem.Controls.VideoSourceControl;
 using SecCamSystem.Forms;
 using SecCamSystem.Properties;
 using SecCamSystem.Resources;

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using SecCamSystem.Controls;
-using SecCamSystem.AppCode.Forms;
 using TALRORO.Common;
 using SecCamSystem.AppCode;
 using TALRORO.Common.Util;

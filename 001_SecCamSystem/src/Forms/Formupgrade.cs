@@ -3,8 +3,6 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using SecCamSystem.Controls.VideoSourceControl;
-using SecCamSystem.Controls.LicenseReigster;
 
 namespace SecCamSystem.Forms
 {

@@ -1,0 +1,124 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using Newtonsoft.Json.Linq;
+using SecCamSystem;
+using SecCamSystem.Controls;
+using TALRORO.Common;
+using WebRtc.NET;
+using Xunit;
+
+namespace Tests.WebRTCTests
+{
+    // A remote viewer, through the signalling hub stand-in, asks the program for a camera's timeline,
+    // thumbnails and a session; the replies come from SearchLocalFile over the recordings on disk.
+    public class RemoteViewerTests : IClassFixture<HubStandIn>
+    {
+        static readonly DateTime Day = new DateTime(2021, 3, 4);
+
+        static string Utc(DateTime local)
+        {
+            return local.ToUniversalTime().ToString("MM/dd/yyyy HH:mm:ss", CultureInfo.InvariantCulture);
+        }
+
+        static void Clip(string folder, string name, DateTime written, string thumbs = null)
+        {
+            Directory.CreateDirectory(folder);
+            string path = Path.Combine(folder, name);
+            if (name.EndsWith(".jpg"))
+                using (var bmp = new Bitmap(64, 48))
+                    bmp.Save(path, ImageFormat.Jpeg);
+            else
+                File.WriteAllBytes(path, new byte[] { 1, 2, 3 });
+            File.SetLastWriteTime(path, written);
+            if (thumbs != null)
+            {
+                Directory.CreateDirectory(thumbs);
+                using (var bmp = new Bitmap(64, 48))
+                    bmp.Save(Path.Combine(thumbs, Path.ChangeExtension(name, ".jpg")), ImageFormat.Jpeg);
+            }
+        }
+
+        [Fact]
+        public void ViewerGetsTimelineThumbnailsAndASessionFromTheRecordingsOnDisk()
+        {
+            string media = Path.Combine(Path.GetTempPath(), "rtc_" + Guid.NewGuid().ToString("N"));
+            var form = new MainForm();
+            MainForm.Conf.MediaDirectory = media;
+            var oc = new objectsCamera { id = 51, name = "Porch" };
+            var cw = new CameraWindow(oc, false);
+            form._pnlCameras.Controls.Add(cw);
+            MainForm.Cameras = new List<objectsCamera> { oc };
+
+            // Three clips in hour folder 10 (the first two within a minute of each other) with their
+            // thumbnails mirrored under thumbs\, and one snapshot in grabs\.
+            string video = cw.VideoCacheFolder, dayName = Day.ToString("yyyy-MM-dd");
+            string hour = Path.Combine(video, dayName, "10"), thumbs = Path.Combine(video, "thumbs", dayName, "10");
+            Clip(hour, "Alarm_2021-03-04_10-00-00.mp4", Day.AddHours(10).AddSeconds(30), thumbs);
+            Clip(hour, "Alarm_2021-03-04_10-00-40.mp4", Day.AddHours(10).AddMinutes(1), thumbs);
+            Clip(hour, "Alarm_2021-03-04_10-20-00.mp4", Day.AddHours(10).AddMinutes(20).AddSeconds(30), thumbs);
+            Clip(Path.Combine(cw.ImageCacheFolder, dayName, "10"), "Alarm_2021-03-04_10-05-00.123.jpg", Day.AddHours(10).AddMinutes(5).AddSeconds(1));
+
+            string account = WellaNoSystem.Instance.username ?? "";
+            typeof(MainForm).GetMethod("startWebRTCServer", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, null);
+            try
+            {
+                using (var viewer = new Viewer("pc1", account))
+                {
+                    var ask = new JObject { ["type"] = "GetTimeLine", ["unit"] = "1min", ["startTime"] = Utc(Day.AddHours(9).AddMinutes(50)), ["endTime"] = Utc(Day.AddHours(10).AddMinutes(30)), ["clientToken"] = "t1" };
+                    for (int i = 0; i < 200 && !viewer.TrySend("51", ask); i++)
+                        Thread.Sleep(100);
+                    JObject timeline = viewer.Next("GetTimeLine");
+                    Assert.Equal("t1", (string)timeline["clientToken"]);
+                    var spans = timeline["time"].Select(t => (string)t["startTime"] + "-" + (string)t["endTime"]).ToList();
+                    string F(DateTime local) => local.ToUniversalTime().ToString("MM/dd/yyyy HH:mm:ss.fffffff");
+                    Assert.Equal(new[]
+                    {
+                        F(Day.AddHours(10)) + "-" + F(Day.AddHours(10).AddMinutes(1)),
+                        F(Day.AddHours(10).AddMinutes(5).AddMilliseconds(123)) + "-" + F(Day.AddHours(10).AddMinutes(5).AddSeconds(1)),
+                        F(Day.AddHours(10).AddMinutes(20)) + "-" + F(Day.AddHours(10).AddMinutes(20).AddSeconds(30))
+                    }, spans);
+
+                    // Thumbnails of the hour: each clip's mirrored JPEG and the snapshot, each folder ended by isend.
+                    viewer.Send("51", new JObject { ["type"] = "GetCameraThumbnail", ["CameraDate"] = Utc(Day.AddHours(10)), ["width"] = "32", ["height"] = "24", ["ReturnSets"] = "-1", ["clientToken"] = "t2" });
+                    var thumbsSeen = new List<JObject>();
+                    for (int ends = 0; ends < 2;)
+                    {
+                        JObject m = viewer.Next("GetCameraThumbnail");
+                        Assert.Equal("t2", (string)m["clientToken"]);
+                        if ((string)m["isend"] == "True") ends++;
+                        else thumbsSeen.Add(m);
+                    }
+                    Assert.Equal(4, thumbsSeen.Count);
+                    Assert.All(thumbsSeen, m => Assert.Equal("32", (string)m["width"]));
+                    using (var img = Image.FromStream(new MemoryStream(Convert.FromBase64String((string)thumbsSeen[0]["thumbnailInfo"]["content"]))))
+                        Assert.Equal(24, img.Height);
+
+                    // A session: the viewer's offer is answered by the camera's viewer window.
+                    using (var peer = new PeerConnection("phone", 0, 0, 0, 0))
+                    {
+                        peer.OnSuccessOffer = sdp => viewer.Send("51", new JObject { ["type"] = "offer", ["sdp"] = sdp });
+                        peer.OnIceCandidate = c => viewer.Send("51", new JObject { ["type"] = "candidate", ["candidate"] = c });
+                        var up = new ManualResetEventSlim();
+                        peer.OnConnected = () => up.Set();
+                        peer.CreateOffer();
+                        peer.OnOfferReply("answer", (string)viewer.Next("answer")["sdp"]);
+                        Assert.True(up.Wait(20000));
+                        Assert.True(form.webRTCServer.UserList.ContainsKey("pc151"));
+                    }
+                }
+            }
+            finally
+            {
+                form.webRTCServer.Dispose();
+                Directory.Delete(media, true);
+            }
+        }
+    }
+}
