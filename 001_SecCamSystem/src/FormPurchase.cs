@@ -70,7 +70,7 @@ namespace SecCamSystem
 
             // licensesetting starts with "&", so it continues the query right after the session ID
             // value.
-            string url = $"{DriveHQSystem.Instance.UrlBase}/secure/camera/embed/subscribeforVSS.aspx?sesID={DriveHQSystem.Instance.SessionID}{licensesetting}";
+            string url = $"{WellaNoSystem.Instance.UrlBase}/secure/camera/embed/subscribeforVSS.aspx?sesID={WellaNoSystem.Instance.SessionID}{licensesetting}";
             wbPurchase.Navigate(url);
         }
 

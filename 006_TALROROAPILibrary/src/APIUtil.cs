@@ -198,5 +198,11 @@ namespace TALRORO.APILibrary
         {
             return Wait(new APIRequestWebDevicesId(username, webDeviceId));
         }
+
+        /// <summary>The newest version of this program (Key) and its zip's URL (Value).</summary>
+        public FuncResult<KeyValuePair<string, string>> SyncAPIGetLatestVersion()
+        {
+            return Wait(new APIGetLatestVersion());
+        }
     }
 }

@@ -240,6 +240,9 @@ namespace WebApiServer
                     case "/api/camera/vssgetpreconfigxml.aspx":
                         PreConfig(r);
                         return null;
+                    case "/api/software/getlatestversion.aspx":
+                        // The update offered: LatestVersion and LatestVersionUrl (its zip) in settings.txt; none without them.
+                        return Reply.Ok().Set("VERSION", Setting("LatestVersion")).Set("DOWNLOADURL", Setting("LatestVersionUrl"));
                 }
                 Func<Request, Reply> job;
                 switch (path)

@@ -58,12 +58,12 @@ namespace Tests.WebRTCTests
 
             // Three clips in hour folder 10 (the first two within a minute of each other) with their
             // thumbnails mirrored under thumbs\, and one snapshot in grabs\.
-            string video = cw.VideoCacheFolder, dayName = Day.ToString("yyyy-MM-dd");
+            string video = new DirectoryInfo(cw.VideoCacheFolder).FullName, grabs = new DirectoryInfo(cw.ImageCacheFolder).FullName, dayName = Day.ToString("yyyy-MM-dd");
             string hour = Path.Combine(video, dayName, "10"), thumbs = Path.Combine(video, "thumbs", dayName, "10");
             Clip(hour, "Alarm_2021-03-04_10-00-00.mp4", Day.AddHours(10).AddSeconds(30), thumbs);
             Clip(hour, "Alarm_2021-03-04_10-00-40.mp4", Day.AddHours(10).AddMinutes(1), thumbs);
             Clip(hour, "Alarm_2021-03-04_10-20-00.mp4", Day.AddHours(10).AddMinutes(20).AddSeconds(30), thumbs);
-            Clip(Path.Combine(cw.ImageCacheFolder, dayName, "10"), "Alarm_2021-03-04_10-05-00.123.jpg", Day.AddHours(10).AddMinutes(5).AddSeconds(1));
+            Clip(Path.Combine(grabs, dayName, "10"), "Alarm_2021-03-04_10-05-00.123.jpg", Day.AddHours(10).AddMinutes(5).AddSeconds(1));
 
             string account = WellaNoSystem.Instance.username ?? "";
             typeof(MainForm).GetMethod("startWebRTCServer", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, null);

@@ -72,7 +72,7 @@ new System.Windows.Threading.DispatcherTimer();
                 }
                 else
                 {
-                    _bitmap = new Bitmap(Resources.loadingCircle);
+                    _bitmap = new Bitmap(Properties.Resources.loadingCircle);
                 }
 
                 return _bitmap;

@@ -358,7 +358,7 @@ namespace SecCamSystem.Forms
         private void ShowLicences()
         {
             var account = StaticViewModels.VMCameraAccount.CameraAccount;
-            lblLicenses.Text = account == null ? AppResource.RefreshAccountInfo
+            lblLicenses.Text = account == null ? "The licenses of the account are not known (not signed in)."
                 : AppResource.UsedLincense + ": " + account.LicenceUsed + "   " + AppResource.totalCameraLincense + ": " + account.LicenceSum
                   + (string.IsNullOrEmpty(account.Resolution) ? "" : "   (" + account.Resolution + ")");
         }

@@ -420,6 +420,9 @@ DialogResult.Yes)
         /// </summary>
         private void selectPasswordPanel()
         {
+            // The change fields and their buttons, unless the lock-screen case below covers them.
+            pnlChangePassword.BringToFront();
+            showButtons(pnlChangePassword, new List<Button>() { btnChange, btnRemoveLockPassword });
             if (radEncrypt.Checked)
             {
             }

@@ -75,7 +75,7 @@ namespace SecCamSystem.Forms
                 if (sourceindex == EnumVideoSourceType.ONVIF && !string.IsNullOrEmpty(oc.settings.IP))
                 {
                     tbAddress.Text = oc.settings.IP;
-                    numPort.Value = Math.Min(Math.Max(oc.settings.IPPort, 80), 65535);
+                    numPort.Value = oc.settings.IPPort > 0 && oc.settings.IPPort < 65536 ? oc.settings.IPPort : 80;
                 }
                 else
                 {

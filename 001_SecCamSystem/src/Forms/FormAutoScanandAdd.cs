@@ -583,7 +583,7 @@ namespace SecCamSystem.Forms
 		private void setUnauthorize(DataGridViewRow dgvr)
 		{
 			setUsable(dgvr, "Unauthorized, the camera username or password is incorrect.", usable: false);
-			Bitmap bitmap = new Bitmap(Resources.permission_denied);
+			Bitmap bitmap = new Bitmap(Properties.Resources.permission_denied);
 			dgvr.Cells["Preview"].Value = bitmap;
 			dgvr.Height = 40;
 		}
@@ -591,7 +591,7 @@ namespace SecCamSystem.Forms
 		private void setLoading(DataGridViewRow dgvr)
 		{
 			setUsable(dgvr, "Loading", usable: false);
-			Bitmap bitmap = new Bitmap(Resources.loadingCircle);
+			Bitmap bitmap = new Bitmap(Properties.Resources.loadingCircle);
 			dgvr.Cells["Preview"].Value = bitmap;
 			dgvr.Height = 40;
 		}
@@ -613,7 +613,7 @@ namespace SecCamSystem.Forms
 			}
 			else
 			{
-				Bitmap bitmap = new Bitmap(Resources.Not_available);
+				Bitmap bitmap = new Bitmap(Properties.Resources.Not_available);
 				dgvr.Cells["Preview"].Value = bitmap;
 				dgvr.Height = 40;
 				setUsable(dgvr, "Camera content streaming URL is not available", usable: false);

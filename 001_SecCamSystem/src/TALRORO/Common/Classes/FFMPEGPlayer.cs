@@ -183,6 +183,7 @@ namespace TALRORO.Common.Classes
                             waveOut = null;
                         }
                         sound = null;
+                        volumeProvider = null;
                     }
                 }
                 int bytesPerSecond = reader.SampleRate * reader.Channels * reader.BitsPerSample / 8;
@@ -205,7 +206,7 @@ namespace TALRORO.Common.Classes
                     long seek = Interlocked.Exchange(ref seekTo, -1);
                     if (seek >= 0)
                     {
-                        frameIndex = Math.Min((long)(TimeSpan.FromTicks(seek).TotalSeconds * frameRate), reader.FrameCount);
+                        frameIndex = Math.Min((long)(TimeSpan.FromTicks(seek).TotalSeconds * frameRate + 1e-6), reader.FrameCount);
                         reader.Play((int)frameIndex);
                         clock = audioTime = frameIndex / frameRate;
                         if (sound != null)
