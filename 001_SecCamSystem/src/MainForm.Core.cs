@@ -463,7 +463,7 @@ namespace SecCamSystem
             string path = Program.AppDataPath + Program.XML_SOURCES;
             if (!File.Exists(path))
             {
-                path = Program.AppPath + Program.XML_SOURCES;
+                path = Path.Combine(Application.StartupPath, Program.XML_SOURCES);
             }
             var m = (Manufacturers)XMLUtil.ReadXml(typeof(Manufacturers), path, FileMode.Open);
             Sources = m != null && m.Manufacturer != null ? m.Manufacturer.ToList() : new List<ManufacturersManufacturer>();

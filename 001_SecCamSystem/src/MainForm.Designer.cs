@@ -37,6 +37,8 @@ namespace SecCamSystem
             this.pnlHeader = new System.Windows.Forms.Panel();
             this.header1 = new SecCamSystem.Controls.Header();
             this.pnlInfo = new System.Windows.Forms.Panel();
+            this.flowInfoLeft = new System.Windows.Forms.FlowLayoutPanel();
+            this.flowInfoRight = new System.Windows.Forms.FlowLayoutPanel();
             this.headerInfo1 = new SecCamSystem.Controls.HeaderInfo();
             this.freetryInfo = new System.Windows.Forms.LinkLabel();
             this.linkOrder = new System.Windows.Forms.LinkLabel();
@@ -86,6 +88,8 @@ namespace SecCamSystem
             this.tableLayoutPanel1.SuspendLayout();
             this.pnlHeader.SuspendLayout();
             this.pnlInfo.SuspendLayout();
+            this.flowInfoLeft.SuspendLayout();
+            this.flowInfoRight.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.Precamera)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.Nextcamera)).BeginInit();
             this.borderPanel1.SuspendLayout();
@@ -136,27 +140,42 @@ namespace SecCamSystem
             // 
             // pnlInfo
             // 
-            this.pnlInfo.Controls.Add(this.label3);
-            this.pnlInfo.Controls.Add(this.Nextcamera);
-            this.pnlInfo.Controls.Add(this.Pagebox);
-            this.pnlInfo.Controls.Add(this.Precamera);
-            this.pnlInfo.Controls.Add(this.label2);
-            this.pnlInfo.Controls.Add(this.linkLabel2);
-            this.pnlInfo.Controls.Add(this.linkAboutus);
-            this.pnlInfo.Controls.Add(this.linkLabel1);
-            this.pnlInfo.Controls.Add(this.lkvideo);
-            this.pnlInfo.Controls.Add(this.linkOrder);
-            this.pnlInfo.Controls.Add(this.freetryInfo);
-            this.pnlInfo.Controls.Add(this.headerInfo1);
+            this.pnlInfo.Controls.Add(this.flowInfoLeft);
+            this.pnlInfo.Controls.Add(this.flowInfoRight);
             this.pnlInfo.Dock = System.Windows.Forms.DockStyle.Fill;
             this.pnlInfo.Margin = new System.Windows.Forms.Padding(0);
             this.pnlInfo.Name = "pnlInfo";
             this.pnlInfo.Size = new System.Drawing.Size(1020, 30);
             this.pnlInfo.TabIndex = 1;
             // 
+            // flowInfoLeft: the account and the account's state
+            // 
+            this.flowInfoLeft.Controls.Add(this.headerInfo1);
+            this.flowInfoLeft.Controls.Add(this.freetryInfo);
+            this.flowInfoLeft.Controls.Add(this.linkOrder);
+            this.flowInfoLeft.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.flowInfoLeft.Name = "flowInfoLeft";
+            this.flowInfoLeft.WrapContents = false;
+            // 
+            // flowInfoRight: help links and the page of cameras shown
+            // 
+            this.flowInfoRight.AutoSize = true;
+            this.flowInfoRight.Controls.Add(this.lkvideo);
+            this.flowInfoRight.Controls.Add(this.linkLabel1);
+            this.flowInfoRight.Controls.Add(this.linkAboutus);
+            this.flowInfoRight.Controls.Add(this.linkLabel2);
+            this.flowInfoRight.Controls.Add(this.label2);
+            this.flowInfoRight.Controls.Add(this.Precamera);
+            this.flowInfoRight.Controls.Add(this.Pagebox);
+            this.flowInfoRight.Controls.Add(this.Nextcamera);
+            this.flowInfoRight.Controls.Add(this.label3);
+            this.flowInfoRight.Dock = System.Windows.Forms.DockStyle.Right;
+            this.flowInfoRight.Name = "flowInfoRight";
+            this.flowInfoRight.WrapContents = false;
+            // 
             // headerInfo1
             // 
-            this.headerInfo1.Location = new System.Drawing.Point(6, 3);
+            this.headerInfo1.Margin = new System.Windows.Forms.Padding(3, 3, 3, 0);
             this.headerInfo1.Name = "headerInfo1";
             this.headerInfo1.Size = new System.Drawing.Size(200, 24);
             this.headerInfo1.TabIndex = 0;
@@ -165,7 +184,7 @@ namespace SecCamSystem
             // freetryInfo
             // 
             this.freetryInfo.AutoSize = true;
-            this.freetryInfo.Location = new System.Drawing.Point(210, 8);
+            this.freetryInfo.Margin = new System.Windows.Forms.Padding(3, 8, 3, 0);
             this.freetryInfo.Name = "freetryInfo";
             this.freetryInfo.TabIndex = 1;
             this.freetryInfo.Visible = false;
@@ -174,7 +193,7 @@ namespace SecCamSystem
             // linkOrder
             // 
             this.linkOrder.AutoSize = true;
-            this.linkOrder.Location = new System.Drawing.Point(420, 8);
+            this.linkOrder.Margin = new System.Windows.Forms.Padding(3, 8, 3, 0);
             this.linkOrder.Name = "linkOrder";
             this.linkOrder.TabIndex = 2;
             this.linkOrder.Visible = false;
@@ -182,9 +201,8 @@ namespace SecCamSystem
             // 
             // lkvideo
             // 
-            this.lkvideo.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
             this.lkvideo.AutoSize = true;
-            this.lkvideo.Location = new System.Drawing.Point(560, 8);
+            this.lkvideo.Margin = new System.Windows.Forms.Padding(3, 8, 3, 0);
             this.lkvideo.Name = "lkvideo";
             this.lkvideo.TabIndex = 3;
             this.lkvideo.TabStop = true;
@@ -193,9 +211,8 @@ namespace SecCamSystem
             // 
             // linkLabel1
             // 
-            this.linkLabel1.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
             this.linkLabel1.AutoSize = true;
-            this.linkLabel1.Location = new System.Drawing.Point(640, 8);
+            this.linkLabel1.Margin = new System.Windows.Forms.Padding(3, 8, 3, 0);
             this.linkLabel1.Name = "linkLabel1";
             this.linkLabel1.TabIndex = 4;
             this.linkLabel1.TabStop = true;
@@ -208,9 +225,8 @@ namespace SecCamSystem
             // 
             // linkAboutus
             // 
-            this.linkAboutus.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
             this.linkAboutus.AutoSize = true;
-            this.linkAboutus.Location = new System.Drawing.Point(720, 8);
+            this.linkAboutus.Margin = new System.Windows.Forms.Padding(3, 8, 3, 0);
             this.linkAboutus.Name = "linkAboutus";
             this.linkAboutus.TabIndex = 5;
             this.linkAboutus.TabStop = true;
@@ -219,19 +235,17 @@ namespace SecCamSystem
             // 
             // linkLabel2
             // 
-            this.linkLabel2.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
             this.linkLabel2.AutoSize = true;
             this.linkLabel2.LinkBehavior = System.Windows.Forms.LinkBehavior.NeverUnderline;
-            this.linkLabel2.Location = new System.Drawing.Point(790, 8);
+            this.linkLabel2.Margin = new System.Windows.Forms.Padding(3, 8, 3, 0);
             this.linkLabel2.Name = "linkLabel2";
             this.linkLabel2.TabIndex = 6;
             this.linkLabel2.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.linkLabel2_LinkClicked);
             // 
             // label2
             // 
-            this.label2.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
             this.label2.AutoSize = true;
-            this.label2.Location = new System.Drawing.Point(850, 8);
+            this.label2.Margin = new System.Windows.Forms.Padding(3, 8, 3, 0);
             this.label2.Name = "label2";
             this.label2.TabIndex = 7;
             this.label2.Text = "Page";
@@ -239,9 +253,8 @@ namespace SecCamSystem
             // 
             // Precamera
             // 
-            this.Precamera.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
             this.Precamera.Enabled = false;
-            this.Precamera.Location = new System.Drawing.Point(884, 5);
+            this.Precamera.Margin = new System.Windows.Forms.Padding(3, 5, 3, 0);
             this.Precamera.Name = "Precamera";
             this.Precamera.Size = new System.Drawing.Size(20, 20);
             this.Precamera.SizeMode = System.Windows.Forms.PictureBoxSizeMode.Zoom;
@@ -254,9 +267,8 @@ namespace SecCamSystem
             // 
             // Pagebox
             // 
-            this.Pagebox.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
             this.Pagebox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
-            this.Pagebox.Location = new System.Drawing.Point(908, 4);
+            this.Pagebox.Margin = new System.Windows.Forms.Padding(3, 4, 3, 0);
             this.Pagebox.Name = "Pagebox";
             this.Pagebox.Size = new System.Drawing.Size(60, 21);
             this.Pagebox.TabIndex = 9;
@@ -265,9 +277,8 @@ namespace SecCamSystem
             // 
             // Nextcamera
             // 
-            this.Nextcamera.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
             this.Nextcamera.Enabled = false;
-            this.Nextcamera.Location = new System.Drawing.Point(972, 5);
+            this.Nextcamera.Margin = new System.Windows.Forms.Padding(3, 5, 3, 0);
             this.Nextcamera.Name = "Nextcamera";
             this.Nextcamera.Size = new System.Drawing.Size(20, 20);
             this.Nextcamera.SizeMode = System.Windows.Forms.PictureBoxSizeMode.Zoom;
@@ -280,10 +291,9 @@ namespace SecCamSystem
             // 
             // label3
             // 
-            this.label3.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
             this.label3.AutoSize = true;
             this.label3.ForeColor = System.Drawing.Color.Gray;
-            this.label3.Location = new System.Drawing.Point(996, 8);
+            this.label3.Margin = new System.Windows.Forms.Padding(3, 8, 3, 0);
             this.label3.Name = "label3";
             this.label3.TabIndex = 11;
             this.label3.Text = "(PgUp/PgDn)";
@@ -490,8 +500,11 @@ namespace SecCamSystem
             this.MouseUp += new System.Windows.Forms.MouseEventHandler(this.MainformMouseUp);
             this.tableLayoutPanel1.ResumeLayout(false);
             this.pnlHeader.ResumeLayout(false);
+            this.flowInfoLeft.ResumeLayout(false);
+            this.flowInfoLeft.PerformLayout();
+            this.flowInfoRight.ResumeLayout(false);
+            this.flowInfoRight.PerformLayout();
             this.pnlInfo.ResumeLayout(false);
-            this.pnlInfo.PerformLayout();
             ((System.ComponentModel.ISupportInitialize)(this.Precamera)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.Nextcamera)).EndInit();
             this.borderPanel1.ResumeLayout(false);
@@ -509,6 +522,8 @@ namespace SecCamSystem
         private System.Windows.Forms.Panel pnlHeader;
         private SecCamSystem.Controls.Header header1;
         private System.Windows.Forms.Panel pnlInfo;
+        private System.Windows.Forms.FlowLayoutPanel flowInfoLeft;
+        private System.Windows.Forms.FlowLayoutPanel flowInfoRight;
         private SecCamSystem.Controls.HeaderInfo headerInfo1;
         private System.Windows.Forms.LinkLabel freetryInfo;
         private System.Windows.Forms.LinkLabel linkOrder;

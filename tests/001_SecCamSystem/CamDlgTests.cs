@@ -110,10 +110,12 @@ namespace Tests.CamDlgTests
         [Fact]
         public void NetworkScanFindsTheOnvifCameraOnThisMachine()
         {
-            // Dict.xml limits the scan to 127.0.0.1.
             using (var camera = StartCamera())
             using (var form = new ScanProbe())
             {
+                // Dict.xml limits the scan to 127.0.0.1 too.
+                Assert.Equal("127.0.0.1/32", form.ScanSubnet);
+                form.ScanSubnet = "127.0.0.1/32";
                 form.ScanPorts = new List<int> { camera.Port, FreePort() };
                 form.ScanNetwork();
                 Assert.True(form.Reported.WaitOne(20000));
@@ -126,8 +128,7 @@ namespace Tests.CamDlgTests
         public void SettingsLoadedAndFinishedKeepTheCamera()
         {
             // The path MainForm.InitialNewCamera takes without showing the dialog.
-            var oc = MainForm.NewCameraObject();
-            oc.name = "Gate";
+            var oc = new objectsCamera { name = "Gate" };
             oc.dateformatindex = 3;
             oc.detector.motionzones = new[] { new objectsCameraDetectorZone { left = 10, top = 20, width = 30, height = 40 } };
             oc.schedule.active = true;

@@ -96,7 +96,8 @@ namespace Tests.SettingsTests
             Assert.True(MainForm.Conf.EnableAutoTurnOffMonitor);
             Assert.True(Program.Conf.Enablemin);
             Assert.False(Program.Conf.AutoUpdate);
-            Assert.Contains("<DeleteFilesOlderThanDays>30<", File.ReadAllText(Program.GetCameraAccountXMLPath("config.xml")));
+            // The main window saves the rest of its settings when the window closes (showControllerSettings).
+            Assert.Contains("<MonitorTurnedOffInMins>12<", File.ReadAllText(Program.GetCameraAccountXMLPath("config.xml")));
             Assert.Contains("<Enablemin>true<", File.ReadAllText(Program.GetUserFilePath("", "config.xml")));
             using (var again = new ControllerSettings(main, 0))
             {

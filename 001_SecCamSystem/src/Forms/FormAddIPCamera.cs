@@ -37,6 +37,9 @@ namespace SecCamSystem.Forms
         /// <summary>Ports asked on each address by the scan: Dict.xml "ScanPorts" (comma list) or the usual camera ports.</summary>
         public List<int> ScanPorts;
 
+        /// <summary>The subnets the scan covers (Dict.xml "ScanSubnet"); empty: those of this computer's adapters.</summary>
+        public string ScanSubnet;
+
         private readonly EnumVideoSourceType sourceType;
         private readonly string cameraSourceString;
         private CancellationTokenSource scanCancellation;
@@ -66,6 +69,7 @@ namespace SecCamSystem.Forms
             sourceType = sourceindex;
             cameraSourceString = camerasourcestring ?? "";
             ScanPorts = ReadPorts(DictUtil.GetValue("ScanPorts")) ?? new List<int> { 80, 8080, 8000, 8899, 554 };
+            ScanSubnet = DictUtil.GetValue("ScanSubnet");
             cbType.SelectedIndex = TypeOnvif;
             tbUsername.Text = "admin";
             if (!string.IsNullOrEmpty(cameraSourceString))
@@ -319,8 +323,8 @@ namespace SecCamSystem.Forms
         #region Network scan
 
         /// <summary>
-        /// Starts looking for cameras on the local network (Dict.xml "ScanSubnet", e.g.
-        /// "192.168.1.0/24", or else the IPv4 subnets of this computer's network adapters, at most
+        /// Starts looking for cameras on the local network (ScanSubnet, e.g. "192.168.1.0/24",
+        /// or else the IPv4 subnets of this computer's network adapters, at most
         /// 254 addresses each): every address is asked on ScanPorts; an ONVIF device service, an
         /// HTTP server or an RTSP server found there is reported through addDevice, with progress
         /// through ScanningProcess and, when all addresses are done, ScanFinsied on the UI thread.
@@ -334,7 +338,7 @@ namespace SecCamSystem.Forms
             }
             CancellationTokenSource cancellation = new CancellationTokenSource();
             scanCancellation = cancellation;
-            List<IPAddress> targets = ScanTargets(DictUtil.GetValue("ScanSubnet"));
+            List<IPAddress> targets = ScanTargets(ScanSubnet);
             int[] ports = ScanPorts.ToArray();
             Task.Factory.StartNew(() =>
             {

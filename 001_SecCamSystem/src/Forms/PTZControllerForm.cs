@@ -87,7 +87,7 @@ namespace SecCamSystem.Forms
             string path = Program.AppDataPath + Program.XML_PTZ2;
             if (!File.Exists(path))
             {
-                path = Program.AppPath + Program.XML_PTZ2;
+                path = Path.Combine(Application.StartupPath, Program.XML_PTZ2);
             }
             var settings = (PTZSettings2)XMLUtil.ReadXml(typeof(PTZSettings2), path, FileMode.Open);
             return settings != null && settings.Camera != null ? settings.Camera.FirstOrDefault(c => c.id == id) : null;

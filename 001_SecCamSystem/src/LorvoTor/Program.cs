@@ -63,6 +63,15 @@ namespace SecCamSystem
         public static Mutex WriterMutex;
         public static LoginForm LogForm;
         public static SecCamSystem.Forms.FormLocalPlayer LocalPlayer;
+        // Kept out of Main so that starting the program does not load the WPF player's types
+        // (Mono has no WindowsFormsIntegration; only the local player needs it).
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        static void RunLocalPlayer(string file)
+        {
+            SecCamSystem.Forms.FormLocalPlayer form = new SecCamSystem.Forms.FormLocalPlayer(file);
+            form.Show();
+            Application.Run();
+        }
         static void SS_NewFrame(object sender, AForge.Video.NewFrameEventArgs eventArgs)
         {
 
@@ -188,9 +197,7 @@ namespace SecCamSystem
                             }
                             else
                             {
-                                SecCamSystem.Forms.FormLocalPlayer form = new SecCamSystem.Forms.FormLocalPlayer(args[0]);
-                                form.Show();
-                                Application.Run();
+                                RunLocalPlayer(args[0]);
                             }
                         }
 
