@@ -1059,19 +1059,32 @@ namespace SecCamSystem
         }
 
         /// <summary>
-        /// Prepares sending the event log: the progress window (shown when the upload starts) and
-        /// the windows open now, which the settings bring back (tResetWindows) after the screen
-        /// recording.
+        /// Asks what went wrong before the event log goes to support: OK keeps the description
+        /// (errormes, first in the report) and lets the send go on (enablesend); Cancel stops it.
         /// </summary>
         public void FormErrorlog(ControllerSettings settings)
         {
-            if (form != null && !form.IsDisposed)
+            using (var dlg = new FormBase())
             {
-                form.Close();
+                dlg.Text = "Send the event log to support";
+                dlg.AllowResize = false;
+                dlg.MaximizeBox = false;
+                dlg.MinimizeBox = false;
+                dlg.ShowInTaskbar = false;
+                dlg.StartPosition = FormStartPosition.CenterParent;
+                dlg.ClientSize = new Size(420, 230);
+                var label = new Label { Text = "Please describe the problem:", Location = new Point(12, 40), Size = new Size(396, 18) };
+                var text = new TextBox { Multiline = true, ScrollBars = ScrollBars.Vertical, Location = new Point(12, 62), Size = new Size(396, 120), Text = settings.errormes };
+                var ok = new Button { Text = "Send", Location = new Point(252, 192), DialogResult = DialogResult.OK };
+                var cancel = new Button { Text = "Cancel", Location = new Point(333, 192), DialogResult = DialogResult.Cancel };
+                dlg.Controls.AddRange(new Control[] { label, text, ok, cancel });
+                dlg.CancelButton = cancel;
+                settings.enablesend = dlg.ShowDialog(settings) == DialogResult.OK;
+                if (settings.enablesend)
+                {
+                    settings.errormes = text.Text.Trim();
+                }
             }
-            form = new Progressbar(null);
-            form.Owner = this;
-            preventwindows = Application.OpenForms.Cast<Form>().Where(f => f.Visible && f != form).ToList();
         }
 
         /// <summary>The tray's Unlock item.</summary>

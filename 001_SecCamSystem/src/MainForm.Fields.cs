@@ -141,8 +141,6 @@ namespace SecCamSystem
         #region Support e-mail
         /// <summary>When crash dumps were last sent with a support e-mail.</summary>
         public DateTime lastsendemail = DateTime.MinValue;
-        /// <summary>Windows hidden while the screen is recorded for a support e-mail.</summary>
-        public List<Form> preventwindows = new List<Form>();
         #endregion
 
         #region Snapshots

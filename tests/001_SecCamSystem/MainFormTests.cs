@@ -15,7 +15,12 @@ using Xunit;
 namespace Tests.MainFormTests
 {
     // The main window keeps its cameras and settings in statics (MainForm.Cameras, MainForm.Conf),
-    // so its tests run one after another.
+    // so its tests run alone.
+    [CollectionDefinition("MainForm", DisableParallelization = true)]
+    public class MainFormCollection
+    {
+    }
+
     [Collection("MainForm")]
     public class MainFormTests : IDisposable
     {

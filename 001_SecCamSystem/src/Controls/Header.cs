@@ -63,12 +63,18 @@ namespace SecCamSystem.Controls
             return b;
         }
 
-        /// <summary>Enables or disables every button of the bar.</summary>
+        /// <summary>
+        /// Enables or disables the buttons of the bar. The add button keeps its state: the main
+        /// window disables it while an add waits for the account (FreshBeforeAddCamera).
+        /// </summary>
         public void SetButtonEnables(bool enable)
         {
             foreach (Control c in this.Controls)
             {
-                c.Enabled = enable;
+                if (c != ibAdd)
+                {
+                    c.Enabled = enable;
+                }
             }
         }
     }

@@ -35,8 +35,10 @@ namespace SecCamSystem.Forms
             BrowserUtil.Navigate(url);
         }
 
+        /// <summary>Puts the live page's address on the clipboard and shows all three to copy.</summary>
         private void btnCopy_Click(object sender, EventArgs e)
         {
+            Clipboard.SetDataObject(url ?? "");
             MainForm.CurrentMainForm.Formcopyurl(this);
         }
 

@@ -492,19 +492,28 @@ namespace SecCamSystem.Forms
             return kind == "onvif" ? 0 : kind == "http" ? 1 : 2;
         }
 
+        /// <summary>
+        /// Whether a TCP connection to the port succeeds within 700 ms. The socket is polled on
+        /// this thread, so a busy thread pool cannot delay the answer.
+        /// </summary>
         private static bool PortOpen(IPAddress ip, int port)
         {
             try
             {
-                using (TcpClient client = new TcpClient())
+                using (Socket socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp))
                 {
-                    IAsyncResult connecting = client.BeginConnect(ip, port, null, null);
-                    if (!connecting.AsyncWaitHandle.WaitOne(700))
+                    socket.Blocking = false;
+                    try
                     {
-                        return false;
+                        socket.Connect(ip, port);
+                        return true;
                     }
-                    client.EndConnect(connecting);
-                    return true;
+                    catch (SocketException ex) when (ex.SocketErrorCode == SocketError.WouldBlock || ex.SocketErrorCode == SocketError.InProgress)
+                    {
+                        // Connecting: wait below.
+                    }
+                    return socket.Poll(700 * 1000, SelectMode.SelectWrite)
+                        && (int)socket.GetSocketOption(SocketOptionLevel.Socket, SocketOptionName.Error) == 0;
                 }
             }
             catch (Exception)
