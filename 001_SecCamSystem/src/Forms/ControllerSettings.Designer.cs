@@ -1281,8 +1281,6 @@ namespace SecCamSystem.Forms
             //
             // ControllerSettings
             //
-            this.AutoScaleDimensions = new System.Drawing.SizeF(7F, 14F);
-            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(760, 540);
             this.Controls.Add(this.pnlPages);
             this.Controls.Add(this.pnlButtons);

@@ -364,7 +364,15 @@ namespace SecCamSystem.Forms
                 }
                 if (!cancellation.IsCancellationRequested)
                 {
-                    mUISync.Execute(ScanFinsied);
+                    mUISync.Execute(() =>
+                    {
+                        // The scan is over: the next ScanNetwork or Scan click starts a new one.
+                        if (scanCancellation == cancellation)
+                        {
+                            scanCancellation = null;
+                        }
+                        ScanFinsied();
+                    });
                 }
             }, TaskCreationOptions.LongRunning);
         }

@@ -79,7 +79,8 @@ namespace TALRORO.Common.WebRTC
         {
             stop.Cancel();
             IsConnected = false;
-            connection.DisposeAsync().Wait(5000);
+            // Off the caller's thread: a UI thread waiting here must not be the one the disposal resumes on.
+            Task.Run(() => connection.DisposeAsync()).Wait(5000);
         }
 
         private async Task ConnectLoop()
