@@ -153,14 +153,14 @@ namespace Tests.SettingsTests
                 using (var server = new ApiServer(data, port))
                 {
                     server.Start();
-                    AutoUpdate.VersionInfo offer = AutoUpdate.GetServerVersion();
+                    SecCamSystem.AutoUpdate.VersionInfo offer = SecCamSystem.AutoUpdate.GetServerVersion();
                     Assert.Equal("99.1.0.0", offer.SerVerNumber);
                     Assert.Equal(zip, offer.SerVerDFUrl);
                     Assert.Equal(FileVersionInfo.GetVersionInfo(typeof(MainForm).Assembly.Location).FileVersion, offer.CurrVerNumber);
                     Assert.True(string.Compare(offer.SerVerNumber, offer.CurrVerNumber, true) > 0);
                 }
                 // The service does not answer: nothing is offered.
-                AutoUpdate.VersionInfo none = AutoUpdate.GetServerVersion();
+                SecCamSystem.AutoUpdate.VersionInfo none = SecCamSystem.AutoUpdate.GetServerVersion();
                 Assert.Null(none.SerVerNumber);
                 Assert.False(string.Compare(none.SerVerNumber, none.CurrVerNumber, true) > 0);
             }
