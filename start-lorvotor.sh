@@ -1,24 +1,35 @@
 #!/usr/bin/env bash
-# Starts LorvoTor.exe here under Xvfb (it prints the display it took): first the cloud web API stand-in on 127.0.0.1:8088 (the
-# `host` of Dict.xml), with a user it knows (demo / Demo1234, signed up and activated through the stand-in),
+# Starts LorvoTor.exe here under Xvfb (it prints the display it took): first the cloud stand-ins of Dict.xml, the web
+# API on 127.0.0.1:8088 (`host`) with a user it knows (demo / Demo1234, signed up and activated through it), the FTP
+# host on 127.0.0.1:2121 (`FtpServer`, same login) and the signalling hub on 127.0.0.1:8089 (`signalrhost`),
 # then the program from a copy of its build in a lower-case folder (Program.AppPath lower-cases its path).
-# Data: $LORVOTOR_DATA (default /tmp/lorvotor): api/ (the stand-in's), app/ (the program), evlog/.
+# Data: $LORVOTOR_DATA (default /tmp/lorvotor): api/, ftp/ (the stand-ins'), app/ (the program), evlog/.
 # Screenshots: DISPLAY=<that display> import -window root shot.png. Stop with Ctrl+C.
 set -euo pipefail
 cd "$(dirname "$0")"
 DATA=${LORVOTOR_DATA:-/tmp/lorvotor}
-mkdir -p "$DATA/api" "$DATA/evlog"
+mkdir -p "$DATA/api" "$DATA/ftp" "$DATA/evlog"
 dotnet build LorvoTor.sln -nologo -v q >/dev/null
 
 mono stubs/WebApiServer/bin/Debug/WebApiServer.exe 8088 "$DATA/api" &
 API=$!
-trap 'kill $API 2>/dev/null' EXIT
+echo "demo:Demo1234" > "$DATA/ftpusers"
+mono stubs/FtpServer/bin/Debug/FtpServer.exe 2121 "$DATA/ftp" "$DATA/ftpusers" &
+FTP=$!
+dotnet stubs/SignalRHub/bin/Debug/SignalRHub.dll 8089 >/dev/null &
+HUB=$!
+trap 'kill $API $FTP $HUB 2>/dev/null' EXIT
 for i in $(seq 150); do curl -s -o /dev/null http://127.0.0.1:8088/ && break; sleep 0.2; done
 if ! grep -q 'name="demo"' "$DATA/api/users.xml" 2>/dev/null; then
   curl -s -d "username=demo&password=Demo1234&email=demo@example.com&firstname=Demo&lastname=User" \
     http://127.0.0.1:8088/API/Account/SignUp.aspx >/dev/null
   curl -s "$(grep -rhoa 'http://[^ ]*Activate.aspx[^ [:cntrl:]]*' "$DATA/api/outbox" | tail -1)" >/dev/null
 fi
+
+# The FTP stand-in speaks plain FTP: the program's EnableSSL setting (its config.xml, under Mono in /usr/share) is off.
+CONF=/usr/share/WellaNo/LorvoTor/XML/config.xml
+if [ -f "$CONF" ]; then sed -i 's|<EnableSSL>true</EnableSSL>|<EnableSSL>false</EnableSSL>|' "$CONF"
+else mkdir -p "$(dirname "$CONF")" && printf '<?xml version="1.0"?>\n<ProgramConfig><UsernameSelneTor /><PasswordSelneTor /><IsSavePasswordSelneTor>true</IsSavePasswordSelneTor><AutoAddStatus>0</AutoAddStatus><EnableSSL>false</EnableSSL></ProgramConfig>\n' > "$CONF"; fi
 
 rm -rf "$DATA/app" && cp -r 001_SecCamSystem/bin/Debug "$DATA/app"
 cd "$DATA/app"

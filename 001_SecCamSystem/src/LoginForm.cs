@@ -299,7 +299,7 @@ namespace SecCamSystem {
         private void Register() {
             // The weak check shows its own message. The && skips it when the fields already
             // failed, so only one message appears.
-            if (this.CheckRegInfo() && !this.IsPasswordAbsolutelyWeak(tbRegName.Text.Trim(), tbRegPassword.Text.Trim())) {
+            if (this.CheckRegInfo() && !this.IsPasswordAbsolutelyWeak(tbRegName.Text.Trim(), tbRegPassword.Text.Trim()) && this.AgreeToSignup()) {
                 btnSignUp.Enabled = false;
                 lblLoading.Text = "Loading ...";
                 pnlLoading.Show();
@@ -309,6 +309,15 @@ namespace SecCamSystem {
                 controlLoadingCircle1.Start();
                 APIUtil.Instance.ThreadAPISignUpNewUser(tbRegName.Text.Trim(), tbRegPassword.Text.Trim(), tbRegEmail.Text.Trim(), "", "", CreatComplete);
             }
+        }
+        /// <summary>The account is made only once the user agrees to the membership agreement and privacy policy.</summary>
+        private bool AgreeToSignup() {
+            bool agreed = false;
+            using (FormAgreeSignup agree = new FormAgreeSignup(tbRegName.Text.Trim(), tbRegEmail.Text.Trim())) {
+                agree.Agreetosignup = s => agreed = true;
+                agree.ShowDialog(this);
+            }
+            return agreed;
         }
         private bool CheckRegInfo() {
             if (String.IsNullOrEmpty(this.tbRegName.Text.Trim())) {

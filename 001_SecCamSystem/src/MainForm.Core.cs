@@ -1037,13 +1037,16 @@ namespace SecCamSystem
 
         #region Forms the main window opens
 
-        /// <summary>After a camera was published: saves the cameras and shows the addresses to copy.</summary>
+        /// <summary>After a camera was published: saves the cameras and shows the published camera (its addresses to open or copy).</summary>
         public void Editcamera(PublishCamera publish)
         {
             mUISync.Execute(() =>
             {
                 SaveObjects(false);
-                Formcopy(publish);
+                using (Editpublishedcamera published = new Editpublishedcamera(publish))
+                {
+                    published.ShowDialog(this);
+                }
             });
         }
 

@@ -95,7 +95,8 @@ namespace SecCamSystem.Controls
             timer.Tick += TimerTick;
             DoubleClick += (s, e) =>
             {
-                if (MainForm.CurrentMainForm != null && !MainForm.Conf.Locked)
+                // Only a tile on the camera panel goes full screen; in FormCameraFullscreen a double click closes it.
+                if (MainForm.CurrentMainForm != null && !MainForm.Conf.Locked && Parent == MainForm.CurrentMainForm._pnlCameras)
                 {
                     MainForm.CurrentMainForm.PTZToolUpdate(this);
                     MainForm.CurrentMainForm.Maximise(this);

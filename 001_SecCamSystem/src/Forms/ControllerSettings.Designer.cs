@@ -83,7 +83,12 @@ namespace SecCamSystem.Forms
             initialViewModels();
         }
 
-        private void ControllerSettings_Load(object sender, EventArgs e)
+        /// <summary>
+        /// The first page opens once the window is up: a page may ask the service, whose answer
+        /// comes on another thread and is handed to the window's thread, which under Mono
+        /// InvokeRequired reports only after Load.
+        /// </summary>
+        private void ControllerSettings_Shown(object sender, EventArgs e)
         {
             showPage(startPage);
         }
@@ -1293,7 +1298,7 @@ namespace SecCamSystem.Forms
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
             this.Text = "Settings";
             this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.ControllerSettings_FormClosed);
-            this.Load += new System.EventHandler(this.ControllerSettings_Load);
+            this.Shown += new System.EventHandler(this.ControllerSettings_Shown);
             ((System.ComponentModel.ISupportInitialize)(this.numDays)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.dropMonitorTimeout)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.pictureBox1)).EndInit();

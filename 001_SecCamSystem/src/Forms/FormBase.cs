@@ -176,6 +176,15 @@ namespace SecCamSystem.Forms
             }
         }
 
+        protected override void OnResize(EventArgs e)
+        {
+            base.OnResize(e);
+            // The title bar spans the width set after construction (Mono does not stretch it by its anchor).
+            pnlTitle.Width = this.ClientSize.Width;
+            lblTitle.Width = pnlTitle.Width - lblTitle.Left - 3 * TitleHeight;
+            UpdateTitleButtons();
+        }
+
         protected override void OnPaint(PaintEventArgs e)
         {
             base.OnPaint(e);

@@ -1554,6 +1554,15 @@ namespace SecCamSystem.Forms
         {
             if (largIconListView1.SelectedItems.Count > 0)
             {
+                // Image mode: the pictures of lstDisplay are shown as a slideshow.
+                if (thumbFolder == null)
+                {
+                    using (FormImageView view = new FormImageView(this))
+                    {
+                        view.ShowDialog(this);
+                    }
+                    return;
+                }
                 List<string> li = new List<string>();
                 bool isadd = false;
                 // Same playlist rule as PlayNextDay, starting from the selected thumbnail.

@@ -145,6 +145,11 @@ namespace SecCamSystem.Forms
 
         protected override void Dispose(bool disposing)
         {
+            // The slideshow stops with the window.
+            if (disposing)
+            {
+                timer.Dispose();
+            }
             if (disposing && (components != null))
             {
                 components.Dispose();

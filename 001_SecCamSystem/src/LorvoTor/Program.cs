@@ -85,6 +85,17 @@ namespace SecCamSystem
             string host = DictUtil.GetValueWithDefault("host", "www.service.example");
             WellaNoSystem.Instance.StartApp("", host, "APP_PUBLIC_KEY_PLACEHOLDER", "102", true, true);
             WellaNoSystem.Instance.Language = "en";
+            // A logon hands its account over: the FTP uploads log on with it, and "remember me" keeps it.
+            WellaNoSystem.Instance.UpdateCustomSessionHandler = (customer, sessionID) =>
+            {
+                CurrentUserName = customer.Username;
+                CurretnPassword = customer.Password;
+                if (Conf.IsSavePasswordSelneTor)
+                {
+                    Conf.UsernameSelneTor = customer.Username;
+                    EncryptPassword(customer.Password);
+                }
+            };
             WindowsLog.WindowsLogSource = "LorvoTor";
             //======================== for service mode start =======================
             bool serviceMode = false;
