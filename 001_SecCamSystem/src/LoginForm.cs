@@ -181,10 +181,10 @@ namespace SecCamSystem {
                                 Program.Conf.IsSavePasswordSelneTor = this.cbRememberme.Checked;
 
                                 if (this.cbRememberme.Checked) {
-                                    // The stored name comes from the server's customer record, not
-                                    // the text box. Unchecking clears both the stored name and the
+                                    // A failed logon has no customer record: the name logged on
+                                    // with is kept. Unchecking clears both the stored name and the
                                     // password.
-                                    Program.Conf.UsernameSelneTor = WellaNoSystem.Instance.Customer.Username;
+                                    Program.Conf.UsernameSelneTor = ausername;
                                     Program.EncryptPassword(apassword);
                                 }
                                 else {

@@ -6,86 +6,273 @@ using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
+using AForge.Video.DirectShow;
 using SecCamSystem;
+using SecCamSystem.Controls;
 using SecCamSystem.Forms;
 using SecCamSystem.ViewModels;
+using TALRORO.APILibrary;
 using TALRORO.Common;
+using TALRORO.Common.Util;
+using TALRORO.WindowsPhoneDataEntities.MOD;
 using Tests.APILibraryTests;
 using Xunit;
 
 namespace Tests.AccountTests
 {
-    // The jobs of the account against the web API stand-in: log on and sign up in the log-on
-    // window, add a camera under the free account's licences, publish a camera.
+    /// <summary>
+    /// Answers the program's modal windows while it runs (a timer ticks in their loops too): the
+    /// next step of a job's dialog is pressed once it is ready; a message box or any other window
+    /// is recorded (its text, or its controls' texts) and answered Yes/OK, or closed.
+    /// </summary>
+    sealed class Driver : IDisposable
+    {
+        public readonly List<string> Shown = new List<string>();
+        readonly HashSet<Form> done = new HashSet<Form>();
+        readonly System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 200 };
+
+        public Driver()
+        {
+            timer.Tick += (s, e) =>
+            {
+                Form top = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible);
+                if (top != null && !done.Contains(top) && Step(top))
+                    done.Add(top);
+            };
+            timer.Start();
+        }
+
+        static Control Find(Form f, string name)
+        {
+            return f.Controls.Find(name, true).FirstOrDefault();
+        }
+
+        static IEnumerable<string> Texts(Control c)
+        {
+            return c.Controls.Cast<Control>().SelectMany(x => Texts(x).Prepend(x.Text));
+        }
+
+        static bool Press(Form f, Control button)
+        {
+            f.BeginInvoke(new Action(((Button)button).PerformClick));
+            return true;
+        }
+
+        bool Step(Form f)
+        {
+            if (f is FormAddWebCamera)
+                return !Find(f, "lblConected").Visible && Press(f, Find(f, "btnNext"));
+            if (f is PublishCamera)
+                ((CheckBox)Find(f, "checkBox3")).Checked = true;
+            Control next = new[] { "btnAgree", "btnWebcam", "btnOK", "Save" }.Select(n => Find(f, n)).FirstOrDefault(c => c != null);
+            if (next != null)
+                return Press(f, next);
+            var text = f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+            Shown.Add(text != null ? (string)text.GetValue(f) : string.Join(" ", Texts(f)));
+            Button answer = f.Controls.OfType<Button>().FirstOrDefault(b => b.Text.Replace("&", "") == "Yes" || b.Text == "OK");
+            if (answer != null)
+                return Press(f, answer);
+            f.BeginInvoke(new Action(f.Close));
+            return true;
+        }
+
+        public void Dispose()
+        {
+            timer.Dispose();
+        }
+    }
+
+    // The account's jobs against the web API stand-in (one free user, alice): log on and sign up
+    // in the log-on window, add a webcam under the free account's camera licences, publish a camera.
     public class AccountTests : IClassFixture<ApiStandIn>, IDisposable
     {
         readonly ApiStandIn fx;
-        readonly ProgramConfig saved = new ProgramConfig();
+        readonly string media = Path.Combine(Path.GetTempPath(), "acc_" + Guid.NewGuid().ToString("N"));
+        readonly string savedUser = Program.Conf.UsernameSelneTor, savedPassword = Program.Conf.PasswordSelneTor;
+        MainForm main;
 
         public AccountTests(ApiStandIn fx)
         {
             this.fx = fx;
             WellaNoSystem.Instance.SessionID = fx.AliceSession;
             WellaNoSystem.Instance.IsShuttingDown = false;
-            saved.UsernameSelneTor = Program.Conf.UsernameSelneTor;
-            saved.PasswordSelneTor = Program.Conf.PasswordSelneTor;
         }
 
         public void Dispose()
         {
-            Program.Conf.UsernameSelneTor = saved.UsernameSelneTor;
-            Program.Conf.PasswordSelneTor = saved.PasswordSelneTor;
+            if (main != null)
+            {
+                // Stops its cameras, uploads and live server.
+                main.Exit();
+                main.Dispose();
+                WellaNoSystem.Instance.IsShuttingDown = false;
+            }
+            Program.Conf.UsernameSelneTor = savedUser;
+            Program.Conf.PasswordSelneTor = savedPassword;
             Program.SaveConfig();
+            string xml = Path.GetDirectoryName(Program.GetUserFilePath("alice", "objects.xml"));
+            if (Directory.Exists(xml)) Directory.Delete(xml, true);
+            if (Directory.Exists(media)) Directory.Delete(media, true);
         }
 
         static T Get<T>(object o, string name)
         {
-            return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public).GetValue(o);
+            return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
         }
 
-        static void Click(object o, string handler)
+        static void Run(object o, string handler)
         {
             o.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(o, new object[] { null, EventArgs.Empty });
         }
 
-        /// <summary>
-        /// Runs the window loop until done, answering the program's modal windows on the way: step
-        /// may act on one (true: acted); any other is a message box, recorded and answered Yes/OK.
-        /// </summary>
-        static List<string> Pump(Func<bool> done, Func<Form, bool> step = null, int ms = 30000)
+        static bool Pump(Func<bool> done)
         {
-            var shown = new List<string>();
-            var acted = new HashSet<Form>();
             Stopwatch sw = Stopwatch.StartNew();
-            while (!done() && sw.ElapsedMilliseconds < ms)
+            while (!done() && sw.ElapsedMilliseconds < 30000)
             {
                 Application.DoEvents();
                 Thread.Sleep(20);
-                Form top = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible);
-                if (top == null || acted.Contains(top) || (step != null && !step(top)))
-                    continue;
-                acted.Add(top);
-                if (step != null && !(top.GetType().Name == "MessageBoxForm"))
-                    continue;
             }
-            return shown;
+            return done();
+        }
+
+        /// <summary>The log-on window with what the user typed, its handle made (its Load is Windows-only).</summary>
+        static LoginForm Login(params string[] fields)
+        {
+            var login = new LoginForm();
+            for (int i = 0; i < fields.Length; i += 2)
+                Get<TextBox>(login, fields[i]).Text = fields[i + 1];
+            IntPtr made = login.Handle;
+            return login;
         }
 
         [Fact]
-        public void LogonOpensTheMainWindowAndRemembersTheUser()
+        public void LogonOpensTheMainWindowOnTheAccount()
         {
-            var login = new LoginForm();
-            Get<TextBox>(login, "tbUsername").Text = "alice";
-            Get<TextBox>(login, "tbPassword").Text = "Alice#2024";
-            Get<CheckBox>(login, "cbRememberme").Checked = true;
-            IntPtr handle = login.Handle;
-            Click(login, "btnLogin_Click");
-            MainForm main = null;
-            Pump(() => (main = Application.OpenForms.OfType<MainForm>().FirstOrDefault()) != null);
-            Assert.NotNull(main);
-            Assert.False(login.Visible);
-            Assert.Equal("alice", StaticViewModels.VMCameraAccount.CameraAccount.Name);
-            main.Dispose();
+            StaticViewModels.VMCameraAccount.CameraAccount = null;
+            using (var login = Login("tbUsername", "alice", "tbPassword", "Alice#2024"))
+            {
+                Run(login, "btnLogin_Click");
+                Assert.True(Pump(() => (main = Application.OpenForms.OfType<MainForm>().FirstOrDefault()) != null));
+                Assert.False(login.Visible);
+                Assert.True(main.Visible);
+                Assert.Equal("alice", StaticViewModels.VMCameraAccount.CameraAccount.Name);
+            }
+        }
+
+        [Fact]
+        public void WrongPasswordIsShownAndTheLogonWindowStays()
+        {
+            using (var login = Login("tbUsername", "alice", "tbPassword", "Alice#2025"))
+            using (var driver = new Driver())
+            {
+                Run(login, "btnLogin_Click");
+                Assert.True(Pump(() => driver.Shown.Count > 0));
+                Assert.Equal(DictUtil.GetResource("API.InvalidIDorPassword"), driver.Shown.Single());
+                Assert.Empty(Application.OpenForms.OfType<MainForm>());
+            }
+        }
+
+        [Fact]
+        public void FailedAutomaticLogonStillOpensTheMainWindow()
+        {
+            // A start with the account remembered while the service cannot be reached.
+            WellaNoSystem.Instance.Customer = null;
+            Program.Conf.UsernameSelneTor = "alice";
+            Program.EncryptPassword("Alice#2024");
+            WellaNoSystem.Instance.StartApp("", "http://127.0.0.1:1", "key", "102", true, true);
+            try
+            {
+                using (var login = new LoginForm { AutoLogin = true })
+                {
+                    login.Show();
+                    Assert.True(Pump(() => (main = Application.OpenForms.OfType<MainForm>().FirstOrDefault()) != null));
+                    Assert.Equal("alice", Program.Conf.UsernameSelneTor);
+                }
+            }
+            finally
+            {
+                WellaNoSystem.Instance.StartApp("", "http://127.0.0.1:" + fx.Port, "key", "102", true, true);
+            }
+        }
+
+        [Fact]
+        public void SignUpAgreedMakesTheAccountAndSendsItsActivation()
+        {
+            using (var login = Login("tbRegName", "dave", "tbRegEmail", "dave@example.test", "tbRegPassword", "Dave#2024x", "tbRegConfirmPassword", "Dave#2024x"))
+            using (var driver = new Driver())
+            {
+                Run(login, "btnSignUp_Click");
+                Assert.True(Pump(() => driver.Shown.Count == 2));
+                Assert.Equal(new[] { "Your account has been created successfully.", DictUtil.GetResource("API.SignUp_Activate") }, driver.Shown);
+            }
+            Assert.Contains("Activate.aspx?user=dave&", fx.LastMailTo("dave@example.test"));
+        }
+
+        MainForm NewMain()
+        {
+            Program.CurrentUserName = "alice";
+            main = new MainForm();
+            MainForm.Conf.MediaDirectory = media + Path.DirectorySeparatorChar;
+            MainForm.Cameras = new List<objectsCamera>();
+            MainForm.Microphones = new List<objectsMicrophone>();
+            return main;
+        }
+
+        [Fact]
+        public void WebcamIsAddedOnlyWhileTheAccountHasLicences()
+        {
+            NewMain();
+            string cloud = Path.GetDirectoryName(fx.CameraDir("Gate"));
+            Directory.Delete(cloud, true);
+            // Three cameras of this computer record to the cloud: the free account's one licence
+            // and the two over it that adding allows are used up.
+            foreach (string name in new[] { "Gate", "Yard", "Door" })
+            {
+                fx.CameraDir(name);
+                var oc = MainForm.NewCameraObject();
+                oc.name = name;
+                MainForm.Cameras.Add(oc);
+                main._pnlCameras.Controls.Add(new CameraWindow(oc, false));
+            }
+            StaticViewModels.VMCameraAccount.LoadSync();
+            using (var driver = new Driver())
+            {
+                main.AddCamera();
+                Assert.Equal("You don't have enough camera licenses (used 3 of max 1 camera licenses), Please order more camera licenses on SelneTor.com.", driver.Shown.Last());
+            }
+            Assert.Equal(3, MainForm.Cameras.Count);
+
+            Directory.Delete(cloud, true);
+            StaticViewModels.VMCameraAccount.LoadSync();
+            using (var driver = new Driver())
+                main.AddCamera();
+            objectsCamera webcam = MainForm.Cameras.Last();
+            Assert.Equal(4, MainForm.Cameras.Count);
+            Assert.Equal(3, webcam.settings.sourceindex);
+            Assert.Equal(new FilterInfoCollection(FilterCategory.VideoInputDevice)[0].MonikerString, webcam.settings.videosourcestring);
+            Assert.Contains(main._pnlCameras.Controls.OfType<CameraWindow>(), cw => cw.Camobject == webcam);
+        }
+
+        [Fact]
+        public void PublishedCameraGetsAShareAndItsLivePage()
+        {
+            NewMain();
+            fx.CameraDir("Porch");
+            var oc = MainForm.NewCameraObject();
+            oc.name = "Porch";
+            MainForm.Cameras.Add(oc);
+            var cw = new CameraWindow(oc, false);
+            using (var driver = new Driver())
+            {
+                cw.ShowPublish();
+                Assert.True(Pump(() => driver.Shown.Any(s => s.Contains("/modelive/"))));
+                ShareListDetail share = null;
+                APIUtil.Instance.SyncAPIGetShareListDetail("/", r => share = r.ObjValue.Single(s => s.ObjPath == "\\Porch\\"));
+                Assert.Equal("Porch", share.ShareName);
+                Assert.True(cw.published);
+                Assert.Contains("parentID" + share.ObjID + "/shareID" + share.ShareID + "/modelive/namePorch", driver.Shown.Last());
+            }
         }
     }
 }

@@ -52,44 +52,48 @@ namespace Tests.SettingsTests
             return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
         }
 
-        /// <summary>Runs a handler of the window, closing the message boxes it shows (their texts are returned).</summary>
-        private static string[] Run(ControllerSettings settings, string handler)
+        private ControllerSettings Open(int page)
         {
-            var shown = new System.Collections.Generic.List<string>();
+            var settings = new ControllerSettings(main, page);
+            settings.Show();
+            // The page opens when the window is shown.
+            Application.DoEvents();
+            return settings;
+        }
+
+        /// <summary>Runs a handler of the window, closing the message boxes it shows.</summary>
+        private static void Run(ControllerSettings settings, string handler)
+        {
             using (var closer = new Timer { Interval = 200 })
             {
                 closer.Tick += (s, e) =>
                 {
                     foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.Modal && !(f is ControllerSettings)).ToList())
                     {
-                        shown.Add(string.Join(" ", box.Controls.Cast<Control>().Select(c => c.Text)));
                         box.Close();
                     }
                 };
                 closer.Start();
                 settings.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(settings, new object[] { null, EventArgs.Empty });
             }
-            return shown.ToArray();
         }
 
         [Fact]
         public void GeneralPageShowsAndSavesTheSettings()
         {
-            MainForm.Conf.DeleteFilesOlderThanDays = 7;
+            MainForm.Conf.DeleteFilesOlderThanDays = 9;
             Program.Conf.Enablemin = false;
-            using (var settings = new ControllerSettings(main, 0))
-            {
-                settings.Show();
-                Assert.Equal(7m, Get<NumericUpDown>(settings, "numDays").Value);
-                Assert.Equal(media, Get<TextBox>(settings, "txtMediaDirectory").Text);
-                Get<NumericUpDown>(settings, "numDays").Value = 30;
-                Get<NumericUpDown>(settings, "dropMonitorTimeout").Value = 12;
-                Get<CheckBox>(settings, "ckbPowerOffMonitor").Checked = true;
-                Get<CheckBox>(settings, "cbEnablemin").Checked = true;
-                Get<CheckBox>(settings, "ckbAutoUpdate").Checked = false;
+            ControllerSettings settings = Open(0);
+            Assert.Equal(9m, Get<NumericUpDown>(settings, "numDays").Value);
+            Assert.Equal(media, Get<TextBox>(settings, "txtMediaDirectory").Text);
+            Get<NumericUpDown>(settings, "numDays").Value = 30;
+            Get<NumericUpDown>(settings, "dropMonitorTimeout").Value = 12;
+            Get<CheckBox>(settings, "ckbPowerOffMonitor").Checked = true;
+            Get<CheckBox>(settings, "cbEnablemin").Checked = true;
+            Get<CheckBox>(settings, "ckbAutoUpdate").Checked = false;
 
-                Run(settings, "buttonSaveDirectory_Click");
-            }
+            Run(settings, "buttonSaveDirectory_Click");
+            settings.Close();
 
             Assert.Equal(30, MainForm.Conf.DeleteFilesOlderThanDays);
             Assert.Equal(12, MainForm.Conf.MonitorTurnedOffInMins);
@@ -99,12 +103,10 @@ namespace Tests.SettingsTests
             // The main window saves the rest of its settings when the window closes (showControllerSettings).
             Assert.Contains("<MonitorTurnedOffInMins>12<", File.ReadAllText(Program.GetCameraAccountXMLPath("config.xml")));
             Assert.Contains("<Enablemin>true<", File.ReadAllText(Program.GetUserFilePath("", "config.xml")));
-            using (var again = new ControllerSettings(main, 0))
-            {
-                again.Show();
-                Assert.Equal(30m, Get<NumericUpDown>(again, "numDays").Value);
-                Assert.True(Get<CheckBox>(again, "cbEnablemin").Checked);
-            }
+            ControllerSettings again = Open(0);
+            Assert.Equal(30m, Get<NumericUpDown>(again, "numDays").Value);
+            Assert.True(Get<CheckBox>(again, "cbEnablemin").Checked);
+            again.Close();
             Program.Conf.Enablemin = false;
             Program.Conf.AutoUpdate = true;
             Program.SaveConfig();
@@ -114,25 +116,23 @@ namespace Tests.SettingsTests
         public void SettingTheFirstLockPasswordNeedsTwoEqualEntries()
         {
             MainForm.Conf.LockPassword = "";
-            using (var settings = new ControllerSettings(main, 2))
-            {
-                settings.Show();
-                Get<RadioButton>(settings, "radLockscreen").Checked = true;
-                // No lock password yet: the set-password fields and their OK button come up.
-                Assert.True(Get<Button>(settings, "btnOkSetLockPsd").Visible);
-                Assert.False(Get<Button>(settings, "btnChange").Visible);
-                Get<TextBox>(settings, "txtsetLockpsd").Text = "lock-1";
-                Get<TextBox>(settings, "txtsetlockconifrmpsd").Text = "lock-2";
-                Run(settings, "btnOkSetLockPsd_Click");
-                Assert.Equal("", MainForm.Conf.LockPassword);
+            ControllerSettings settings = Open(2);
+            Get<RadioButton>(settings, "radLockscreen").Checked = true;
+            // No lock password yet: the set-password fields and their OK button come up.
+            Assert.True(Get<Button>(settings, "btnOkSetLockPsd").Visible);
+            Assert.False(Get<Button>(settings, "btnChange").Visible);
+            Get<TextBox>(settings, "txtsetLockpsd").Text = "lock-1";
+            Get<TextBox>(settings, "txtsetlockconifrmpsd").Text = "lock-2";
+            Run(settings, "btnOkSetLockPsd_Click");
+            Assert.Equal("", MainForm.Conf.LockPassword);
 
-                Get<TextBox>(settings, "txtsetlockconifrmpsd").Text = "lock-1";
-                Run(settings, "btnOkSetLockPsd_Click");
-                Assert.Equal("lock-1", MainForm.Conf.LockPassword);
-                // Now set: back to changing it.
-                Assert.True(Get<Button>(settings, "btnChange").Visible);
-                Assert.False(Get<Button>(settings, "btnOkSetLockPsd").Visible);
-            }
+            Get<TextBox>(settings, "txtsetlockconifrmpsd").Text = "lock-1";
+            Run(settings, "btnOkSetLockPsd_Click");
+            Assert.Equal("lock-1", MainForm.Conf.LockPassword);
+            // Now set: back to changing it.
+            Assert.True(Get<Button>(settings, "btnChange").Visible);
+            Assert.False(Get<Button>(settings, "btnOkSetLockPsd").Visible);
+            settings.Close();
             MainForm.Conf.LockPassword = "";
         }
 

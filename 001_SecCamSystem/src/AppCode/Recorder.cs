@@ -487,6 +487,8 @@ namespace SecCamSystem.AppCode
                 {
                     int imgWidth = cameraRecorder.recordWidth;
                     int imgHeight = cameraRecorder.recordHeight;
+                    if (imgWidth == 0 || imgHeight == 0)
+                        VMData.GetVideoSize(cameraRecorder.profile, out imgWidth, out imgHeight);
 
                     float destWdith = imgWidth;
                     float dstHeight = imgHeight;
@@ -498,7 +500,7 @@ namespace SecCamSystem.AppCode
 
                     recordimage.LockandExecute(() =>
                     {
-                        ImageUtil.ImageResize(recordimage.Bitmap, StringUtil.StrToInt(destWdith, 0), StringUtil.StrToInt(dstHeight, 0)).Save(imagePath, MainForm.Encoder, MainForm.EncoderParams);
+                        ImageUtil.ImageResize(recordimage.Bitmap, StringUtil.StrToInt(destWdith, 0), StringUtil.StrToInt(dstHeight, 0)).Save(imagePath.Replace('\\', Path.DirectorySeparatorChar), MainForm.Encoder, MainForm.EncoderParams);
                         previewImage = imagePath;
                     });
 
@@ -722,16 +724,19 @@ namespace SecCamSystem.AppCode
                         {
                             string imagePath = thumbFolder + folderDate;
                             MainForm.CreatFileFolder(imagePath);
-                            float width = cameraRecorder.recordWidth;
-                            // The thumbnail width is recordWidth and its height keeps the frame's
-                            // aspect: a 1280x720 frame with recordWidth 640 gives 640x360. It is
-                            // saved as thumbs\<same relative name>.jpg.
+                            int width = cameraRecorder.recordWidth, profileHeight;
+                            if (width == 0 || cameraRecorder.recordHeight == 0)
+                                VMData.GetVideoSize(cameraRecorder.profile, out width, out profileHeight);
+                            // The thumbnail width is the record width (the profile's when none is
+                            // set) and its height keeps the frame's aspect: a 1280x720 frame with
+                            // record width 640 gives 640x360. It is saved as
+                            // thumbs\<same relative name>.jpg.
                             float aspectRatio = thumbnail.Width * 1.0f / thumbnail.Height;
                             float nHeight = width / aspectRatio;
 
                             using (Bitmap re = ImageUtil.Resize(thumbnail, StringUtil.StrToInt(width, 0), StringUtil.StrToInt(nHeight, 0)))
                             {
-                                re.Save(imagePath + ".jpg", MainForm.Encoder, MainForm.EncoderParams);
+                                re.Save((imagePath + ".jpg").Replace('\\', Path.DirectorySeparatorChar), MainForm.Encoder, MainForm.EncoderParams);
                             }
                         }
                         catch (Exception ex)

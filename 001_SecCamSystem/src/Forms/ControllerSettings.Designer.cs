@@ -26,7 +26,7 @@ namespace SecCamSystem.Forms
         private int startPage;
 
         // Sending the event log to support (see btnSendEmail_Click, sendemail, Screenrecording).
-        /// <summary>Cleared by sendemail: a window sends its report once.</summary>
+        /// <summary>Whether btnSendEmail_Click goes on after FormErrorlog; sendemail clears it.</summary>
         public bool enablesend = true;
         /// <summary>The user's description of the problem, first in the report.</summary>
         public string errormes = "";
@@ -79,7 +79,7 @@ namespace SecCamSystem.Forms
                 new ButtonPanelMap() { TabButton = tabSupport, ControlPanel = pnlSupport, ButtonsPanel = pnlSupportButtons, DefaultButton = btnSendEmail },
                 new ButtonPanelMap() { TabButton = tabAbout, ControlPanel = pnlAbout, ButtonsPanel = pnlAboutButtons }
             };
-            lblVersion.Text = "Version " + Program.GetVersion();
+            lblVersion.Text = "Version: " + Program.GetVersion();
             initialViewModels();
         }
 
@@ -118,6 +118,7 @@ namespace SecCamSystem.Forms
             {
                 m.TabButton.BackColor = m == map ? Color.White : Color.Transparent;
             }
+            map.TabButton.Focus();
             map.ControlPanel.BringToFront();
             map.ButtonsPanel.BringToFront();
             this.AcceptButton = map.DefaultButton;
@@ -887,9 +888,9 @@ namespace SecCamSystem.Forms
             this.radEncrypt.TabIndex = 2;
             this.radEncrypt.Text = "Encryption password";
             this.radEncrypt.CheckedChanged += new System.EventHandler(this.radpassword_CheckedChanged);
-            this.pnlPasswordArea.Controls.Add(this.pnlEncrypt);
-            this.pnlPasswordArea.Controls.Add(this.pnlSetLockscreenPsd);
             this.pnlPasswordArea.Controls.Add(this.pnlChangePassword);
+            this.pnlPasswordArea.Controls.Add(this.pnlSetLockscreenPsd);
+            this.pnlPasswordArea.Controls.Add(this.pnlEncrypt);
             this.pnlPasswordArea.Location = new System.Drawing.Point(0, 48);
             this.pnlPasswordArea.Name = "pnlPasswordArea";
             this.pnlPasswordArea.Size = new System.Drawing.Size(600, 360);
