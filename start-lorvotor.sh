@@ -1,20 +1,21 @@
 #!/usr/bin/env bash
 # Starts LorvoTor.exe here under Xvfb (it prints the display it took): first the cloud stand-ins of Dict.xml, the web
 # API on 127.0.0.1:8088 (`host`) with a user it knows (demo / Demo1234, signed up and activated through it), the FTP
-# host on 127.0.0.1:2121 (`FtpServer`, same login) and the signalling hub on 127.0.0.1:8089 (`signalrhost`),
+# host on 127.0.0.1:2121 (`FtpServer`, same login; its root is demo's camera folder of the web API stand-in, as the
+# cloud keeps one store) and the signalling hub on 127.0.0.1:8089 (`signalrhost`),
 # then the program from a copy of its build in a lower-case folder (Program.AppPath lower-cases its path).
-# Data: $LORVOTOR_DATA (default /tmp/lorvotor): api/, ftp/ (the stand-ins'), app/ (the program), evlog/.
+# Data: $LORVOTOR_DATA (default /tmp/lorvotor): api/ (the stand-ins'), app/ (the program), evlog/.
 # Screenshots: DISPLAY=<that display> import -window root shot.png. Stop with Ctrl+C.
 set -euo pipefail
 cd "$(dirname "$0")"
 DATA=${LORVOTOR_DATA:-/tmp/lorvotor}
-mkdir -p "$DATA/api" "$DATA/ftp" "$DATA/evlog"
+mkdir -p "$DATA/api/users/1/cameras" "$DATA/evlog"
 dotnet build LorvoTor.sln -nologo -v q >/dev/null
 
 mono stubs/WebApiServer/bin/Debug/WebApiServer.exe 8088 "$DATA/api" &
 API=$!
 echo "demo:Demo1234" > "$DATA/ftpusers"
-mono stubs/FtpServer/bin/Debug/FtpServer.exe 2121 "$DATA/ftp" "$DATA/ftpusers" &
+mono stubs/FtpServer/bin/Debug/FtpServer.exe 2121 "$DATA/api/users/1/cameras" "$DATA/ftpusers" &
 FTP=$!
 dotnet stubs/SignalRHub/bin/Debug/SignalRHub.dll 8089 >/dev/null &
 HUB=$!
