@@ -20,6 +20,7 @@ namespace Tests.CameraTests
     {
         private readonly string media = Path.Combine(Path.GetTempPath(), "mr_" + Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar;
         private readonly MainForm form;
+        private readonly List<CameraWindow> windows = new List<CameraWindow>();
 
         public MotionRecordingTests()
         {
@@ -38,6 +39,8 @@ namespace Tests.CameraTests
         public void Dispose()
         {
             form.Dispose();
+            // A clip still being finished writes its files after the window is gone.
+            Pump(() => !windows.Any(w => w.IsRecording), 10);
             string xml = Path.GetDirectoryName(Program.GetCameraAccountXMLPath("config.xml"));
             if (Directory.Exists(xml)) Directory.Delete(xml, true);
             if (Directory.Exists(media)) Directory.Delete(media, true);
@@ -57,7 +60,8 @@ namespace Tests.CameraTests
             oc.detector.minsensitivity = sensitivity;
             oc.detector.recordmode = images;
             form.InitialNewCamera(oc, false);
-            return form.GetCameraWindow(oc.id);
+            windows.Add(form.GetCameraWindow(oc.id));
+            return windows[0];
         }
 
         /// <summary>Runs the window's messages (the tile's timer drives its recorder) until done or the time is up.</summary>
@@ -112,7 +116,8 @@ namespace Tests.CameraTests
 
             DateTime start = VideoFileStartTime.GetVideoFileStartTime(clip.FileName);
             Assert.InRange(start, started.AddSeconds(-1), DateTime.Now);
-            Assert.InRange(new DateTime(clip.CreatedDateTicks) - start, TimeSpan.Zero, TimeSpan.FromSeconds(2));
+            // The name holds the oldest buffered frame's second, or the clip's start when few frames wait.
+            Assert.InRange((new DateTime(clip.CreatedDateTicks) - start).TotalSeconds, -2, 2);
 
             using (var reader = new VideoFileReader())
             {
