@@ -141,6 +141,7 @@ namespace SecCamSystem {
         }
 
         private void login(string ausername, string apassword) {
+            Program.Conf.IsSavePasswordSelneTor = this.cbRememberme.Checked;
             this.lblLoading.Text = AppResource.ConnectingToSelneTor;
             pnlLoading.Show();
             pnlLoading.BringToFront();

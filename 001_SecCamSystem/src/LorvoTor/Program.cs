@@ -95,6 +95,11 @@ namespace SecCamSystem
                     Conf.UsernameSelneTor = customer.Username;
                     EncryptPassword(customer.Password);
                 }
+                else
+                {
+                    Conf.UsernameSelneTor = string.Empty;
+                    Conf.PasswordSelneTor = string.Empty;
+                }
             };
             WindowsLog.WindowsLogSource = "LorvoTor";
             //======================== for service mode start =======================
