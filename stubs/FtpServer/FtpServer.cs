@@ -1,6 +1,6 @@
 // Stand-in for the cloud's FTP host: a plain FTP server (no TLS) on 127.0.0.1 that keeps the
 // uploaded files in a folder of its own. Accounts come from a users file. It answers the commands
-// the program's upload client sends: login, folders, passive transfers (STOR, APPE, RETR, LIST,
+// the program's upload client sends: login, folders, passive transfers (STOR, LIST,
 // NLST), SIZE, MDTM and MFMT.
 using System;
 using System.Collections.Generic;
@@ -240,11 +240,6 @@ namespace FtpServer
                             Reply(257, "\"" + dir + "\" created");
                         }
                         break;
-                    case "RMD":
-                    case "XRMD":
-                        Directory.Delete(Local(Combine(arg)));
-                        Reply(250, "Removed");
-                        break;
                     case "DELE":
                         string del = Local(Combine(arg));
                         if (!File.Exists(del)) { Reply(550, "No such file"); break; }
@@ -268,13 +263,7 @@ namespace FtpServer
                         else Reply(227, "Entering Passive Mode (127,0,0,1," + (port >> 8) + "," + (port & 255) + ")");
                         break;
                     case "STOR":
-                    case "APPE":
-                        Store(Local(Combine(arg)), cmd == "APPE");
-                        break;
-                    case "RETR":
-                        string src = Local(Combine(arg));
-                        if (!File.Exists(src)) { Reply(550, "No such file"); break; }
-                        Transfer(data => { using (var f = File.OpenRead(src)) f.CopyTo(data); });
+                        Store(Local(Combine(arg)));
                         break;
                     case "LIST":
                     case "NLST":
@@ -319,7 +308,7 @@ namespace FtpServer
                 Reply(213, cmd == "MFMT" ? "Modify=" + stamp + "; " + arg.Substring(15) : stamp);
             }
 
-            private void Store(string file, bool append)
+            private void Store(string file)
             {
                 if (!Directory.Exists(Path.GetDirectoryName(file)))
                 {
@@ -328,7 +317,7 @@ namespace FtpServer
                 }
                 Transfer(data =>
                 {
-                    using (var f = new FileStream(file, append ? FileMode.Append : FileMode.Create, FileAccess.Write))
+                    using (var f = new FileStream(file, FileMode.Create, FileAccess.Write))
                     {
                         data.CopyTo(f);
                     }

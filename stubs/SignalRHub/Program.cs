@@ -37,11 +37,8 @@ namespace SignalRHub
     public class Peer
     {
         public string Id { get; set; }
-        public string Kind { get; set; }
         public string Account { get; set; }
         public string ConnectionId { get; set; }
-        public int Status { get; set; }
-        public bool Live { get; set; }
     }
 
     public class Registry
@@ -58,8 +55,7 @@ namespace SignalRHub
             this.registry = registry;
         }
 
-        /// <summary>Registers ids for this connection (status null keeps each camera's last status);
-        /// returns the ids registered.</summary>
+        /// <summary>Registers ids for this connection (kind, status and live are not kept); returns the ids registered.</summary>
         public string[] Register(string kind, string account, string[] ids, int[] status, bool live)
         {
             List<string> done = new List<string>();
@@ -67,13 +63,7 @@ namespace SignalRHub
             {
                 if (string.IsNullOrEmpty(ids[i]))
                     continue;
-                Peer old;
-                registry.Peers.TryGetValue(ids[i], out old);
-                registry.Peers[ids[i]] = new Peer
-                {
-                    Id = ids[i], Kind = kind, Account = account ?? "", ConnectionId = Context.ConnectionId, Live = live,
-                    Status = status != null && i < status.Length ? status[i] : old != null ? old.Status : 0
-                };
+                registry.Peers[ids[i]] = new Peer { Id = ids[i], Account = account ?? "", ConnectionId = Context.ConnectionId };
                 done.Add(ids[i]);
             }
             return done.ToArray();
@@ -87,12 +77,6 @@ namespace SignalRHub
                 if (id != null && registry.Peers.TryGetValue(id, out p) && p.ConnectionId == Context.ConnectionId)
                     registry.Peers.TryRemove(id, out p);
             }
-        }
-
-        /// <summary>The cameras registered under an account, for a viewer.</summary>
-        public Peer[] GetCameras(string account)
-        {
-            return registry.Peers.Values.Where(p => p.Kind == "camera" && p.Account == (account ?? "")).ToArray();
         }
 
         /// <summary>Relays message from the caller's id to the owner of id to; false when to is not

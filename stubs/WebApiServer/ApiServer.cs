@@ -467,7 +467,7 @@ namespace WebApiServer
             XElement u = FindUser(r.User);
             string cameras = Root(r.User, "cameras");
             int used = r["cameraType"] == "Camera" ? Directory.GetDirectories(cameras).Length : 0;
-            return Reply.Ok().Set("NAME", (string)u.Attribute("name")).Set("LOGINEMAIL", (string)u.Attribute("email"))
+            return Reply.Ok().Set("NAME", (string)u.Attribute("name"))
                 .Set("EMAIL", (string)u.Attribute("email")).Set("USERTYPE", UserType).Set("USERTYPEWITHTRIAL", "0")
                 .Set("EXPIRATIONDATE", NeverExpires).Set("PASTDUE", "false").Set("LICENCESUM", FreeCameraLicences)
                 .Set("LICENCEUSED", used).Set("RESOLUTION", FreeResolution).Set("RETENTION", FreeRetentionDays)

@@ -1219,12 +1219,6 @@ namespace SecCamSystem.Controls
 
         public System.Drawing.Image Mask { get; set; }
 
-        /// <summary>The camera's settings.</summary>
-        public objectsCamera Config
-        {
-            get { return CameraControl != null ? CameraControl.Camobject : null; }
-        }
-
         /// <summary>A copy of the last frame painted, for the caller to dispose; null before the first.</summary>
         public SafeBitmap LastFrame
         {

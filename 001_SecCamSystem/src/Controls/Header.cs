@@ -13,12 +13,6 @@ namespace SecCamSystem.Controls
     public class Header : UserControl
     {
         public ImageButton ibAdd;
-        private ImageButton ibViewer;
-        private ImageButton ibSettings;
-        private ImageButton ibAccount;
-        private ImageButton ibIntroduction;
-        private ImageButton ibLock;
-        private ImageButton ibLogoff;
 
         public event EventHandler AddCameraClick;
         public event EventHandler ViewClick;
@@ -33,12 +27,12 @@ namespace SecCamSystem.Controls
             this.BackColor = Color.FromArgb(45, 45, 48);
             this.Size = new Size(900, 56);
             ibAdd = NewButton("Add Camera", (s, e) => AddCameraClick?.Invoke(this, e));
-            ibViewer = NewButton("Viewer", (s, e) => ViewClick?.Invoke(this, e));
-            ibSettings = NewButton("Settings", (s, e) => SettingsClick?.Invoke(this, e));
-            ibAccount = NewButton("Account", (s, e) => AccountClick?.Invoke(this, e));
-            ibIntroduction = NewButton("Introduction", (s, e) => ShowPTZ?.Invoke(this, e));
-            ibLock = NewButton("Lock", (s, e) => LockStateChanged?.Invoke(true, new CancelEventArgs()));
-            ibLogoff = NewButton("Log Off", (s, e) => LogoffClick?.Invoke(this, e));
+            NewButton("Viewer", (s, e) => ViewClick?.Invoke(this, e));
+            NewButton("Settings", (s, e) => SettingsClick?.Invoke(this, e));
+            NewButton("Account", (s, e) => AccountClick?.Invoke(this, e));
+            NewButton("Introduction", (s, e) => ShowPTZ?.Invoke(this, e));
+            NewButton("Lock", (s, e) => LockStateChanged?.Invoke(true, new CancelEventArgs()));
+            NewButton("Log Off", (s, e) => LogoffClick?.Invoke(this, e));
             // The buttons sit from left to right in the order they were made.
             int x = 8;
             foreach (Control c in this.Controls)

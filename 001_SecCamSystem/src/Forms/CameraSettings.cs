@@ -26,9 +26,6 @@ namespace SecCamSystem.Forms
     {
         public const int PageGeneral = 0;
         public const int PageRecording = 1;
-        public const int PageMotion = 2;
-        public const int PageSchedule = 3;
-        public const int PageUpload = 4;
 
         /// <summary>Set while the camera is being added (Cancel then discards it).</summary>
         public bool IsNewCamera;

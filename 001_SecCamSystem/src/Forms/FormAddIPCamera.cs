@@ -40,7 +40,6 @@ namespace SecCamSystem.Forms
         /// <summary>The subnets the scan covers (Dict.xml "ScanSubnet"); empty: those of this computer's adapters.</summary>
         public string ScanSubnet;
 
-        private readonly EnumVideoSourceType sourceType;
         private readonly string cameraSourceString;
         private CancellationTokenSource scanCancellation;
         private CancellationTokenSource connectCancellation;
@@ -66,7 +65,6 @@ namespace SecCamSystem.Forms
         {
             InitializeComponent();
             Camobject = oc;
-            sourceType = sourceindex;
             cameraSourceString = camerasourcestring ?? "";
             ScanPorts = ReadPorts(DictUtil.GetValue("ScanPorts")) ?? new List<int> { 80, 8080, 8000, 8899, 554 };
             ScanSubnet = DictUtil.GetValue("ScanSubnet");

@@ -1,5 +1,4 @@
 using System;
-using System.Threading;
 using TALRORO.APILibrary;
 using TALRORO.Common.Enums;
 using TALRORO.Common.EventHandlers;
@@ -10,7 +9,7 @@ namespace SecCamSystem.ViewModels
 {
     /// <summary>
     /// The camera plan of the signed-in account (licences, user type, expiry) and its share
-    /// details. Load asks the service on a worker thread and raises Loaded or FailLoaded there.
+    /// details. LoadSync asks the service and raises Loaded or FailLoaded.
     /// </summary>
     public class VMCameraAccount
     {
@@ -24,11 +23,6 @@ namespace SecCamSystem.ViewModels
         public event EventHandler Loaded;
 
         public event TEventHanlder<string> FailLoaded;
-
-        public void Load()
-        {
-            ThreadPool.QueueUserWorkItem(delegate { LoadSync(); });
-        }
 
         public bool LoadSync()
         {

@@ -109,7 +109,6 @@ namespace TALRORO.APILibrary.API
             fres.ObjValue = new AccountBalance4Camera()
             {
                 Name = GetReturnValue("NAME"),
-                LoginEmail = GetReturnValue("LOGINEMAIL"),
                 Email = GetReturnValue("EMAIL"),
                 UserType = GetReturnValue("USERTYPE"),
                 UserTypeWithTrial = GetReturnValue("USERTYPEWITHTRIAL"),

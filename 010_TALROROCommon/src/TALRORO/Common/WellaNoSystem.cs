@@ -50,7 +50,6 @@ namespace TALRORO.Common
         public ICustomers Customer { get; set; }
         public string username { get; set; }
         public string password { get; set; }
-        public string AppKey { get; private set; }
         public string AppID { get; private set; }
         public string Language { get; set; }
         public bool EnableLiveViewing { get; set; }
@@ -70,7 +69,6 @@ namespace TALRORO.Common
             SessionID = sessionID ?? "";
             UseSSL = useSSL;
             Host = host;
-            AppKey = appKey;
             AppID = appID;
             EnableLiveViewing = enableLiveViewing;
         }

@@ -14,7 +14,6 @@ namespace TALRORO.WindowsPhoneDataEntities.MOD
     public class AccountBalance4Camera
     {
         public string Name { get; set; }
-        public string LoginEmail { get; set; }
         public string Email { get; set; }
         /// <summary>"Paid User", "Free" or another free type.</summary>
         public string UserType { get; set; }

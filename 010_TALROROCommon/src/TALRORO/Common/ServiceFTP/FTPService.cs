@@ -69,11 +69,6 @@ namespace TALRORO.Common.ServiceFTP
 
         public ConcurrentQueue<T> QueueFiles { get; } = new ConcurrentQueue<T>();
 
-        public bool IsRunning
-        {
-            get { return running; }
-        }
-
         public void Start()
         {
             lock (sync)

@@ -56,8 +56,6 @@ namespace TALRORO.Common.WebRTC
             };
         }
 
-        public bool IsConnected { get; private set; }
-
         /// <summary>Starts connecting in the background.</summary>
         public void Start()
         {
@@ -78,20 +76,17 @@ namespace TALRORO.Common.WebRTC
         public void Dispose()
         {
             stop.Cancel();
-            IsConnected = false;
             // Off the caller's thread: a UI thread waiting here must not be the one the disposal resumes on.
             Task.Run(() => connection.DisposeAsync()).Wait(5000);
         }
 
         private async Task ConnectLoop()
         {
-            IsConnected = false;
             while (!stop.IsCancellationRequested)
             {
                 try
                 {
                     await connection.StartAsync();
-                    IsConnected = true;
                     LogUtil.LogInfo("Connected to the signalling hub.");
                     Connected?.Invoke();
                     return;
