@@ -1,11 +1,13 @@
 #!/usr/bin/env bash
-# Starts LorvoTor.exe here under Xvfb (it prints the display it took): first the cloud stand-ins of Dict.xml, the web
+# Starts LorvoTor.exe here in a display of its own (Xvfb with Debian's jwm, a window manager with a tray; it prints
+# the display it took): first the cloud stand-ins of Dict.xml, the web
 # API on 127.0.0.1:8088 (`host`) with a user it knows (demo / Demo1234, signed up and activated through it), the FTP
 # host on 127.0.0.1:2121 (`FtpServer`, same login; its root is demo's camera folder of the web API stand-in, as the
 # cloud keeps one store) and the signalling hub on 127.0.0.1:8089 (`signalrhost`),
 # then the program from a copy of its build in a lower-case folder (Program.AppPath lower-cases its path).
 # Data: $LORVOTOR_DATA (default /tmp/lorvotor): api/ (the stand-ins'), app/ (the program), evlog/.
-# Screenshots: DISPLAY=<that display> import -window root shot.png. Stop with Ctrl+C.
+# Screenshots: DISPLAY=<that display> import -window root shot.png. The display and the stand-ins stay up until Ctrl+C,
+# so the program's own restarts (Log Off, after an error or an update) come up in the same display.
 set -euo pipefail
 cd "$(dirname "$0")"
 DATA=${LORVOTOR_DATA:-/tmp/lorvotor}
@@ -19,7 +21,8 @@ mono stubs/FtpServer/bin/Debug/FtpServer.exe 2121 "$DATA/api/users/1/cameras" "$
 FTP=$!
 dotnet stubs/SignalRHub/bin/Debug/SignalRHub.dll 8089 >/dev/null &
 HUB=$!
-trap 'kill $API $FTP $HUB 2>/dev/null' EXIT
+# Every LorvoTor started here (the restarts too) runs in the app folder.
+trap 'for p in $(pgrep -f LorvoTor.exe); do [ "$(readlink /proc/$p/cwd)" = "$DATA/app" ] && kill $p; done; kill ${WM:-} ${XVFB:-} $API $FTP $HUB 2>/dev/null' EXIT
 for i in $(seq 150); do curl -s -o /dev/null http://127.0.0.1:8088/ && break; sleep 0.2; done
 if ! grep -q 'name="demo"' "$DATA/api/users.xml" 2>/dev/null; then
   curl -s -d "username=demo&password=Demo1234&email=demo@example.com&firstname=Demo&lastname=User" \
@@ -33,5 +36,14 @@ if [ -f "$CONF" ]; then sed -i 's|<EnableSSL>true</EnableSSL>|<EnableSSL>false</
 else mkdir -p "$(dirname "$CONF")" && printf '<?xml version="1.0"?>\n<ProgramConfig><UsernameSelneTor /><PasswordSelneTor /><IsSavePasswordSelneTor>true</IsSavePasswordSelneTor><AutoAddStatus>0</AutoAddStatus><EnableSSL>false</EnableSSL></ProgramConfig>\n' > "$CONF"; fi
 
 rm -rf "$DATA/app" && cp -r 001_SecCamSystem/bin/Debug "$DATA/app"
+for D in $(seq 99 -1 10); do [ -e /tmp/.X11-unix/X$D ] || [ -e /tmp/.X$D-lock ] || break; done
+Xvfb :$D -ac -screen 0 1280x900x24 >/dev/null 2>&1 &
+XVFB=$!
+export DISPLAY=:$D
+for i in $(seq 100); do [ -e /tmp/.X11-unix/X$D ] && break; sleep 0.1; done
+jwm >/dev/null 2>&1 &
+WM=$!
 cd "$DATA/app"
-MONO_IOMAP=all MONO_EVENTLOG_TYPE="local:$DATA/evlog" xvfb-run -a -s "-ac -screen 0 1280x900x24" bash -c 'echo "LorvoTor on display $DISPLAY"; exec mono LorvoTor.exe' 
+echo "LorvoTor on display $DISPLAY (Ctrl+C ends it)"
+MONO_IOMAP=all MONO_EVENTLOG_TYPE="local:$DATA/evlog" mono LorvoTor.exe &
+wait $XVFB

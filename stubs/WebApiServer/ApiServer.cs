@@ -4,9 +4,12 @@
 // success, repeated records suffixed "_1", "_2"... with a RETURN_<KEY>_NUM count, gzip when wellanozip=true.
 // Data folder: users.xml (accounts, salted password hashes), objects.txt (ids of folders and files),
 // shares.xml, settings.txt (service settings, written on first start), outbox\ (sent mail), dropbox\
-// (uploads), devices.txt (device authorisation requests), users\<id>\files and users\<id>\cameras.
+// (uploads), users\<id>\files and users\<id>\cameras.
 // Sign-in and billing answers are plain: every account is an unpaid free user, and nothing makes one paid.
 // An account signs up inactive (logon answers status 21) until the link in its sign-up mail is opened.
+// A computer is its client address. An account trusts the computer it signed up from; a logon from another answers
+// status 22 until a device request from that computer (RequestWebDeviceAuthorization) is approved through the link
+// mailed to the account.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -234,6 +237,9 @@ namespace WebApiServer
                         return null;
                     case "/api/account/requestwebdeviceauthorization.aspx":
                         return RequestDevice(r);
+                    case "/api/account/authorizewebdevice.aspx":
+                        AuthorizeDevice(r);
+                        return null;
                     case "/autologon.aspx":
                         AutoLogon(r);
                         return null;
@@ -324,6 +330,10 @@ namespace WebApiServer
                 return Reply.Fail(2, "The username or password is incorrect.");
             if (!(bool)u.Attribute("activated"))
                 return Reply.Fail(21, "The account is not activated.");
+            string address = Address(r);
+            if (!u.Elements("computer").Any(c => (string)c.Attribute("address") == address))
+                return Reply.Fail(22, u.Elements("request").Any(q => (string)q.Attribute("address") == address)
+                    ? "The authorization request for this computer has not been approved yet." : "No device authorization request found.");
             string sid = Guid.NewGuid().ToString("N");
             sessions[sid] = (long)u.Attribute("id");
             return Reply.Ok().Set("SESSIONID", sid).Set("CUSTOMERID", (long)u.Attribute("id")).Set("PARENTID", 0)
@@ -353,7 +363,7 @@ namespace WebApiServer
             users.Root.Add(new XElement("user", new XAttribute("id", id), new XAttribute("name", name),
                 new XAttribute("email", email), new XAttribute("first", r["firstname"] ?? ""), new XAttribute("last", r["lastname"] ?? ""),
                 new XAttribute("salt", salt), new XAttribute("hash", Hash(salt, password)),
-                new XAttribute("activated", false), new XAttribute("code", code)));
+                new XAttribute("activated", false), new XAttribute("code", code), new XElement("computer", new XAttribute("address", Address(r)))));
             Save(users, "users.xml");
             string link = "http://" + r.Ctx.Request.Url.Authority + "/API/Account/Activate.aspx?user="
                 + Uri.EscapeDataString(name) + "&code=" + code;
@@ -388,13 +398,40 @@ namespace WebApiServer
             r.Ctx.Response.Close();
         }
 
+        static string Address(Request r)
+        {
+            return r.Ctx.Request.RemoteEndPoint.Address.ToString();
+        }
+
         Reply RequestDevice(Request r)
         {
-            if (FindUser(r["username"] ?? "") == null || string.IsNullOrEmpty(r["deviceid"]))
+            XElement u = FindUser(r["username"] ?? "");
+            if (u == null || string.IsNullOrEmpty(r["deviceid"]))
                 return Reply.Fail(2, "Unknown user or device.");
-            File.AppendAllText(Path.Combine(data, "devices.txt"),
-                DateTime.UtcNow.ToString("u") + "\t" + r["username"] + "\t" + r["deviceid"] + Environment.NewLine);
+            u.Add(new XElement("request", new XAttribute("device", r["deviceid"]), new XAttribute("address", Address(r))));
+            Save(users, "users.xml");
+            string link = "http://" + r.Ctx.Request.Url.Authority + "/API/Account/AuthorizeWebDevice.aspx?user="
+                + Uri.EscapeDataString((string)u.Attribute("name")) + "&deviceid=" + Uri.EscapeDataString(r["deviceid"]);
+            WriteMail("noreply@" + r.Ctx.Request.Url.Host, (string)u.Attribute("email"), "Authorize a computer",
+                "The computer at " + Address(r) + " asks to sign in to your account." + Environment.NewLine
+                + "Open this link to authorize it:" + Environment.NewLine + link);
             return Reply.Ok();
+        }
+
+        void AuthorizeDevice(Request r)
+        {
+            XElement u = FindUser(r["user"] ?? "");
+            XElement q = u == null ? null : u.Elements("request").FirstOrDefault(e => (string)e.Attribute("device") == r["deviceid"]);
+            if (q == null)
+            {
+                WriteText(r.Ctx, 400, "This authorization link is not valid.");
+                return;
+            }
+            string address = (string)q.Attribute("address");
+            u.Elements("request").Where(e => (string)e.Attribute("address") == address).Remove();
+            u.Add(new XElement("computer", new XAttribute("address", address)));
+            Save(users, "users.xml");
+            WriteText(r.Ctx, 200, "The computer at " + address + " is authorized. You can sign in from it now.");
         }
 
         Reply UpdatePassword(Request r)

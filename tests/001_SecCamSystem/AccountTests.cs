@@ -28,6 +28,8 @@ namespace Tests.AccountTests
     sealed class Driver : IDisposable
     {
         public readonly List<string> Shown = new List<string>();
+        /// <summary>Run when the device authorisation window is up, before its Continue is pressed.</summary>
+        public Action Authorise;
         readonly HashSet<Form> done = new HashSet<Form>();
         readonly System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 200 };
 
@@ -62,6 +64,11 @@ namespace Tests.AccountTests
         {
             if (f is FormAddWebCamera)
                 return !Find(f, "lblConected").Visible && Press(f, Find(f, "btnNext"));
+            if (f is WebDeviceAuthorizationForm && Authorise != null)
+            {
+                Authorise();
+                return Press(f, f.Controls.OfType<Button>().Single(b => b.Text == "Continue"));
+            }
             if (f is PublishCamera)
                 ((CheckBox)Find(f, "checkBox3")).Checked = true;
             Control next = new[] { "btnAgree", "btnWebcam", "btnOK", "Save" }.Select(n => Find(f, n)).FirstOrDefault(c => c != null);
@@ -197,16 +204,56 @@ namespace Tests.AccountTests
         }
 
         [Fact]
-        public void SignUpAgreedMakesTheAccountAndSendsItsActivation()
+        public void SignUpAgreedMakesTheAccountAndItsLogonAsksForTheActivation()
         {
             using (var login = Login("tbRegName", "dave", "tbRegEmail", "dave@example.test", "tbRegPassword", "Dave#2024x", "tbRegConfirmPassword", "Dave#2024x"))
             using (var driver = new Driver())
             {
                 Run(login, "btnSignUp_Click");
                 Assert.True(Pump(() => driver.Shown.Count == 2));
-                Assert.Equal(new[] { "Your account has been created successfully.", DictUtil.GetResource("API.SignUp_Activate") }, driver.Shown);
+                Assert.Equal(new[] { "Your account has been created successfully.", DictUtil.GetResource("API.NotActivated") }, driver.Shown);
+                Assert.Equal(0, login.Controls.GetChildIndex(Get<Control>(login, "pnlLog")));
             }
             Assert.Contains("Activate.aspx?user=dave&", fx.LastMailTo("dave@example.test"));
+        }
+
+        [Fact]
+        public void LogonFromAComputerNotAuthorisedGoesOnOnceItIsAuthorised()
+        {
+            // erin signs up from another computer (127.0.0.2); this one asks to be authorised.
+            string body = "username=erin&password=Erin%232024x&email=erin@example.test";
+            using (var other = new System.Net.Sockets.TcpClient(new System.Net.IPEndPoint(System.Net.IPAddress.Parse("127.0.0.2"), 0)))
+            {
+                other.Connect("127.0.0.1", fx.Port);
+                var writer = new StreamWriter(other.GetStream());
+                writer.Write("POST /API/Account/SignUp.aspx HTTP/1.0\r\nContent-Type: application/x-www-form-urlencoded\r\nContent-Length: " + body.Length + "\r\n\r\n" + body);
+                writer.Flush();
+                Assert.Contains("RETURN_STATUS=0", new StreamReader(other.GetStream()).ReadToEnd());
+            }
+            new System.Net.WebClient().DownloadString(System.Text.RegularExpressions.Regex.Match(fx.LastMailTo("erin@example.test"), @"http://\S+").Value);
+            using (var login = Login("tbUsername", "erin", "tbPassword", "Erin#2024x"))
+            using (var driver = new Driver())
+            {
+                driver.Authorise = () =>
+                {
+                    Assert.True(Pump(() => fx.LastMailTo("erin@example.test").Contains("AuthorizeWebDevice.aspx")));
+                    new System.Net.WebClient().DownloadString(System.Text.RegularExpressions.Regex.Match(fx.LastMailTo("erin@example.test"), @"http://\S+").Value);
+                };
+                Run(login, "btnLogin_Click");
+                Assert.True(Pump(() => (main = Application.OpenForms.OfType<MainForm>().FirstOrDefault()) != null));
+                Assert.Equal("erin", WellaNoSystem.Instance.username);
+            }
+        }
+
+        [Fact]
+        public void AfterALogOffTheRememberedAccountLogsOnByItselfAgain()
+        {
+            // Log Off marks the run and saves the configuration; the next start reads it back.
+            Program.Conf.islogoff = true;
+            Program.SaveConfig();
+            var next = (ProgramConfig)XMLUtil.ReadXml(typeof(ProgramConfig), Program.GetUserFilePath("", Program.XML_CONFPATH), FileMode.Open);
+            Program.Conf.islogoff = false;
+            Assert.False(next.islogoff);
         }
 
         MainForm NewMain()

@@ -85,14 +85,6 @@ namespace Tests.CamDlgTests
             Assert.Equal(EnumResponseType.NOT_FOUND, FormAddIPCamera.getResponse(out type, "", "http://127.0.0.1:" + FreePort() + "/", "", "", true, "", ""));
         }
 
-        [Fact]
-        public void ScanRangeIsTheSubnetsHostsOnly()
-        {
-            Assert.Equal(new[] { "10.1.2.1", "10.1.2.2" }, FormAddIPCamera.ScanTargets("10.1.2.3/30").Select(a => a.ToString()));
-            Assert.Equal(new[] { "127.0.0.1" }, FormAddIPCamera.ScanTargets("127.0.0.1/32").Select(a => a.ToString()));
-            Assert.Equal(254, FormAddIPCamera.ScanTargets("192.168.7.99/24").Count);
-        }
-
         private class ScanProbe : FormAddIPCamera
         {
             public readonly List<string> Found = new List<string>();

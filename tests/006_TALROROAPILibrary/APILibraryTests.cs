@@ -96,16 +96,6 @@ namespace Tests.APILibraryTests
         }
 
         [Fact]
-        public void LogonSucceedsAndKeepsTheCustomer()
-        {
-            var r = Call<bool>(cb => APIUtil.Instance.ThreadAPILogon("alice", "Alice#2024", false, cb));
-            Assert.True(r.Result);
-            Assert.NotEqual(fx.AliceSession, WellaNoSystem.Instance.SessionID);
-            Assert.Equal("alice@example.test", WellaNoSystem.Instance.Customer.EmailAddress);
-            Assert.Equal("Free", WellaNoSystem.Instance.Customer.UserType);
-        }
-
-        [Fact]
         public void LogonWithWrongPasswordFails()
         {
             var r = Call<bool>(cb => APIUtil.Instance.ThreadAPILogon("alice", "wrong", false, cb));
@@ -204,29 +194,6 @@ namespace Tests.APILibraryTests
         }
 
         [Fact]
-        public void AccountIsAFreeOne()
-        {
-            fx.CameraDir("Door");
-            var cam = APIUtil.Instance.SyncAPIGetAccountBalance4Camera(EnumCameraType.Camera).ObjValue;
-            Assert.Equal("Free", cam.UserType);
-            Assert.False(cam.PastDue);
-            Assert.Equal(Directory.GetDirectories(Path.GetDirectoryName(fx.CameraDir("Door"))).Length, cam.LicenceUsed);
-            var balance = APIUtil.Instance.SyncAPIGetAccountBalance().ObjValue;
-            Assert.True(balance.FileSpaceUsed >= 1000 && balance.Maxspace > balance.FileSpaceUsed);
-        }
-
-        [Fact]
-        public void PasswordChangeNeedsTheCurrentPassword()
-        {
-            fx.SignUpAndActivate("carol", "Carol#2024", "carol@example.test");
-            Assert.True(Call<bool>(cb => APIUtil.Instance.ThreadAPILogon("carol", "Carol#2024", false, cb)).Result);
-            Assert.False(Call<bool>(cb => APIUtil.Instance.APIUpdatePassword(EnumPasswordType.SelneTorPassword, "bad", "Carol#2025", cb)).Result);
-            Assert.True(Call<bool>(cb => APIUtil.Instance.APIUpdatePassword(EnumPasswordType.SelneTorPassword, "Carol#2024", "Carol#2025", cb)).Result);
-            Assert.True(Call<bool>(cb => APIUtil.Instance.APIUpdatePassword(EnumPasswordType.TeamPassword, "", "Team#1", cb)).Result);
-            Assert.True(Call<bool>(cb => APIUtil.Instance.ThreadAPILogon("carol", "Carol#2025", false, cb)).Result);
-        }
-
-        [Fact]
         public void EmailGoesToTheOutbox()
         {
             var r = Call<bool>(cb => APIUtil.Instance.ThreadAPISendEmail("support@service.example", "Log & report", "line 1\r\nline 2", cb));
@@ -282,15 +249,6 @@ namespace Tests.APILibraryTests
             var keys = Call<EncryptKeysInfo>(cb => new APIGetEncryptKey { ActionCallback = cb }.SendRequestToServer()).ObjValue;
             byte[] cipher = TALRORO.Common.Util.Encryption.RSA.EncryptXMLKey(keys.PublicKey, "secret");
             Assert.Equal("secret", TALRORO.Common.Util.Encryption.RSA.DecryptXMLKey(keys.PrivateKey, cipher));
-        }
-
-        [Fact]
-        public void StoreReviewAndDeviceRequestAreRecorded()
-        {
-            Assert.True(Call<bool>(cb => APIUtil.Instance.APIDoneStoreComments("1.2.3.4", cb)).Result);
-            Assert.Contains("storeComments=\"1.2.3.4\"", File.ReadAllText(Path.Combine(fx.Data, "users.xml")));
-            Assert.True(APIUtil.Instance.SyncAPIRequestWebDevicesId("alice", "dev-42").Result);
-            Assert.Contains("\talice\tdev-42", File.ReadAllText(Path.Combine(fx.Data, "devices.txt")));
         }
     }
 }

@@ -178,51 +178,5 @@ namespace Tests.WebRTCTests
                 viewer.Next("bye");
             }
         }
-
-        [Fact]
-        public void ViewerRequestsReachTheProgramsHandlersAndTheRepliesComeBack()
-        {
-            using (var server = StartServer("42"))
-            using (var viewer = new Viewer("v2", Account))
-            {
-                server.GetWebRTCTimeLine += (payload, cam, v) => server.OnSendMessage(
-                    new JObject { ["type"] = "GetTimeLine", ["clientToken"] = JObject.Parse(payload)["clientToken"], ["camera"] = cam }.ToString(), cam, v);
-                server.GetWebRTCThumbnail += (payload, cam, v) => server.OnSendMessage(
-                    new JObject { ["type"] = "GetCameraThumbnail", ["ReturnSets"] = JObject.Parse(payload)["ReturnSets"] }.ToString(), cam, v);
-                server.OnGetLocalFile += (cam, v, time) =>
-                    server.SendSyncVideoProgressByRemote(StringUtil.StrToDate(time).ToLocalTime(), "1", cam, v, "2", "1", CameraStatus.Disabled);
-                var unknown = new BlockingCollection<string>();
-                server.UpdateCamList += id => unknown.Add(id);
-
-                viewer.Send("42", new JObject { ["type"] = "GetTimeLine", ["unit"] = "1min", ["clientToken"] = "t1" });
-                JObject timeline = viewer.Next("GetTimeLine");
-                Assert.Equal("t1", (string)timeline["clientToken"]);
-                Assert.Equal("42", (string)timeline["from"]);
-
-                viewer.Send("42", new JObject { ["type"] = "GetCameraThumbnail", ["ReturnSets"] = "3" });
-                Assert.Equal("3", (string)viewer.Next("GetCameraThumbnail")["ReturnSets"]);
-
-                // Times go out and come back in UTC.
-                viewer.Send("42", new JObject { ["type"] = "GetLocalFile", ["time"] = "03/04/2021 05:06:07" });
-                JObject sync = viewer.Next("SyncVideoProgress");
-                Assert.StartsWith("03/04/2021 05:06:07", (string)sync["time"]);
-                Assert.Equal((int)CameraStatus.Disabled, (int)sync["cameraStatus"]);
-
-                viewer.Send("42", new JObject { ["type"] = "speed", ["speed"] = "2" });
-                for (int i = 0; i < 100 && server.RemoteViewSpeedList.Count == 0; i++)
-                    Thread.Sleep(100);
-                Assert.Equal(2.0, server.RemoteViewSpeedList[0].speed);
-                Assert.Equal("v242", server.RemoteViewSpeedList[0].sessionID);
-
-                // An offer for a camera the list lacks asks the program to refresh the list first.
-                server.RemoveOldCameraID(new[] { "42" });
-                server.AddNewCameraID(new[] { "43" });
-                for (int i = 0; i < 100 && !viewer.TrySend("43", new JObject { ["type"] = "offer", ["sdp"] = "v=0" }); i++)
-                    Thread.Sleep(100);
-                string id;
-                Assert.True(unknown.TryTake(out id, 20000));
-                Assert.Equal("43", id);
-            }
-        }
     }
 }

@@ -15,7 +15,9 @@ namespace SecCamSystem
         /// <summary>AES-encrypted (Program.EncryptPassword).</summary>
         public string PasswordSelneTor = string.Empty;
         public bool IsSavePasswordSelneTor = true;
-        /// <summary>Set by log-off, so the next start shows the log-on window.</summary>
+        /// <summary>Set by log-off for the rest of this run; not saved (the restart after it shows the log-on window
+        /// through its /logoff switch).</summary>
+        [System.Xml.Serialization.XmlIgnore]
         public bool islogoff = false;
         #endregion
 

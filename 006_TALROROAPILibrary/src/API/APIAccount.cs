@@ -6,8 +6,8 @@ using TALRORO.WindowsPhoneDataEntities.MOD;
 namespace TALRORO.APILibrary.API
 {
     /// <summary>
-    /// Creates an account. The service mails an activation link to the address; until it is
-    /// followed, logon answers status 21.
+    /// Creates an account, not yet logged on (the program then logs on with it). The service mails an
+    /// activation link to the address; until it is followed, logon answers status 21.
     /// </summary>
     public class APISignUpNewUser : APIBase<Boolean>
     {
@@ -34,7 +34,7 @@ namespace TALRORO.APILibrary.API
         {
             base.GetValueFromServer(fres);
             fres.ObjValue = true;
-            fres.Description = DictUtil.GetResource("API.SignUp_Activate");
+            fres.Description = DictUtil.GetResource("API.NotLogOn");
         }
     }
 

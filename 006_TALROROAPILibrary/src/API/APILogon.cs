@@ -61,7 +61,9 @@ namespace TALRORO.APILibrary.API
                         }
                         else
                         {
-                            fRet.Description = DictUtil.GetResource("API.LogonFailed"); //"Logon failed with unknown error";
+                            // The service's own reason when it gives one (a computer it has not authorised, for one).
+                            string descr;
+                            fRet.Description = mapResults.TryGetValue("RETURN_STATUSDESCR", out descr) && descr != "" ? descr : DictUtil.GetResource("API.LogonFailed"); //"Logon failed with unknown error";
                         }
                         // This repeats the status assignment from line 653.
                         fRet.status = StringUtil.StrToInt(val);

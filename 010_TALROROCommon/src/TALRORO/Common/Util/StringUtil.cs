@@ -105,9 +105,10 @@ namespace TALRORO.Common.Util
             return UriUtil.EscapeDataString(value);
         }
 
+        /// <summary>Where MyLabel may break a line: after a punctuation mark, a symbol or a space.</summary>
         public static bool IsPunctuation(char c)
         {
-            return char.IsPunctuation(c) || char.IsSymbol(c);
+            return char.IsPunctuation(c) || char.IsSymbol(c) || char.IsWhiteSpace(c);
         }
 
         private static bool TryNumber(object value, out double d)
