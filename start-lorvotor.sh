@@ -36,6 +36,9 @@ if [ -f "$CONF" ]; then sed -i 's|<EnableSSL>true</EnableSSL>|<EnableSSL>false</
 else mkdir -p "$(dirname "$CONF")" && printf '<?xml version="1.0"?>\n<ProgramConfig><UsernameSelneTor /><PasswordSelneTor /><IsSavePasswordSelneTor>true</IsSavePasswordSelneTor><AutoAddStatus>0</AutoAddStatus><EnableSSL>false</EnableSSL></ProgramConfig>\n' > "$CONF"; fi
 
 rm -rf "$DATA/app" && cp -r 001_SecCamSystem/bin/Debug "$DATA/app"
+# Tahoma, the font of the program's windows (Debian's fonts-wine), so that their texts fit as they do on Windows.
+printf '<?xml version="1.0"?>\n<fontconfig><include>/etc/fonts/fonts.conf</include><dir>/usr/share/wine/fonts</dir></fontconfig>\n' > "$DATA/fonts.conf"
+export FONTCONFIG_FILE="$DATA/fonts.conf"
 for D in $(seq 99 -1 10); do [ -e /tmp/.X11-unix/X$D ] || [ -e /tmp/.X$D-lock ] || break; done
 Xvfb :$D -ac -screen 0 1280x900x24 >/dev/null 2>&1 &
 XVFB=$!

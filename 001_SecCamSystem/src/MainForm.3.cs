@@ -149,7 +149,7 @@ namespace SecCamSystem
                     long availableSpace = drvCache.AvailableFreeSpace;
                     // The configured floor in bytes. For example, 500 MB gives 500 × 1024 × 1024 =
                     // 524,288,000.
-                    double minFreeSpace = Conf.MinDriveSpaceMB * 1024 * 1024;
+                    double minFreeSpace = (long)Conf.MinDriveSpaceMB * 1024 * 1024;
                     if (availableSpace <= minFreeSpace)
                     {
                         //search for remain files
@@ -369,7 +369,7 @@ namespace SecCamSystem
             if (_ptzTool != null)
             {
                 _ptzTool.Close();
-                _ptzTool.Dispose();
+                _ptzTool?.Dispose();
                 _ptzTool = null;
                 return;
             }
@@ -399,11 +399,13 @@ namespace SecCamSystem
         {
             // Runs on the UI thread. A disabled Add button serves as the marker that
             // FreshBeforeAddCamera requested an add. Only then is the button re-enabled and the
-            // add continued, so an account reload on its own does not open the add flow.
+            // add continued, so an account reload on its own does not open the add flow. Mono
+            // disables the window itself under a modal dialog, which makes the button read
+            // disabled too: that is no add waiting.
             ControlInvokeUtil.Invoke(this, new MethodInvoker(delegate
             {
                 GetAccountError = "";
-                if (!header1.ibAdd.Enabled)
+                if (!header1.ibAdd.Enabled && this.Enabled)
                 {
                     header1.ibAdd.Enabled = true;
                     CheckAndAddCamera();

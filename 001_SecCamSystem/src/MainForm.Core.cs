@@ -1090,6 +1090,12 @@ namespace SecCamSystem
             }
         }
 
+        /// <summary>The header's PTZ button: opens or closes the PTZ control of the selected camera.</summary>
+        private void header1_PTZClick(object sender, EventArgs e)
+        {
+            ShowHidePTZTool();
+        }
+
         /// <summary>The tray's Unlock item.</summary>
         private void menuItem1_Click(object sender, EventArgs e)
         {

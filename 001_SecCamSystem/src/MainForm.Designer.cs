@@ -131,6 +131,7 @@ namespace SecCamSystem
             this.header1.TabIndex = 0;
             this.header1.AddCameraClick += new System.EventHandler(this.header1_AddCameraClick);
             this.header1.ViewClick += new System.EventHandler(this.header1_ViewClick);
+            this.header1.PTZClick += new System.EventHandler(this.header1_PTZClick);
             this.header1.SettingsClick += new System.EventHandler(this.header1_SettingsClick);
             this.header1.AccountClick += new System.EventHandler(this.header1_AccountClick);
             this.header1.ShowPTZ += new System.EventHandler(this.header1_ShowPTZ);

@@ -2,6 +2,8 @@
 // GetProfiles and GetStreamUri from the profiles it is given. Every request must carry a WS-Security
 // UsernameToken whose PasswordDigest, Base64(SHA1(nonce + created + password)), matches the camera's user and
 // password; otherwise it replies HTTP 400 with an env:Sender / ter:NotAuthorized fault, as an ONVIF device does.
+// It also takes the PTZ commands of the program's PTZ model "Generic CGI" (XML\PTZ2.xml): GET /ptz.cgi?move=...|zoom=...
+// &channel=N with the camera's login (HTTP Basic, 401 without it), and prints what it was asked.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -100,6 +102,11 @@ namespace OnvifCamera
 
         void Handle(HttpListenerContext ctx)
         {
+            if (ctx.Request.Url.AbsolutePath == "/ptz.cgi")
+            {
+                Ptz(ctx);
+                return;
+            }
             int status;
             string reply;
             try
@@ -127,6 +134,17 @@ namespace OnvifCamera
             {
                 // The client went away.
             }
+        }
+
+        void Ptz(HttpListenerContext ctx)
+        {
+            bool authorized = ctx.Request.Headers["Authorization"] == "Basic " + Convert.ToBase64String(Encoding.UTF8.GetBytes(username + ":" + password));
+            if (authorized)
+                Console.WriteLine("PTZ " + ctx.Request.Url.Query.TrimStart('?') + " (" + username + ")");
+            else
+                ctx.Response.AddHeader("WWW-Authenticate", "Basic realm=\"camera\"");
+            ctx.Response.StatusCode = authorized ? 200 : 401;
+            ctx.Response.Close();
         }
 
         string Answer(string request, string root, out int status)

@@ -10,8 +10,12 @@
 // A computer is its client address. An account trusts the computer it signed up from; a logon from another answers
 // status 22 until a device request from that computer (RequestWebDeviceAuthorization) is approved through the link
 // mailed to the account.
+// A camera's thumbnail (GetCameraThumbnail.ashx) is the newest picture in its camera folder at the asked size (a
+// recording's first frame, read with the program's video reader), or a plain grey picture when the folder has none.
 using System;
 using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Imaging;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
@@ -242,6 +246,9 @@ namespace WebApiServer
                         return null;
                     case "/autologon.aspx":
                         AutoLogon(r);
+                        return null;
+                    case "/api/camera/getcamerathumbnail.ashx":
+                        Thumbnail(r);
                         return null;
                     case "/api/camera/vssgetpreconfigxml.aspx":
                         PreConfig(r);
@@ -526,6 +533,58 @@ namespace WebApiServer
                 return;
             }
             WriteText(r.Ctx, 200, File.ReadAllText(file));
+        }
+
+        void Thumbnail(Request r)
+        {
+            long uid;
+            string canon = Canon(r["objPath"]);
+            if (r["sesID"] == null || !sessions.TryGetValue(r["sesID"], out uid) || canon == null || canon == "\\"
+                || !Directory.Exists(Disk(uid, "cameras", canon)))
+            {
+                WriteText(r.Ctx, 404, "No such camera.");
+                return;
+            }
+            FileInfo newest = new DirectoryInfo(Disk(uid, "cameras", canon)).GetFiles("*", SearchOption.AllDirectories)
+                .Where(f => new[] { ".jpg", ".png", ".mp4" }.Contains(f.Extension.ToLowerInvariant()))
+                .OrderByDescending(f => f.LastWriteTimeUtc).FirstOrDefault();
+            using (Bitmap thumb = new Bitmap(Math.Max(1, ParseInt(r["width"], 144)), Math.Max(1, ParseInt(r["height"], 108))))
+            using (MemoryStream ms = new MemoryStream())
+            {
+                using (Graphics g = Graphics.FromImage(thumb))
+                {
+                    g.Clear(Color.Gray);
+                    using (Image picture = newest != null ? Picture(newest.FullName) : null)
+                    {
+                        if (picture != null)
+                            g.DrawImage(picture, 0, 0, thumb.Width, thumb.Height);
+                    }
+                }
+                thumb.Save(ms, ImageFormat.Jpeg);
+                r.Ctx.Response.ContentType = "image/jpeg";
+                r.Ctx.Response.ContentLength64 = ms.Length;
+                ms.WriteTo(r.Ctx.Response.OutputStream);
+                r.Ctx.Response.Close();
+            }
+        }
+
+        /// <summary>A picture file, or the first frame of a recording; null when it cannot be read.</summary>
+        static Image Picture(string file)
+        {
+            try
+            {
+                if (!file.EndsWith(".mp4", StringComparison.OrdinalIgnoreCase))
+                    return Image.FromFile(file);
+                using (AForge.Video.FFMPEG.VideoFileReader reader = new AForge.Video.FFMPEG.VideoFileReader())
+                {
+                    reader.Open(file, false, 0, 0, false);
+                    return reader.ReadVideoFrame();
+                }
+            }
+            catch (Exception)
+            {
+                return null;
+            }
         }
 
         // ---- settings ----

@@ -28,8 +28,8 @@ namespace Tests.AccountTests
     sealed class Driver : IDisposable
     {
         public readonly List<string> Shown = new List<string>();
-        /// <summary>Run when the device authorisation window is up, before its Continue is pressed.</summary>
-        public Action Authorise;
+        /// <summary>Answers a window of the test's own first; false leaves it to the steps below.</summary>
+        public Func<Form, bool> Handle;
         readonly HashSet<Form> done = new HashSet<Form>();
         readonly System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 200 };
 
@@ -44,7 +44,7 @@ namespace Tests.AccountTests
             timer.Start();
         }
 
-        static Control Find(Form f, string name)
+        public static Control Find(Form f, string name)
         {
             return f.Controls.Find(name, true).FirstOrDefault();
         }
@@ -54,7 +54,7 @@ namespace Tests.AccountTests
             return c.Controls.Cast<Control>().SelectMany(x => Texts(x).Prepend(x.Text));
         }
 
-        static bool Press(Form f, Control button)
+        public static bool Press(Form f, Control button)
         {
             f.BeginInvoke(new Action(((Button)button).PerformClick));
             return true;
@@ -64,11 +64,8 @@ namespace Tests.AccountTests
         {
             if (f is FormAddWebCamera)
                 return !Find(f, "lblConected").Visible && Press(f, Find(f, "btnNext"));
-            if (f is WebDeviceAuthorizationForm && Authorise != null)
-            {
-                Authorise();
-                return Press(f, f.Controls.OfType<Button>().Single(b => b.Text == "Continue"));
-            }
+            if (Handle != null && Handle(f))
+                return true;
             if (f is PublishCamera)
                 ((CheckBox)Find(f, "checkBox3")).Checked = true;
             Control next = new[] { "btnAgree", "btnWebcam", "btnOK", "Save" }.Select(n => Find(f, n)).FirstOrDefault(c => c != null);
@@ -122,17 +119,17 @@ namespace Tests.AccountTests
             if (Directory.Exists(media)) Directory.Delete(media, true);
         }
 
-        static T Get<T>(object o, string name)
+        internal static T Get<T>(object o, string name)
         {
             return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
         }
 
-        static void Run(object o, string handler)
+        internal static void Run(object o, string handler)
         {
             o.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(o, new object[] { null, EventArgs.Empty });
         }
 
-        static bool Pump(Func<bool> done)
+        internal static bool Pump(Func<bool> done)
         {
             Stopwatch sw = Stopwatch.StartNew();
             while (!done() && sw.ElapsedMilliseconds < 30000)
@@ -234,10 +231,13 @@ namespace Tests.AccountTests
             using (var login = Login("tbUsername", "erin", "tbPassword", "Erin#2024x"))
             using (var driver = new Driver())
             {
-                driver.Authorise = () =>
+                driver.Handle = f =>
                 {
+                    if (!(f is WebDeviceAuthorizationForm))
+                        return false;
                     Assert.True(Pump(() => fx.LastMailTo("erin@example.test").Contains("AuthorizeWebDevice.aspx")));
                     new System.Net.WebClient().DownloadString(System.Text.RegularExpressions.Regex.Match(fx.LastMailTo("erin@example.test"), @"http://\S+").Value);
+                    return Driver.Press(f, f.Controls.OfType<Button>().Single(b => b.Text == "Continue"));
                 };
                 Run(login, "btnLogin_Click");
                 Assert.True(Pump(() => (main = Application.OpenForms.OfType<MainForm>().FirstOrDefault()) != null));

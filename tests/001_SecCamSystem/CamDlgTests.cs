@@ -7,12 +7,14 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
+using System.Windows.Forms;
 using OnvifCamera;
 using SecCamSystem;
 using SecCamSystem.Controls;
 using SecCamSystem.Forms;
 using TALRORO.Common.Enums;
 using Xunit;
+using static Tests.AccountTests.AccountTests;
 
 namespace Tests.CamDlgTests
 {
@@ -83,6 +85,29 @@ namespace Tests.CamDlgTests
                 Assert.Equal(EnumResponseType.NOT_FOUND, FormAddIPCamera.getResponse(out type, "", root + "video.cgi", "", "", true, "", ""));
             }
             Assert.Equal(EnumResponseType.NOT_FOUND, FormAddIPCamera.getResponse(out type, "", "http://127.0.0.1:" + FreePort() + "/", "", "", true, "", ""));
+        }
+
+        [Fact]
+        public void OnvifCameraAnsweringOnItsStreamAddressIsAdded()
+        {
+            int rtspPort = FreePort();
+            var profiles = CameraProfile.Parse(new[] { "main 640 480 15 512 rtsp://127.0.0.1:" + rtspPort + "/main" });
+            using (new RtspServer(rtspPort, "admin", "1234", profiles))
+            using (var camera = new OnvifCameraServer(0, "admin", "1234", profiles))
+            using (var form = new FormAddIPCamera(new objectsCamera()))
+            {
+                camera.Start();
+                IntPtr made = form.Handle;
+                Get<TextBox>(form, "tbAddress").Text = "127.0.0.1";
+                Get<NumericUpDown>(form, "numPort").Value = camera.Port;
+                Get<TextBox>(form, "tbUsername").Text = "admin";
+                Get<TextBox>(form, "tbPassword").Text = "1234";
+                Run(form, "btnConnect_Click");
+                Assert.True(Pump(() => Get<Button>(form, "btnOK").Enabled), Get<Label>(form, "lblStatus").Text);
+                Run(form, "btnOK_Click");
+                Assert.Equal("rtsp://admin:1234@127.0.0.1:" + rtspPort + "/main", form.Camobject.settings.videosourcestring);
+                Assert.Equal((int)EnumVideoSourceType.ONVIF, form.Camobject.settings.sourceindex);
+            }
         }
 
         private class ScanProbe : FormAddIPCamera

@@ -3,14 +3,18 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
+using OnvifCamera;
 using SecCamSystem;
 using SecCamSystem.Controls;
 using SecCamSystem.Forms;
 using SecCamSystem.ViewModels;
 using TALRORO.Common.Enums;
 using TALRORO.WindowsPhoneDataEntities.MOD;
+using Tests.AccountTests;
 using Xunit;
+using static Tests.AccountTests.AccountTests;
 
 namespace Tests.MainFormTests
 {
@@ -51,7 +55,110 @@ namespace Tests.MainFormTests
 
         private T Field<T>(string name)
         {
-            return (T)typeof(MainForm).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+            return Get<T>(form, name);
+        }
+
+        private static OnvifCameraServer StartCamera(int rtspPort)
+        {
+            var camera = new OnvifCameraServer(0, "admin", "1234", CameraProfile.Parse(new[] { "main 640 480 15 512 rtsp://127.0.0.1:" + rtspPort + "/main" }));
+            camera.Start();
+            return camera;
+        }
+
+        [Fact]
+        public void ScanListsTheWebcamAndTheOnvifCameraWithTheirPreviews()
+        {
+            using (var rtsp = new RtspServer(0, "admin", "1234", CameraProfile.Parse(new[] { "main 640 480 15 512 rtsp://127.0.0.1/main" })))
+            using (var camera = StartCamera(rtsp.Port))
+            using (var scan = new FormAutoScanandAdd(new objectsCamera()))
+            {
+                IntPtr made = scan.Handle;
+                scan.ScanPorts = new List<int> { camera.Port };
+                Get<TextBox>(scan, "tbPassword").Text = "1234";
+                Run(scan, "btnSearch_Click");
+                var rows = Get<DataGridView>(scan, "dgvCameraList").Rows.Cast<DataGridViewRow>();
+                Assert.True(Pump(() => rows.Count() == 2 && rows.All(r => "finished".Equals(r.Cells["Note"].Tag))));
+                Assert.Equal(new[] { "Webcam", "onvif" }, rows.Select(r => (string)r.Cells["Type"].Value).OrderBy(t => t, StringComparer.Ordinal));
+                Assert.All(rows, r => Assert.True(((System.Drawing.Image)r.Cells["Preview"].Value).Width <= 100));
+            }
+        }
+
+        [Fact]
+        public void RemoveAsksAndDeletesTheRecordingsOnlyWhenTicked()
+        {
+            var gate = MainForm.NewCameraObject();
+            gate.name = "Gate";
+            var yard = MainForm.NewCameraObject();
+            yard.name = "Yard";
+            gate.settings.IsStopCamera = yard.settings.IsStopCamera = true;
+            MainForm.Cameras = new List<objectsCamera> { gate, yard };
+            form.SaveObjects(false);
+            form.LoadObjects();
+            var windows = form._pnlCameras.Controls.OfType<CameraWindow>().ToList();
+            foreach (CameraWindow cw in windows)
+                Directory.CreateDirectory(Path.Combine(cw.VideoCacheFolder, "2024-01-01"));
+            string gateFolder = windows[0].VideoCacheFolder, yardFolder = windows[1].VideoCacheFolder;
+            Func<bool, string, Func<Form, bool>> answer = (tick, button) => f =>
+            {
+                ((CheckBox)Driver.Find(f, "ckbDeleteFiles")).Checked = tick;
+                return Driver.Press(f, f.Controls.OfType<Button>().Single(b => b.Text == button));
+            };
+            using (var driver = new Driver { Handle = answer(true, "No") })
+                windows[0].ShowRemove();
+            Assert.Equal(2, form._pnlCameras.Controls.Count);
+            Assert.Contains("<name>Gate</name>", File.ReadAllText(Program.GetCameraAccountXMLPath("objects.xml")));
+            using (var driver = new Driver { Handle = answer(true, "Yes") })
+                windows[0].ShowRemove();
+            using (var driver = new Driver { Handle = answer(false, "Yes") })
+                windows[1].ShowRemove();
+            Assert.Empty(form._pnlCameras.Controls);
+            Assert.Empty(MainForm.Cameras);
+            Assert.DoesNotContain("<name>", File.ReadAllText(Program.GetCameraAccountXMLPath("objects.xml")));
+            Assert.False(Directory.Exists(gateFolder));
+            Assert.True(Directory.Exists(yardFolder));
+        }
+
+        [Fact]
+        public void PtzMovesTheSelectedCameraOfItsModelWithItsLogin()
+        {
+            var asked = new StringWriter();
+            TextWriter console = Console.Out;
+            Console.SetOut(TextWriter.Synchronized(asked));
+            using (var camera = StartCamera(554))
+            {
+                var dome = MainForm.NewCameraObject();
+                dome.settings.IP = "127.0.0.1";
+                dome.settings.IPPort = camera.Port;
+                dome.settings.login = "admin";
+                dome.settings.password = "1234";
+                var domeWindow = new CameraWindow(dome, false);
+                var fixedWindow = new CameraWindow(MainForm.NewCameraObject(), false);
+                form._pnlCameras.Controls.Add(domeWindow);
+                form._pnlCameras.Controls.Add(fixedWindow);
+                using (var settings = new CameraSettings(domeWindow, 0))
+                {
+                    settings.LoadData();
+                    Get<ComboBox>(settings, "cbPTZ").SelectedIndex = 1;
+                    settings.Finish();
+                }
+                form.PTZToolUpdate(domeWindow);
+                Run(form, "header1_PTZClick");
+                var ptz = Field<PTZControllerForm>("_ptzTool");
+                try
+                {
+                    foreach (string button in new[] { "Up", "Zoom +" })
+                        ptz.Controls.OfType<Button>().Single(b => b.Text == button).PerformClick();
+                    Assert.True(Pump(() => asked.ToString().Contains("PTZ zoom=in&channel=0 (admin)")));
+                    Assert.Contains("PTZ move=up&channel=0 (admin)", asked.ToString());
+                    form.PTZToolUpdate(fixedWindow);
+                    Assert.Equal("This camera has no PTZ control.", Get<Label>(ptz, "lblStatus").Text);
+                }
+                finally
+                {
+                    Console.SetOut(console);
+                    Run(form, "header1_PTZClick");
+                }
+            }
         }
 
         [Fact]

@@ -859,6 +859,33 @@ namespace SecCamSystem.Controls
             }
         }
 
+        /// <summary>
+        /// Asks, then takes the camera off the grid and out of the camera list; its recordings are
+        /// deleted only when the user ticks that box.
+        /// </summary>
+        internal void ShowRemove()
+        {
+            using (var ask = new FormBase { Text = AppResource.FormTitl_DeleteCamera, ClientSize = new Size(380, 150), AllowResize = false,
+                MinimizeBox = false, MaximizeBox = false, ShowInTaskbar = false, StartPosition = FormStartPosition.CenterParent })
+            {
+                var deleteFiles = new CheckBox { Name = "ckbDeleteFiles", Text = AppResource.DeleteRecordFiles, AutoSize = true, Location = new Point(20, 75) };
+                ask.Controls.Add(new Label { Text = AppResource.AreYouSureDeleteCamera, AutoSize = true, Location = new Point(20, 45) });
+                ask.Controls.Add(deleteFiles);
+                ask.Controls.Add(new Button { Text = "Yes", DialogResult = DialogResult.Yes, Location = new Point(190, 110) });
+                ask.Controls.Add(new Button { Text = "No", DialogResult = DialogResult.No, Location = new Point(280, 110) });
+                if (ask.ShowDialog(MainForm.CurrentMainForm) != DialogResult.Yes)
+                {
+                    return;
+                }
+                string folder = VideoCacheFolder;
+                MainForm.CurrentMainForm.RemoveCamera(this);
+                if (deleteFiles.Checked && folder != "" && Directory.Exists(folder))
+                {
+                    Directory.Delete(folder, true);
+                }
+            }
+        }
+
         internal void ShowPublish()
         {
             using (var publish = new PublishCamera(this))
@@ -912,6 +939,7 @@ namespace SecCamSystem.Controls
                 Add("Settings", owner.ShowSettings);
                 Add("History", owner.ShowHistory);
                 Add("Publish", owner.ShowPublish);
+                Add(AppResource.TooltipRemove, owner.ShowRemove);
             }
 
             private Button Add(string text, Action action)

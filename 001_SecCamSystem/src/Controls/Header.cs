@@ -6,8 +6,8 @@ using System.Windows.Forms;
 namespace SecCamSystem.Controls
 {
     /// <summary>
-    /// The main window's tool bar: add camera, viewer, settings, account, introduction, lock and
-    /// log off. LockStateChanged is raised with the requested state as sender (true = lock) and a
+    /// The main window's tool bar: add camera, viewer, PTZ, settings, account, introduction, lock
+    /// and log off. LockStateChanged is raised with the requested state as sender (true = lock) and a
     /// CancelEventArgs the handler may cancel.
     /// </summary>
     public class Header : UserControl
@@ -16,6 +16,7 @@ namespace SecCamSystem.Controls
 
         public event EventHandler AddCameraClick;
         public event EventHandler ViewClick;
+        public event EventHandler PTZClick;
         public event EventHandler SettingsClick;
         public event EventHandler AccountClick;
         public event EventHandler ShowPTZ;
@@ -28,6 +29,7 @@ namespace SecCamSystem.Controls
             this.Size = new Size(900, 56);
             ibAdd = NewButton("Add Camera", (s, e) => AddCameraClick?.Invoke(this, e));
             NewButton("Viewer", (s, e) => ViewClick?.Invoke(this, e));
+            NewButton(SecCamSystem.Resources.AppResource.HeaderButtonPTZ, (s, e) => PTZClick?.Invoke(this, e));
             NewButton("Settings", (s, e) => SettingsClick?.Invoke(this, e));
             NewButton("Account", (s, e) => AccountClick?.Invoke(this, e));
             NewButton("Introduction", (s, e) => ShowPTZ?.Invoke(this, e));

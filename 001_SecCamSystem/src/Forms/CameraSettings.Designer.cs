@@ -38,6 +38,10 @@ namespace SecCamSystem.Forms
             this.ckbHWDecode = new System.Windows.Forms.CheckBox();
             this.lblLicenses = new System.Windows.Forms.Label();
             this.lkOrderLicenses = new System.Windows.Forms.LinkLabel();
+            this.lblPTZ = new System.Windows.Forms.Label();
+            this.cbPTZ = new System.Windows.Forms.ComboBox();
+            this.lblPTZChannel = new System.Windows.Forms.Label();
+            this.tbPTZChannel = new System.Windows.Forms.TextBox();
             this.ckbRecord = new System.Windows.Forms.CheckBox();
             this.rbVideo = new System.Windows.Forms.RadioButton();
             this.lblClip = new System.Windows.Forms.Label();
@@ -146,6 +150,10 @@ namespace SecCamSystem.Forms
             this.tpGeneral.Controls.Add(this.ckbHWDecode);
             this.tpGeneral.Controls.Add(this.lblLicenses);
             this.tpGeneral.Controls.Add(this.lkOrderLicenses);
+            this.tpGeneral.Controls.Add(this.lblPTZ);
+            this.tpGeneral.Controls.Add(this.cbPTZ);
+            this.tpGeneral.Controls.Add(this.lblPTZChannel);
+            this.tpGeneral.Controls.Add(this.tbPTZChannel);
             this.tpGeneral.BackColor = System.Drawing.Color.White;
             this.tpGeneral.Location = new System.Drawing.Point(4, 23);
             this.tpGeneral.Padding = new System.Windows.Forms.Padding(3);
@@ -379,6 +387,38 @@ namespace SecCamSystem.Forms
             this.lkOrderLicenses.Text = "Order more licenses";
             this.lkOrderLicenses.Name = "lkOrderLicenses";
             this.lkOrderLicenses.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.lkOrderLicenses_LinkClicked);
+            // 
+            // lblPTZ
+            // 
+            this.lblPTZ.AutoSize = true;
+            this.lblPTZ.Location = new System.Drawing.Point(15, 333);
+            this.lblPTZ.TabIndex = 16;
+            this.lblPTZ.Text = "PTZ model:";
+            this.lblPTZ.Name = "lblPTZ";
+            // 
+            // cbPTZ
+            // 
+            this.cbPTZ.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.cbPTZ.FormattingEnabled = true;
+            this.cbPTZ.Location = new System.Drawing.Point(140, 330);
+            this.cbPTZ.Size = new System.Drawing.Size(250, 22);
+            this.cbPTZ.TabIndex = 17;
+            this.cbPTZ.Name = "cbPTZ";
+            // 
+            // lblPTZChannel
+            // 
+            this.lblPTZChannel.AutoSize = true;
+            this.lblPTZChannel.Location = new System.Drawing.Point(400, 333);
+            this.lblPTZChannel.TabIndex = 18;
+            this.lblPTZChannel.Text = "Channel:";
+            this.lblPTZChannel.Name = "lblPTZChannel";
+            // 
+            // tbPTZChannel
+            // 
+            this.tbPTZChannel.Location = new System.Drawing.Point(465, 330);
+            this.tbPTZChannel.Size = new System.Drawing.Size(60, 22);
+            this.tbPTZChannel.TabIndex = 19;
+            this.tbPTZChannel.Name = "tbPTZChannel";
             // 
             // ckbRecord
             // 
@@ -1052,6 +1092,10 @@ namespace SecCamSystem.Forms
         private System.Windows.Forms.CheckBox ckbHWDecode;
         private System.Windows.Forms.Label lblLicenses;
         private System.Windows.Forms.LinkLabel lkOrderLicenses;
+        private System.Windows.Forms.Label lblPTZ;
+        private System.Windows.Forms.ComboBox cbPTZ;
+        private System.Windows.Forms.Label lblPTZChannel;
+        private System.Windows.Forms.TextBox tbPTZChannel;
         private System.Windows.Forms.CheckBox ckbRecord;
         private System.Windows.Forms.RadioButton rbVideo;
         private System.Windows.Forms.Label lblClip;

@@ -17,7 +17,7 @@ namespace SecCamSystem.Forms
 {
     /// <summary>
     /// The settings of one camera, written into the CameraWindow's Camobject. Pages: 0 general
-    /// (name, source, picture, time stamp), 1 recording, 2 motion detection and zones, 3 schedule,
+    /// (name, source, picture, time stamp, PTZ model), 1 recording, 2 motion detection and zones, 3 schedule,
     /// 4 upload. LoadData fills the pages from the camera and Finish writes them back; OK checks
     /// the name and the record size the account allows first. A new camera (IsNewCamera) is only
     /// added by MainForm when the dialog ends with OK.
@@ -47,6 +47,8 @@ namespace SecCamSystem.Forms
         /// <summary>Seconds between uploads (detector.uploadfrequency); above 60 the clips are merged.</summary>
         private readonly List<int> uploadFrequencies = new List<int> { 0, 300, 600, 1800, 3600 };
 
+        /// <summary>The PTZ models of XML\PTZ2.xml, after "None" in cbPTZ.</summary>
+        private PTZSettings2Camera[] ptzModels = new PTZSettings2Camera[0];
         private List<objectsCameraDetectorZone> zones = new List<objectsCameraDetectorZone>();
         private List<objectsCameraScheduleEntry> entries = new List<objectsCameraScheduleEntry>();
         private Bitmap zoneBackground;
@@ -108,6 +110,12 @@ namespace SecCamSystem.Forms
             tbWatermark.Text = oc.watermark ?? "";
             ckbTCP.Checked = oc.supportTCP;
             ckbHWDecode.Checked = oc.HWAccelDecode;
+            ptzModels = PTZControllerForm.Models();
+            cbPTZ.Items.Clear();
+            cbPTZ.Items.Add("None");
+            cbPTZ.Items.AddRange(ptzModels.Select(m => (object)m.name).ToArray());
+            cbPTZ.SelectedIndex = Array.FindIndex(ptzModels, m => m.id == oc.ptz) + 1;
+            tbPTZChannel.Text = oc.settings.ptzchannel ?? "0";
             ShowLicences();
 
             // Recording
@@ -179,6 +187,8 @@ namespace SecCamSystem.Forms
             oc.watermark = tbWatermark.Text;
             oc.supportTCP = ckbTCP.Checked;
             oc.HWAccelDecode = ckbHWDecode.Checked;
+            oc.ptz = cbPTZ.SelectedIndex > 0 ? ptzModels[cbPTZ.SelectedIndex - 1].id : -1;
+            oc.settings.ptzchannel = tbPTZChannel.Text.Trim();
 
             oc.settings.IsOpenRecord = ckbRecord.Checked;
             oc.detector.recordmode = rbImages.Checked;

@@ -105,7 +105,7 @@ namespace SecCamSystem.Forms
                                                                     // bytes, e.g. 500 MB is 524,288,000 bytes. Only this
                                                                     // branch sets an error; every other path ends with
                                                                     // the success message.
-                                                                    if (driveInfo.AvailableFreeSpace < (MainForm.Conf.MinDriveSpaceMB * 1024 * 1024))
+                                                                    if (driveInfo.AvailableFreeSpace < ((long)MainForm.Conf.MinDriveSpaceMB * 1024 * 1024))
                                                                         error = string.Format(SecCamSystem.Resources.AppResource.NotEnoughSpaceOnDrive, driveInfo.Name, MainForm.Conf.MinDriveSpaceMB);
                                                                     else if (driveInfo.AvailableFreeSpace <= dirsize)
                                                                     {

@@ -600,13 +600,13 @@ namespace SecCamSystem.Forms
 		{
 			if (preview != null)
 			{
-				// The image is resized only to size the row, e.g. a 100-pixel-high result gives a
-				// 110-pixel row. The cell holds the original SafeBitmap.
+				// The cell shows the image resized to 100x100 at most, e.g. a 100-pixel-high result
+				// gives a 110-pixel row.
 				preview.LockandExecute(delegate
 				{
 					Bitmap image = preview.Bitmap;
 					image = ImageUtil.Resize(image, 100, 100);
-					dgvr.Cells["Preview"].Value = preview;
+					dgvr.Cells["Preview"].Value = image;
 					dgvr.Height = image.Height + 10;
 				});
 				setUsable(dgvr, "Loaded", usable: true);

@@ -105,7 +105,7 @@ namespace SecCamSystem.Forms
                         // The requested height and width match imageList1's 144 × 108 image size.
                         // Requests run one after another, and each blocks this callback until its
                         // thumbnail arrives.
-                        string thumURL = string.Format("https://thumbnails.example/{0}?sesID={1}&height=108&width=144&objPath={2}", "/API/Camera/GetCameraThumbnail.ashx", WellaNoSystem.Instance.SessionID, camera.ObjPath);
+                        string thumURL = string.Format(DictUtil.GetValueWithDefault("thumbnailhost", "https://thumbnails.example") + "{0}?sesID={1}&height=108&width=144&objPath={2}", "/API/Camera/GetCameraThumbnail.ashx", WellaNoSystem.Instance.SessionID, camera.ObjPath);
                         var bitmap = new Bitmap(120, 80);
                         //对 image 进行解码
                         lvi.SubItems.Add(camera.ObjName);
@@ -653,7 +653,7 @@ namespace SecCamSystem.Forms
                     // SortedDictionary.Add throws on a key already present.
                     if (imageList1.Images[tmpCameras[i].ObjName] == null)
                     {
-                        string thumURL = string.Format("https://thumbnails.example/{0}?sesID={1}&height=108&width=144&objPath={2}", "/API/Camera/GetCameraThumbnail.ashx", WellaNoSystem.Instance.SessionID, tmpCameras[i].ObjPath);
+                        string thumURL = string.Format(DictUtil.GetValueWithDefault("thumbnailhost", "https://thumbnails.example") + "{0}?sesID={1}&height=108&width=144&objPath={2}", "/API/Camera/GetCameraThumbnail.ashx", WellaNoSystem.Instance.SessionID, tmpCameras[i].ObjPath);
                         var bitmap = new Bitmap(120, 80);
                         //对 image 进行解码
                         using (var stream = WebRequest.Create(thumURL).GetResponse().GetResponseStream())

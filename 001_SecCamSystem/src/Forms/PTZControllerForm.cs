@@ -80,17 +80,19 @@ namespace SecCamSystem.Forms
         /// <summary>The PTZ model with this id in PTZ2.xml; null for -1 or an unknown id.</summary>
         public static PTZSettings2Camera FindModel(int id)
         {
-            if (id < 0)
-            {
-                return null;
-            }
+            return id < 0 ? null : Models().FirstOrDefault(c => c.id == id);
+        }
+
+        /// <summary>The PTZ models of PTZ2.xml (the data folder's copy, else the program's).</summary>
+        public static PTZSettings2Camera[] Models()
+        {
             string path = Program.AppDataPath + Program.XML_PTZ2;
             if (!File.Exists(path))
             {
                 path = Path.Combine(Application.StartupPath, Program.XML_PTZ2);
             }
             var settings = (PTZSettings2)XMLUtil.ReadXml(typeof(PTZSettings2), path, FileMode.Open);
-            return settings != null && settings.Camera != null ? settings.Camera.FirstOrDefault(c => c.id == id) : null;
+            return settings != null && settings.Camera != null ? settings.Camera : new PTZSettings2Camera[0];
         }
 
         /// <summary>The address of a command on the camera: prefix, host and port, then the

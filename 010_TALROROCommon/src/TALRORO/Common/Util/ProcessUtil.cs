@@ -26,14 +26,21 @@ namespace TALRORO.Common.Util
             }
         }
 
-        /// <summary>Starts &lt;name&gt;.exe from this program's folder.</summary>
+        /// <summary>Starts &lt;name&gt;.exe from this program's folder; a helper that is not there is logged.</summary>
         public static void StartProcessFromStartupPath(string processName)
         {
             string file = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, processName + ".exe");
             ProcessStartInfo psi = new ProcessStartInfo(file);
             psi.WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory;
             psi.UseShellExecute = false;
-            Process.Start(psi);
+            try
+            {
+                Process.Start(psi);
+            }
+            catch (Exception ex)
+            {
+                LogUtil.LogError(ex);
+            }
         }
     }
 }
