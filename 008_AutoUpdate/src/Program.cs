@@ -55,7 +55,8 @@ namespace AutoUpdate
                 Console.Write(".");
             });
 
-            string appPath = Path.Combine(app_dir, app_name);
+            // app_name comes without its extension; Windows would add ".exe" by itself, Mono does not.
+            string appPath = Path.Combine(app_dir, app_name + ".exe");
 
             TrytoStartApp(app_name, appPath);
 

@@ -321,5 +321,78 @@ namespace Tests.AccountTests
                 Assert.Contains("parentID" + share.ObjID + "/shareID" + share.ShareID + "/modelive/namePorch", driver.Shown.Last());
             }
         }
+
+        [Fact]
+        public void AfterAPasswordChangeOnlyTheNewPasswordPassesTheChecks()
+        {
+            fx.SignUpAndActivate("fay", "Fay#2024xy", "fay@example.test");
+            Assert.True(ApiStandIn.Call<bool>(cb => APIUtil.Instance.ThreadAPILogon("fay", "Fay#2024xy", false, cb)).Result);
+            using (var settings = new ControllerSettings(NewMain(), 2))
+            using (var driver = new Driver())
+            {
+                settings.Show();
+                Get<TextBox>(settings, "txtCurrentPswd").Text = "Fay#2024xy";
+                Get<TextBox>(settings, "txtnewpassword").Text = Get<TextBox>(settings, "txtconfirmPassword").Text = "Qz7#winter9";
+                Run(settings, "buttonChangePassword_Click");
+                Assert.True(Pump(() => driver.Shown.Contains("The password has been changed.")));
+            }
+            Assert.True(FormSecurePassword.IsAccountPassword("Qz7#winter9"));
+            Assert.False(FormSecurePassword.IsAccountPassword("Fay#2024xy"));
+        }
+
+        private class QuittingForm : FormBase
+        {
+            public void Quit()
+            {
+                BaseExitAPP();
+            }
+        }
+
+        [Fact]
+        public void WithThePasswordToQuitOnlyTheAccountPasswordQuits()
+        {
+            bool quit = false;
+            // The quit is stopped at the first window it would close, so the tests go on.
+            FormClosingEventHandler stop = (s, e) => { if (e.CloseReason == CloseReason.ApplicationExitCall) { quit = true; e.Cancel = true; } };
+            Program.Conf.Quitwithpassword = true;
+            Program.CurretnPassword = "Right#2024";
+            using (var form = new QuittingForm())
+            {
+                form.Show();
+                var open = Application.OpenForms.Cast<Form>().ToList();
+                open.ForEach(f => f.FormClosing += stop);
+                try
+                {
+                    foreach (string password in new[] { "wrong", "Right#2024" })
+                    {
+                        using (var driver = new Driver())
+                        {
+                            driver.Handle = f =>
+                            {
+                                var ask = Application.OpenForms.OfType<FormQuitSecurePassword>().FirstOrDefault();
+                                if (f != ask)
+                                {
+                                    // "Are you sure?" (Yes), then a wrong password's message (OK): its dialog then gives up.
+                                    if (ask == null)
+                                        return false;
+                                    Driver.Press(f, f.Controls.OfType<Button>().Single());
+                                    ask.BeginInvoke(new Action(ask.Close));
+                                    return true;
+                                }
+                                ((TextBox)Driver.Find(ask, "tbPassword")).Text = password;
+                                return Driver.Press(ask, Driver.Find(ask, "btnOK"));
+                            };
+                            form.Quit();
+                            Assert.Equal(password != "wrong", quit);
+                        }
+                    }
+                }
+                finally
+                {
+                    open.ForEach(f => f.FormClosing -= stop);
+                    Program.Conf.Quitwithpassword = false;
+                }
+            }
+        }
     }
 }

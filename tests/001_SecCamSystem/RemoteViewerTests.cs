@@ -7,6 +7,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
+using AForge.Video.FFMPEG;
 using Newtonsoft.Json.Linq;
 using SecCamSystem;
 using SecCamSystem.Controls;
@@ -17,7 +18,8 @@ using Xunit;
 namespace Tests.WebRTCTests
 {
     // A remote viewer, through the signalling hub stand-in, asks the program for a camera's timeline,
-    // thumbnails and a session; the replies come from SearchLocalFile over the recordings on disk.
+    // thumbnails, a session and the playback of recordings; the replies come from SearchLocalFile over
+    // the recordings on disk.
     public class RemoteViewerTests : IClassFixture<HubStandIn>
     {
         static readonly DateTime Day = new DateTime(2021, 3, 4);
@@ -45,8 +47,23 @@ namespace Tests.WebRTCTests
             }
         }
 
+        // A recording of the writer stand-in: frames 1/fps apart, the file written at the given time.
+        static void Recording(string folder, string name, int fps, int frames, DateTime written)
+        {
+            Directory.CreateDirectory(folder);
+            string path = Path.Combine(folder, name);
+            using (var writer = new VideoFileWriter())
+            using (var frame = new Bitmap(64, 48))
+            {
+                writer.Open(path, 64, 48, true, 10, VideoCodec.H264, 0, AudioCodec.None, 0, 0, 0, 0);
+                for (int i = 0; i < frames; i++)
+                    writer.WriteVideoFrame(frame, TimeSpan.FromSeconds((double)i / fps));
+            }
+            File.SetLastWriteTime(path, written);
+        }
+
         [Fact]
-        public void ViewerGetsTimelineThumbnailsAndASessionFromTheRecordingsOnDisk()
+        public unsafe void ViewerGetsTimelineThumbnailsASessionAndPlaybackFromTheRecordingsOnDisk()
         {
             string media = Path.Combine(Path.GetTempPath(), "rtc_" + Guid.NewGuid().ToString("N"));
             var form = new MainForm();
@@ -64,6 +81,10 @@ namespace Tests.WebRTCTests
             Clip(hour, "Alarm_2021-03-04_10-00-40.mp4", Day.AddHours(10).AddMinutes(1), thumbs);
             Clip(hour, "Alarm_2021-03-04_10-20-00.mp4", Day.AddHours(10).AddMinutes(20).AddSeconds(30), thumbs);
             Clip(Path.Combine(grabs, dayName, "10"), "Alarm_2021-03-04_10-05-00.123.jpg", Day.AddHours(10).AddMinutes(5).AddSeconds(1));
+            // For playback, the next day: 20 frames at 10 fps, then 10 frames at 5 fps an hour later.
+            DateTime next = Day.AddDays(1);
+            Recording(Path.Combine(video, next.ToString("yyyy-MM-dd"), "10"), "Alarm_2021-03-05_10-00-00.mp4", 10, 20, next.AddHours(10).AddSeconds(2));
+            Recording(Path.Combine(video, next.ToString("yyyy-MM-dd"), "11"), "Alarm_2021-03-05_11-00-00.mp4", 5, 10, next.AddHours(11).AddSeconds(2));
 
             string account = WellaNoSystem.Instance.username ?? "";
             typeof(MainForm).GetMethod("startWebRTCServer", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, null);
@@ -107,10 +128,25 @@ namespace Tests.WebRTCTests
                         peer.OnIceCandidate = c => viewer.Send("51", new JObject { ["type"] = "candidate", ["candidate"] = c });
                         var up = new ManualResetEventSlim();
                         peer.OnConnected = () => up.Set();
+                        int frames = 0;
+                        peer.OnRenderRemote = (yuv, w, h) => Interlocked.Increment(ref frames);
                         peer.CreateOffer();
                         peer.OnOfferReply("answer", (string)viewer.Next("answer")["sdp"]);
                         Assert.True(up.Wait(20000));
                         Assert.True(form.webRTCServer.UserList.ContainsKey("pc151"));
+
+                        // Playback sends every frame: the 5 fps recording at speed 2, then from the
+                        // 10 fps one at speed 1 (both recordings, one after the other).
+                        foreach (var play in new[] { Tuple.Create("2", next.AddHours(11), 10), Tuple.Create("1", next.AddHours(10), 30) })
+                        {
+                            frames = 0;
+                            viewer.Send("51", new JObject { ["type"] = "speed", ["speed"] = play.Item1 });
+                            viewer.Send("51", new JObject { ["type"] = "playtime", ["time"] = Utc(play.Item2) });
+                            for (int i = 0; i < 200 && frames < play.Item3; i++)
+                                Thread.Sleep(100);
+                            Thread.Sleep(1000);
+                            Assert.Equal(play.Item3, frames);
+                        }
                     }
                 }
             }

@@ -59,7 +59,8 @@ namespace Tests.APILibraryTests
 
         public void SignUpAndActivate(string user, string password, string email)
         {
-            Assert.True(Call<bool>(cb => APIUtil.Instance.ThreadAPISignUpNewUser(user, password, email, "", "", cb)).ObjValue);
+            var made = Call<bool>(cb => APIUtil.Instance.ThreadAPISignUpNewUser(user, password, email, "", "", cb));
+            Assert.True(made.ObjValue, made.Description + " " + WellaNoSystem.Instance.UrlBase);
             string link = Regex.Match(LastMailTo(email), @"http://\S+Activate\.aspx\?\S+").Value;
             new WebClient().DownloadString(link);
         }

@@ -20,12 +20,12 @@ namespace Tests.AutoUpdateTests
             return dir;
         }
 
-        // Serves one zip (data.txt = "new", sub/extra.txt) on 127.0.0.1 until disposed.
+        // Serves one zip (data.txt = "new", sub/extra.txt, and the app's exe when named) on 127.0.0.1 until disposed.
         private sealed class ZipServer : IDisposable
         {
             private readonly HttpListener listener = new HttpListener();
             public readonly string Url;
-            public ZipServer()
+            public ZipServer(string appFile = null)
             {
                 var probe = new TcpListener(IPAddress.Loopback, 0);
                 probe.Start();
@@ -39,10 +39,12 @@ namespace Tests.AutoUpdateTests
                 {
                     using (var zs = new ZipOutputStream(ms) { IsStreamOwner = false })
                     {
-                        foreach (var e in new[] { Tuple.Create("data.txt", "new"), Tuple.Create("sub/extra.txt", "extra") })
+                        foreach (var e in new[] { Tuple.Create("data.txt", "new"), Tuple.Create("sub/extra.txt", "extra"), Tuple.Create(appFile, "") })
                         {
+                            if (e.Item1 == null)
+                                continue;
                             zs.PutNextEntry(new ZipEntry(e.Item1));
-                            byte[] b = System.Text.Encoding.UTF8.GetBytes(e.Item2);
+                            byte[] b = e.Item1 == appFile ? File.ReadAllBytes(typeof(AutoUpdate.AutoUpdate).Assembly.Location) : System.Text.Encoding.UTF8.GetBytes(e.Item2);
                             zs.Write(b, 0, b.Length);
                         }
                     }
@@ -93,6 +95,27 @@ namespace Tests.AutoUpdateTests
             }
             Assert.Equal("old", File.ReadAllText(Path.Combine(dir, "data.txt")));
             Assert.True(File.Exists(Path.Combine(dir, app + ".exe")));
+        }
+
+        [Fact]
+        public void UpdatedAppIsStartedAgain()
+        {
+            string app = "auapp" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            string dir = MakeAppFolder(app);
+            var output = new StringWriter();
+            TextWriter console = Console.Out;
+            Console.SetOut(TextWriter.Synchronized(output));
+            try
+            {
+                using (var server = new ZipServer(app + ".exe"))
+                    typeof(AutoUpdate.Program).GetMethod("Main", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)
+                        .Invoke(null, new object[] { new[] { dir, app, "9.0.0.0", server.Url } });
+            }
+            finally
+            {
+                Console.SetOut(console);
+            }
+            Assert.Contains("Start Process: " + Path.Combine(dir, app + ".exe"), output.ToString());
         }
     }
 }

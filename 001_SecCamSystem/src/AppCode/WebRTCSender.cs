@@ -406,7 +406,7 @@ namespace SecCamSystem.AppCode
                         // (50 ms at the 20 fps cap) minus read time has passed since the last
                         // push. Sources at 5 fps or less after speed is applied push every frame.
                         // Skipped frames still count and still pace.
-                        if ((int)safespan.TotalMilliseconds - (int)((1000 / (defaultlimit) / limitSpeed) - vb.readtime) >= 0 || perframe * speed <= 5)
+                        if (safespan.TotalMilliseconds - (int)((1000 / (defaultlimit) / limitSpeed) - vb.readtime) >= 0 || perframe * speed <= 5)
                         {
                             WebRTCSendVideo(safeBitmap, sessionID);
 

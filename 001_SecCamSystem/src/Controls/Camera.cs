@@ -1218,15 +1218,5 @@ namespace SecCamSystem.Controls
 
 
         public System.Drawing.Image Mask { get; set; }
-
-        /// <summary>A copy of the last frame painted, for the caller to dispose; null before the first.</summary>
-        public SafeBitmap LastFrame
-        {
-            get
-            {
-                SafeBitmap frame = CameraControl != null ? CameraControl.paintFrame : null;
-                return frame != null ? frame.Clone() : null;
-            }
-        }
     }
 }

@@ -97,30 +97,6 @@ namespace SecCamSystem.Controls
             }
 
             CreateSession(remoteID, cam, islocalview, width, height);
-            // The camera hands each connected live session a frame of its own (NewWebRTCFrame).
-            if (cw != null && cw.Camera != null)
-            {
-                cw.Camera.NewWebRTCFrame += OnNewWebRTCFrame;
-            }
-        }
-
-        private void OnNewWebRTCFrame(SafeBitmap frame, string key, CameraWindow cameraWindow)
-        {
-            if (key != sessionID)
-            {
-                return;
-            }
-            try
-            {
-                if (session != null && !session.islocalview)
-                {
-                    webRTCLocalSender.WebRTCSendVideo(frame, key);
-                }
-            }
-            finally
-            {
-                frame.Dispose();
-            }
         }
 
         /// <summary>A live view of the camera at its own size (FormWebRTC's tabs).</summary>
@@ -696,10 +672,6 @@ namespace SecCamSystem.Controls
                 this.waveProvider.ClearBuffer();
             }
 
-            if (cw != null && cw.Camera != null)
-            {
-                cw.Camera.NewWebRTCFrame -= OnNewWebRTCFrame;
-            }
             MainForm.CurrentMainForm.RemoveCameraRTC(this);
 
 

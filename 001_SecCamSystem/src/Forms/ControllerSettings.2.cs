@@ -110,8 +110,9 @@ namespace SecCamSystem.Forms
         }
 
         /// <summary>
-        /// Sends the event log to support: the program's settings file and any screen recording are
-        /// uploaded to the support drop box, then support gets an email with the service state.
+        /// Sends the event log to support: the program's settings file, its logs and any screen
+        /// recording are uploaded to the support drop box, then support gets an email with the
+        /// user's description and the service state.
         /// </summary>
         private void btnSendEmail_Click(object sender, EventArgs e)
         {
@@ -183,12 +184,13 @@ namespace SecCamSystem.Forms
                         totalSize += f.Length;
                     }
                     mFiles.Add(fileCamerFTPsetting);
+                    getLogFiles();
 
                     Screenrecording();
 
-                    // Each send starts a fresh body. sendemailprogress appends the logs, and
-                    // sendLogEmail prepends the upload location.
-                    body = "Server error or customer error empty!" + Environment.NewLine;
+                    // Each send starts a fresh body with the user's description. sendemailprogress
+                    // appends the logs, and sendLogEmail prepends the upload location.
+                    body = (string.IsNullOrEmpty(errormes) ? "Server error or customer error empty!" : errormes) + Environment.NewLine;
 
                     body = body + Environment.NewLine + "Server run state: " + server_run_state;
 
@@ -225,6 +227,8 @@ namespace SecCamSystem.Forms
                         // same folder in the email body.
                         uploadfilepath = Program.Conf.UsernameSelneTor;
                         CancellationTokenSource cts = new CancellationTokenSource();
+                        // The progress window that sendLogEmail closes; cancelling it stops the upload.
+                        mUISync.Execute(() => MainForm.CurrentMainForm.Progressbar(this, cts));
 
                         APIUtil.Instance.ThreadAPIUploadDropbox(uploadfilepath, mFiles, updateProgress, true, (r) => {
                             if (r.Result && !cts.IsCancellationRequested)

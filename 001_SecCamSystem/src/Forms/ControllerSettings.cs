@@ -415,8 +415,9 @@ DialogResult.Yes)
             }
         }
         /// <summary>
-        /// On the lock-screen option with no lock password stored, the set-password panel is shown.
-        /// Every other case just clears the change-password fields.
+        /// On the encryption option the browser panel is shown; on the lock-screen option with no
+        /// lock password stored, the set-password panel. Every other case just clears the
+        /// change-password fields.
         /// </summary>
         private void selectPasswordPanel()
         {
@@ -425,6 +426,13 @@ DialogResult.Yes)
             showButtons(pnlChangePassword, new List<Button>() { btnChange, btnRemoveLockPassword });
             if (radEncrypt.Checked)
             {
+                // The set page of the encryption password, or its change page once the account has
+                // keys (FormEncryptPassword's addresses), in the panel's browser; the page's script
+                // calls back alertMessage.
+                pnlEncrypt.BringToFront();
+                showButtons(pnlEncrypt, new List<Button>());
+                webBrowser1.ObjectForScripting = this;
+                webBrowser1.Navigate(string.IsNullOrEmpty(Program.PublicKey) ? FormEncryptPassword.URLSET : FormEncryptPassword.URLCHANGE);
             }
             else
             {

@@ -428,6 +428,17 @@ namespace SecCamSystem.Forms
         {
             if (MessageBoxGalriTra.Show(this, AppResource.Areyousuretoexit, AppResource.Sys_dialog_confirm, MessageBoxButtons.YesNo) == DialogResult.Yes)
             {
+                // With "Ask for a password to quit" on, only the account password quits.
+                if (Program.Conf.Quitwithpassword)
+                {
+                    using (FormQuitSecurePassword password = new FormQuitSecurePassword())
+                    {
+                        if (password.ShowDialog(this) != DialogResult.OK)
+                        {
+                            return;
+                        }
+                    }
+                }
                 Application.Exit();
             }
         }

@@ -37,8 +37,8 @@ namespace SecCamSystem.Forms
         }
 
         /// <summary>
-        /// Whether the text is the password of the signed-in account (the one the logon used, or
-        /// the one kept for this computer).
+        /// Whether the text is the password of the signed-in account: the program's current one
+        /// (set by the logon and by a password change), else the one the logon used.
         /// </summary>
         public static bool IsAccountPassword(string password)
         {
@@ -46,12 +46,12 @@ namespace SecCamSystem.Forms
             {
                 return false;
             }
-            string signedIn = WellaNoSystem.Instance.password;
-            if (!string.IsNullOrEmpty(signedIn))
+            string current = Program.CurretnPassword;
+            if (string.IsNullOrEmpty(current))
             {
-                return password == signedIn;
+                current = WellaNoSystem.Instance.password;
             }
-            return password == Program.CurretnPassword;
+            return password == current;
         }
 
         private void btnOK_Click(object sender, EventArgs e)

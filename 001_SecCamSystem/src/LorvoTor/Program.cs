@@ -452,8 +452,6 @@ namespace SecCamSystem
         public static bool RunningInMonitor = false;
         public static bool RunningInStore = false;
         public static bool isComments = false;
-        /// <summary>Set to add a short screen recording to the event log sent to support.</summary>
-        public static bool StartRecordvideo = false;
         /// <summary>Folder of the crash dumps (Setdump), sent with the event log.</summary>
         public static string AppDir
         {

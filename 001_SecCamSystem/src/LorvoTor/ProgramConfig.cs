@@ -49,9 +49,6 @@ namespace SecCamSystem
         public bool CheckCameraNetwork = true;
         public bool HWAccelEncode = false;
         public bool EnableSSL = true;
-        /// <summary>Screen size of the recording sent with the event log.</summary>
-        public int ResWidth = 0;
-        public int ResHeight = 0;
         #endregion
     }
 }

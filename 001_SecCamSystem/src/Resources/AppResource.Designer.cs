@@ -1125,12 +1125,6 @@ namespace SecCamSystem.Resources {
             }
         }
         
-        internal static string SendEmailSuccessfulRecord {
-            get {
-                return ResourceManager.GetString("SendEmailSuccessfulRecord", resourceCulture);
-            }
-        }
-        
         internal static string ServiceIntroduction {
             get {
                 return ResourceManager.GetString("ServiceIntroduction", resourceCulture);
