@@ -55,6 +55,13 @@ namespace SecCamSystem
             InitializeComponent();
             CurrentMainForm = this;
             thisform = this;
+            // Started with Windows (minimised) or by the service: off the taskbar from the start. Set
+            // before the window exists: changing it later makes the window anew, which under Mono
+            // waits for ever once the window is shown.
+            if (Program.RunningInmin || Program.RunningInService)
+            {
+                this.ShowInTaskbar = false;
+            }
             if (Program.RunningInStore)
             {
                 this.Text = WindowTitle + " - Microsoft Store Edition";
@@ -111,7 +118,6 @@ namespace SecCamSystem
             {
                 // Started with Windows (minimised) or by the service: only the tray icon shows.
                 this.WindowState = FormWindowState.Minimized;
-                this.ShowInTaskbar = false;
                 this.BeginInvoke(new MethodInvoker(this.Hide));
             }
             LogUtil.LogInfo("Main window loaded with " + Cameras.Count + " camera(s).");

@@ -116,7 +116,7 @@ namespace LorvoTorSvr
         public void ToLaunchVSS(params object[] param)
         {
 
-            string vsspath = System.AppDomain.CurrentDomain.BaseDirectory + "\\" + "LorvoTor.exe";
+            string vsspath = System.IO.Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "LorvoTor.exe");
             try
             {
                 // The "/service" argument is passed to the program at every launch.

@@ -259,5 +259,36 @@ namespace Tests.MainFormTests
             Assert.True(order.Visible);
             Assert.Contains("Order a cloud recording service", order.Text);
         }
+
+        [Fact]
+        public void StartedByTheServiceTheWindowLoadsHiddenAndItsCamerasRun()
+        {
+            var webcam = MainForm.NewCameraObject();
+            webcam.settings.videosourcestring = new AForge.Video.DirectShow.FilterInfoCollection(AForge.Video.DirectShow.FilterCategory.VideoInputDevice)[0].MonikerString;
+            webcam.settings.sourceindex = 3;
+            MainForm.Cameras = new List<objectsCamera> { webcam };
+            form.SaveObjects(false);
+            Program.RunningInService = true;
+            MainForm service = null;
+            try
+            {
+                service = new MainForm();
+                MainForm.Conf.MediaDirectory = media;
+                service.Show();
+                CameraWindow cw = service._pnlCameras.Controls.OfType<CameraWindow>().Single();
+                Assert.True(Pump(() => cw.paintFrame != null && !service.Visible));
+                Assert.False(service.ShowInTaskbar);
+            }
+            finally
+            {
+                Program.RunningInService = false;
+                if (service != null)
+                {
+                    service.Exit();
+                    service.Dispose();
+                }
+                TALRORO.Common.WellaNoSystem.Instance.IsShuttingDown = false;
+            }
+        }
     }
 }

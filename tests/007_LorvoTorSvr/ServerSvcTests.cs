@@ -1,4 +1,7 @@
 using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
 using System.ServiceModel;
 using System.Threading;
 using LorvoTorSvr;
@@ -50,6 +53,47 @@ namespace Tests.LorvoTorSvrTests
             {
                 svc.timerstop();
                 host.Abort();
+            }
+        }
+
+        static void Launch()
+        {
+            new ServerSvc().ToLaunchVSS();
+        }
+
+        // The service runs, as under mono-service, with a base folder that has no trailing separator.
+        [Fact]
+        public void ServiceStartsLorvoTorFromItsOwnFolder()
+        {
+            string dir = AppDomain.CurrentDomain.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar);
+            var before = Process.GetProcesses().Select(p => p.Id).ToList();
+            AppDomain service = AppDomain.CreateDomain("service", null, new AppDomainSetup { ApplicationBase = dir });
+            try
+            {
+                service.DoCallBack(Launch);
+            }
+            finally
+            {
+                AppDomain.Unload(service);
+            }
+            Process started = null;
+            for (int i = 0; i < 100 && started == null; i++, Thread.Sleep(50))
+                started = Process.GetProcesses().FirstOrDefault(p => !before.Contains(p.Id) && Args(p).Contains("/service"));
+            Assert.NotNull(started);
+            string[] args = Args(started);
+            started.Kill();
+            Assert.Equal(new[] { Path.Combine(dir, "LorvoTor.exe"), "/service" }, args.Skip(1));
+        }
+
+        static string[] Args(Process p)
+        {
+            try
+            {
+                return File.ReadAllText("/proc/" + p.Id + "/cmdline").TrimEnd('\0').Split('\0');
+            }
+            catch (IOException)
+            {
+                return new string[0];
             }
         }
     }
