@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -39,13 +40,13 @@ namespace Tests.AutoUpdateTests
                 {
                     using (var zs = new ZipOutputStream(ms) { IsStreamOwner = false })
                     {
-                        foreach (var e in new[] { Tuple.Create("data.txt", "new"), Tuple.Create("sub/extra.txt", "extra"), Tuple.Create(appFile, "") })
+                        var entries = new List<Tuple<string, byte[]>> { Tuple.Create("data.txt", System.Text.Encoding.UTF8.GetBytes("new")), Tuple.Create("sub/extra.txt", System.Text.Encoding.UTF8.GetBytes("extra")) };
+                        if (appFile != null)
+                            entries.Add(Tuple.Create(appFile, File.ReadAllBytes(typeof(AutoUpdate.AutoUpdate).Assembly.Location)));
+                        foreach (var e in entries)
                         {
-                            if (e.Item1 == null)
-                                continue;
                             zs.PutNextEntry(new ZipEntry(e.Item1));
-                            byte[] b = e.Item1 == appFile ? File.ReadAllBytes(typeof(AutoUpdate.AutoUpdate).Assembly.Location) : System.Text.Encoding.UTF8.GetBytes(e.Item2);
-                            zs.Write(b, 0, b.Length);
+                            zs.Write(e.Item2, 0, e.Item2.Length);
                         }
                     }
                     zip = ms.ToArray();
