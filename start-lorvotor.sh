@@ -2,8 +2,8 @@
 # Starts LorvoTor.exe here in a display of its own (Xvfb with Debian's jwm, a window manager with a tray; it prints
 # the display it took): first the cloud stand-ins of Dict.xml, the web
 # API on 127.0.0.1:8088 (`host`) with a user it knows (demo / Demo1234, signed up and activated through it), the FTP
-# host on 127.0.0.1:2121 (`FtpServer`, same login; its root is demo's camera folder of the web API stand-in, as the
-# cloud keeps one store) and the signalling hub on 127.0.0.1:8089 (`signalrhost`),
+# host on 127.0.0.1:2121 (`FtpServer`, the web API stand-in's accounts with their current passwords; each account's
+# root is its camera folder there, as the cloud keeps one store) and the signalling hub on 127.0.0.1:8089 (`signalrhost`),
 # then the program from a copy of its build in a lower-case folder (Program.AppPath lower-cases its path).
 # Data: $LORVOTOR_DATA (default /tmp/lorvotor): api/ (the stand-ins'), app/ (the program), evlog/.
 # Screenshots: DISPLAY=<that display> import -window root shot.png. The display and the stand-ins stay up until Ctrl+C,
@@ -16,13 +16,12 @@ dotnet build LorvoTor.sln -nologo -v q >/dev/null
 
 mono stubs/WebApiServer/bin/Debug/WebApiServer.exe 8088 "$DATA/api" &
 API=$!
-echo "demo:Demo1234" > "$DATA/ftpusers"
-mono stubs/FtpServer/bin/Debug/FtpServer.exe 2121 "$DATA/api/users/1/cameras" "$DATA/ftpusers" &
+mono stubs/FtpServer/bin/Debug/FtpServer.exe 2121 "$DATA/api" &
 FTP=$!
 dotnet stubs/SignalRHub/bin/Debug/SignalRHub.dll 8089 >/dev/null &
 HUB=$!
-# Every LorvoTor started here (the restarts too) runs in the app folder.
-trap 'for p in $(pgrep -f LorvoTor.exe); do [ "$(readlink /proc/$p/cwd)" = "$DATA/app" ] && kill $p; done; kill ${WM:-} ${XVFB:-} $API $FTP $HUB 2>/dev/null' EXIT
+# The program runs in a process group of its own, which its restarts stay in: Ctrl+C ends that group.
+trap 'set +e; kill ${WM:-} ${XVFB:-} $API $FTP $HUB 2>/dev/null; [ -z "${APP:-}" ] || kill -- -$APP 2>/dev/null' EXIT
 for i in $(seq 150); do curl -s -o /dev/null http://127.0.0.1:8088/ && break; sleep 0.2; done
 if ! grep -q 'name="demo"' "$DATA/api/users.xml" 2>/dev/null; then
   curl -s -d "username=demo&password=Demo1234&email=demo@example.com&firstname=Demo&lastname=User" \
@@ -35,6 +34,9 @@ CONF=/usr/share/WellaNo/LorvoTor/XML/config.xml
 if [ -f "$CONF" ]; then sed -i 's|<EnableSSL>true</EnableSSL>|<EnableSSL>false</EnableSSL>|' "$CONF"
 else mkdir -p "$(dirname "$CONF")" && printf '<?xml version="1.0"?>\n<ProgramConfig><UsernameSelneTor /><PasswordSelneTor /><IsSavePasswordSelneTor>true</IsSavePasswordSelneTor><AutoAddStatus>0</AutoAddStatus><EnableSSL>false</EnableSSL></ProgramConfig>\n' > "$CONF"; fi
 
+# HKCU\SOFTWARE\Microsoft\Windows\CurrentVersion\Run, which Windows always has and Program.EnsureInstall opens
+# (its start-up entry, then the copy of XML\ into the data folder): Mono's registry (~/.mono) starts without it.
+mkdir -p "$HOME/.mono/registry/CurrentUser/software/microsoft/windows/currentversion/run"
 rm -rf "$DATA/app" && cp -r 001_SecCamSystem/bin/Debug "$DATA/app"
 # Tahoma, the font of the program's windows (Debian's fonts-wine), so that their texts fit as they do on Windows.
 printf '<?xml version="1.0"?>\n<fontconfig><include>/etc/fonts/fonts.conf</include><dir>/usr/share/wine/fonts</dir></fontconfig>\n' > "$DATA/fonts.conf"
@@ -48,5 +50,6 @@ jwm >/dev/null 2>&1 &
 WM=$!
 cd "$DATA/app"
 echo "LorvoTor on display $DISPLAY (Ctrl+C ends it)"
-MONO_IOMAP=all MONO_EVENTLOG_TYPE="local:$DATA/evlog" mono LorvoTor.exe &
+MONO_IOMAP=all MONO_EVENTLOG_TYPE="local:$DATA/evlog" setsid mono LorvoTor.exe &
+APP=$!
 wait $XVFB

@@ -438,6 +438,10 @@ namespace SecCamSystem {
                         MessageBoxGalriTra.Show(this, "Your account has been created successfully.");
                         LogUtil.LogInfo(string.Format(AppResource.InfoSignUp, tbRegName.Text.Trim(), tbRegEmail.Text.Trim()));
                         if (fres.Description.Equals(DictUtil.GetResource("API.NotLogOn"))) {
+                            // The logon goes on from the log-on panel, under the new account.
+                            this.btnCancelSignup_Click(null, EventArgs.Empty);
+                            this.tbUsername.Text = tbRegName.Text.Trim();
+                            this.tbPassword.Text = tbRegPassword.Text.Trim();
                             this.login(tbRegName.Text.Trim(), tbRegPassword.Text.Trim());
                         }
                         else {

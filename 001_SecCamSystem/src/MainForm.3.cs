@@ -432,7 +432,8 @@ namespace SecCamSystem
 
         private void header1_AddCameraClick(object sender, EventArgs e)
         {
-            CheckAndAddCamera();
+            // The account (its licences in use) is read again first; the add goes on once it is loaded.
+            FreshBeforeAddCamera();
         }
 
 

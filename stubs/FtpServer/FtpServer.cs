@@ -1,5 +1,5 @@
 // Stand-in for the cloud's FTP host: a plain FTP server (no TLS) on 127.0.0.1 that keeps the
-// uploaded files in a folder of its own. Accounts come from a users file. It answers the commands
+// uploaded files in a folder of its own. An account's log-in gives its root folder. It answers the commands
 // the program's upload client sends: login, folders, passive transfers (STOR, LIST,
 // NLST), SIZE, MDTM and MFMT.
 using System;
@@ -16,39 +16,21 @@ namespace FtpServer
 {
     public class FtpServer : IDisposable
     {
-        private readonly string root;
-        private readonly IDictionary<string, string> users;
+        private readonly Func<string, string, string> login;
         private readonly TcpListener listener;
         private volatile bool stopped;
 
         /// <param name="port">0 picks a free port (see Port).</param>
-        public FtpServer(int port, string rootFolder, IDictionary<string, string> users)
+        /// <param name="login">The root folder of an account from its name and password; null refuses the log-in.</param>
+        public FtpServer(int port, Func<string, string, string> login)
         {
-            root = Path.GetFullPath(rootFolder);
-            this.users = users;
+            this.login = login;
             listener = new TcpListener(IPAddress.Loopback, port);
         }
 
         public int Port
         {
             get { return ((IPEndPoint)listener.LocalEndpoint).Port; }
-        }
-
-        /// <summary>Reads "name:password" lines.</summary>
-        public static IDictionary<string, string> ReadUsers(string file)
-        {
-            var result = new Dictionary<string, string>();
-            foreach (string raw in File.ReadAllLines(file))
-            {
-                string line = raw.Trim();
-                int colon = line.IndexOf(':');
-                if (line.Length == 0 || line.StartsWith("#") || colon <= 0)
-                {
-                    continue;
-                }
-                result[line.Substring(0, colon)] = line.Substring(colon + 1);
-            }
-            return result;
         }
 
         public void Start()
@@ -92,6 +74,7 @@ namespace FtpServer
             private StreamReader reader;
             private StreamWriter writer;
             private string user;
+            private string root;
             private bool loggedIn;
             private string cwd = "/";
             private TcpListener passive;
@@ -153,8 +136,8 @@ namespace FtpServer
                         Reply(331, "Password required");
                         return true;
                     case "PASS":
-                        string pass;
-                        loggedIn = user != null && server.users.TryGetValue(user, out pass) && pass == arg;
+                        root = user != null ? server.login(user, arg) : null;
+                        loggedIn = root != null;
                         if (loggedIn) Reply(230, "Logged in"); else Reply(530, "Login incorrect");
                         return true;
                     case "QUIT":
@@ -391,7 +374,7 @@ namespace FtpServer
 
             private string Local(string virtualPath)
             {
-                return Path.Combine(server.root, virtualPath.TrimStart('/').Replace('/', Path.DirectorySeparatorChar));
+                return Path.Combine(Path.GetFullPath(root), virtualPath.TrimStart('/').Replace('/', Path.DirectorySeparatorChar));
             }
         }
     }

@@ -169,6 +169,9 @@ namespace WebApiServer
 
         void Handle(HttpListenerContext ctx)
         {
+            // One request a connection: Mono's HttpListener closes a kept-alive connection after 15 s without a
+            // request, and a client that sends its next request on it just then loses that request.
+            ctx.Response.KeepAlive = false;
             try
             {
                 Request r = new Request { Ctx = ctx };
@@ -328,6 +331,25 @@ namespace WebApiServer
         static bool PasswordMatches(XElement u, string attr, string password)
         {
             return (string)u.Attribute(attr) == Hash((string)u.Attribute("salt"), password ?? "");
+        }
+
+        /// <summary>The FTP host's log-in on the accounts of a data folder as they are now: the account's camera
+        /// folder when the password is its current one, else null (also while users.xml is being written).</summary>
+        public static string CameraFolder(string dataFolder, string name, string password)
+        {
+            try
+            {
+                string file = Path.Combine(dataFolder, "users.xml");
+                XElement u = File.Exists(file) ? XDocument.Load(file).Root.Elements("user")
+                    .FirstOrDefault(x => string.Equals((string)x.Attribute("name"), name, StringComparison.OrdinalIgnoreCase)) : null;
+                if (u == null || !PasswordMatches(u, "hash", password))
+                    return null;
+                return Directory.CreateDirectory(Path.Combine(dataFolder, "users", (string)u.Attribute("id"), "cameras")).FullName;
+            }
+            catch (System.Xml.XmlException)
+            {
+                return null;
+            }
         }
 
         Reply Logon(Request r)

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -210,6 +211,9 @@ namespace Tests.AccountTests
                 Assert.True(Pump(() => driver.Shown.Count == 2));
                 Assert.Equal(new[] { "Your account has been created successfully.", DictUtil.GetResource("API.NotActivated") }, driver.Shown);
                 Assert.Equal(0, login.Controls.GetChildIndex(Get<Control>(login, "pnlLog")));
+                // The log-on panel, not the sign-up one, with the new account's name.
+                Assert.Equal(0, Get<Control>(login, "pnlTable").Controls.GetChildIndex(Get<Control>(login, "pnlSignin")));
+                Assert.Equal("dave", Get<TextBox>(login, "tbUsername").Text);
             }
             Assert.Contains("Activate.aspx?user=dave&", fx.LastMailTo("dave@example.test"));
         }
@@ -299,6 +303,41 @@ namespace Tests.AccountTests
             Assert.Equal(3, webcam.settings.sourceindex);
             Assert.Equal(new FilterInfoCollection(FilterCategory.VideoInputDevice)[0].MonikerString, webcam.settings.videosourcestring);
             Assert.Contains(main._pnlCameras.Controls.OfType<CameraWindow>(), cw => cw.Camobject == webcam);
+        }
+
+        [Fact]
+        public void CloudCamerasAreDrawnWithThumbnailsAndTheChosenOneIsDeleted()
+        {
+            NewMain();
+            string gate = fx.CameraDir("Gate");
+            fx.CameraDir("Yard");
+            Func<Form, bool> password = f =>
+            {
+                if (!(f is FormSecurePassword))
+                    return false;
+                Get<TextBox>(f, "tbPassword").Text = "Alice#2024";
+                return Driver.Press(f, Driver.Find(f, "btnOK"));
+            };
+            using (var driver = new Driver { Handle = password })
+            using (var cloud = new FormDeleteCloudCamera())
+            {
+                cloud.Show();
+                var list = Get<ListView>(cloud, "listView1");
+                Assert.True(Pump(() => list.Items.Count == 2));
+                // Each item is drawn with the list's one Graphics and the ImageList's own thumbnail:
+                // the second item's thumbnail is on the screen too.
+                list.Refresh();
+                Application.DoEvents();
+                Rectangle item = list.Items[1].Bounds;
+                var shot = new Bitmap(1, 1);
+                using (Graphics g = Graphics.FromImage(shot))
+                    g.CopyFromScreen(list.PointToScreen(new Point(item.Left + (item.Width - 10) / 2, item.Top + (item.Height - 45) / 2)), Point.Empty, shot.Size);
+                Assert.Equal(((Bitmap)Get<ImageList>(cloud, "imageList1").Images[1]).GetPixel(72, 54).ToArgb(), shot.GetPixel(0, 0).ToArgb());
+                list.Items.Cast<ListViewItem>().Single(i => i.SubItems[1].Text == "Gate").Selected = true;
+                Run(cloud, "btdelete_Click");
+                Assert.True(Pump(() => !Directory.Exists(gate)));
+                Assert.Empty(driver.Shown);
+            }
         }
 
         [Fact]

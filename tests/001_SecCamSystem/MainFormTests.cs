@@ -72,17 +72,12 @@ namespace Tests.MainFormTests
             using (var camera = StartCamera(rtsp.Port))
             using (var scan = new FormAutoScanandAdd(new objectsCamera()))
             {
-                // A port that never answers keeps the sweep going for seconds, as a LAN's does: the
-                // webcam's row, found on its first frame, comes in before the sweep ends the search.
-                var silent = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
-                silent.Start();
                 IntPtr made = scan.Handle;
-                scan.ScanPorts = new List<int> { camera.Port, ((System.Net.IPEndPoint)silent.LocalEndpoint).Port };
+                scan.ScanPorts = new List<int> { camera.Port };
                 Get<TextBox>(scan, "tbPassword").Text = "1234";
                 Run(scan, "btnSearch_Click");
                 var rows = Get<DataGridView>(scan, "dgvCameraList").Rows.Cast<DataGridViewRow>();
                 Assert.True(Pump(() => rows.Count() == 2 && rows.All(r => "finished".Equals(r.Cells["Note"].Tag))));
-                silent.Stop();
                 Assert.Equal(new[] { "Webcam", "onvif" }, rows.Select(r => (string)r.Cells["Type"].Value).OrderBy(t => t, StringComparer.Ordinal));
                 Assert.All(rows, r => Assert.True(((System.Drawing.Image)r.Cells["Preview"].Value).Width <= 100));
             }
@@ -129,6 +124,10 @@ namespace Tests.MainFormTests
             var asked = new StringWriter();
             TextWriter console = Console.Out;
             Console.SetOut(TextWriter.Synchronized(asked));
+            // The models are read as the program reads them after its first start, which copies its XML\ (here the
+            // test's folder holds the program's files) into the data folder (Program.EnsureInstall).
+            TALRORO.Common.Util.FileSystemUtil.CopyAllFiles(AppDomain.CurrentDomain.BaseDirectory + Program.XML_FOLDER,
+                Program.AppDataPath + Program.XML_FOLDER, true, false, true, default(FileAttributes));
             using (var camera = StartCamera(554))
             {
                 var dome = MainForm.NewCameraObject();

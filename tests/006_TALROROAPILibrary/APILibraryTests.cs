@@ -28,13 +28,12 @@ namespace Tests.APILibraryTests
 
         public ApiStandIn()
         {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            Port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
+            // Where the program's settings look for the web API (Dict.xml host; thumbnailhost too).
+            Port = new Uri(DictUtil.GetValue("host")).Port;
             server = new ApiServer(Data, Port);
             server.Start();
             // As Program.Main starts it (SSL on): the host setting names http, so http stays.
+            ServicePointManager.DefaultConnectionLimit = 1000;
             WellaNoSystem.Instance.StartApp("", "http://127.0.0.1:" + Port, "key", "102", true, true);
             SignUpAndActivate("alice", "Alice#2024", "alice@example.test");
             Assert.True(Call<bool>(cb => APIUtil.Instance.ThreadAPILogon("alice", "Alice#2024", false, cb)).Result);

@@ -24,7 +24,7 @@ namespace Tests.CameraTests
         public CameraFtpTests()
         {
             Directory.CreateDirectory(Path.Combine(dir, "root"));
-            server = new FtpServer.FtpServer(0, Path.Combine(dir, "root"), new Dictionary<string, string> { { "user1", "pw1" } });
+            server = new FtpServer.FtpServer(0, (user, password) => user == "user1" && password == "pw1" ? Path.Combine(dir, "root") : null);
             server.Start();
         }
 

@@ -94,7 +94,7 @@ namespace SecCamSystem.Forms
             this.ckbRotate.Name = "ckbRotate";
             this.ckbRotate.Size = new System.Drawing.Size(194, 18);
             this.ckbRotate.TabIndex = 57;
-            this.ckbRotate.Text = "ControlRes_AddCam_Rotate90";
+            this.ckbRotate.Text = SecCamSystem.Resources.AppResource.ControlRes_AddCam_Rotate90;
             this.ckbRotate.UseVisualStyleBackColor = true;
             this.ckbRotate.CheckedChanged += new System.EventHandler(this.ckbproperty_CheckedChanged);
             // 
@@ -105,7 +105,7 @@ namespace SecCamSystem.Forms
             this.ckbFlipY.Name = "ckbFlipY";
             this.ckbFlipY.Size = new System.Drawing.Size(168, 18);
             this.ckbFlipY.TabIndex = 56;
-            this.ckbFlipY.Text = "ControlRes_AddCam_FlipY";
+            this.ckbFlipY.Text = SecCamSystem.Resources.AppResource.ControlRes_AddCam_FlipY;
             this.ckbFlipY.UseVisualStyleBackColor = true;
             this.ckbFlipY.CheckedChanged += new System.EventHandler(this.ckbproperty_CheckedChanged);
             // 
@@ -116,7 +116,7 @@ namespace SecCamSystem.Forms
             this.ckbFlipX.Name = "ckbFlipX";
             this.ckbFlipX.Size = new System.Drawing.Size(167, 18);
             this.ckbFlipX.TabIndex = 55;
-            this.ckbFlipX.Text = "ControlRes_AddCam_FlipX";
+            this.ckbFlipX.Text = SecCamSystem.Resources.AppResource.ControlRes_AddCam_FlipX;
             this.ckbFlipX.UseVisualStyleBackColor = true;
             this.ckbFlipX.CheckedChanged += new System.EventHandler(this.ckbproperty_CheckedChanged);
             // 
@@ -129,7 +129,7 @@ namespace SecCamSystem.Forms
             this.ckbtimestamp.Name = "ckbtimestamp";
             this.ckbtimestamp.Size = new System.Drawing.Size(225, 18);
             this.ckbtimestamp.TabIndex = 54;
-            this.ckbtimestamp.Text = "ControlRes_AddCam_AddTimestamp";
+            this.ckbtimestamp.Text = SecCamSystem.Resources.AppResource.ControlRes_AddCam_AddTimestamp;
             this.ckbtimestamp.UseVisualStyleBackColor = true;
             // 
             // btnReconnect

@@ -300,8 +300,9 @@ namespace SecCamSystem.Forms
 			// reusing it would abort the new per-camera scans at once.
 			cancellation = new CancellationTokenSource();
 			dgvCameraList.Rows.Clear();
-			startSearchCameras();
+			// Set before the search starts: a row may come in at once (a webcam's first frame).
 			btnSearch.Text = "Stop Searching";
+			startSearchCameras();
 			plSearchingContainer.Visible = true;
 			controlLoadingCircle1.Start();
 		}

@@ -273,8 +273,6 @@ namespace SecCamSystem.Forms
                     }
 
                 }
-                if (bmp != null) { bmp.Dispose(); }
-                g.Dispose();
 
             }
             catch(Exception ex)
