@@ -190,6 +190,8 @@ namespace Tests.AccountTests
             {
                 using (var login = new LoginForm { AutoLogin = true })
                 {
+                    // Its handle made first: a logon that fails at once answers through it (Invoke).
+                    IntPtr made = login.Handle;
                     login.Show();
                     Assert.True(Pump(() => (main = Application.OpenForms.OfType<MainForm>().FirstOrDefault()) != null));
                     Assert.Equal("alice", Program.Conf.UsernameSelneTor);
@@ -309,6 +311,7 @@ namespace Tests.AccountTests
         public void CloudCamerasAreDrawnWithThumbnailsAndTheChosenOneIsDeleted()
         {
             NewMain();
+            Directory.Delete(Path.GetDirectoryName(fx.CameraDir("Gate")), true);
             string gate = fx.CameraDir("Gate");
             fx.CameraDir("Yard");
             Func<Form, bool> password = f =>

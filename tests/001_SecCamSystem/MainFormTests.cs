@@ -126,7 +126,7 @@ namespace Tests.MainFormTests
             Console.SetOut(TextWriter.Synchronized(asked));
             // The models are read as the program reads them after its first start, which copies its XML\ (here the
             // test's folder holds the program's files) into the data folder (Program.EnsureInstall).
-            TALRORO.Common.Util.FileSystemUtil.CopyAllFiles(AppDomain.CurrentDomain.BaseDirectory + Program.XML_FOLDER,
+            TALRORO.Common.Util.FileSystemUtil.CopyAllFiles(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, Program.XML_FOLDER),
                 Program.AppDataPath + Program.XML_FOLDER, true, false, true, default(FileAttributes));
             using (var camera = StartCamera(554))
             {
