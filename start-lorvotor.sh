@@ -11,7 +11,7 @@
 set -euo pipefail
 cd "$(dirname "$0")"
 DATA=${LORVOTOR_DATA:-/tmp/lorvotor}
-mkdir -p "$DATA/api/users/1/cameras" "$DATA/evlog"
+mkdir -p "$DATA/evlog"
 dotnet build LorvoTor.sln -nologo -v q >/dev/null
 
 mono stubs/WebApiServer/bin/Debug/WebApiServer.exe 8088 "$DATA/api" &

@@ -415,10 +415,11 @@ namespace SecCamSystem.Forms
 			{
 				ipcam.VedioSourceUrl = url;
 			}
-			// Webcams all have an empty IP, so they are told apart only by name here.
+			// Webcams all have an empty IP, so they are told apart only by name here. A row that the
+			// window is still filling in (another camera found at the same moment) has no values yet.
 			foreach (DataGridViewRow item in (IEnumerable)dgvCameraList.Rows)
 			{
-				if (item.Cells["IPAddress"].Value.ToString() == ipaddress && item.Cells["CameraName"].Value.ToString() == hostname)
+				if (Convert.ToString(item.Cells["IPAddress"].Value) == ipaddress && Convert.ToString(item.Cells["CameraName"].Value) == hostname)
 				{
 					return;
 				}
