@@ -169,9 +169,6 @@ namespace WebApiServer
 
         void Handle(HttpListenerContext ctx)
         {
-            // One request a connection: Mono's HttpListener closes a kept-alive connection after 15 s without a
-            // request, and a client that sends its next request on it just then loses that request.
-            ctx.Response.KeepAlive = false;
             try
             {
                 Request r = new Request { Ctx = ctx };
