@@ -77,7 +77,8 @@ namespace Tests.MainFormTests
                 Get<TextBox>(scan, "tbPassword").Text = "1234";
                 Run(scan, "btnSearch_Click");
                 var rows = Get<DataGridView>(scan, "dgvCameraList").Rows.Cast<DataGridViewRow>();
-                Assert.True(Pump(() => rows.Count() == 2 && rows.All(r => "finished".Equals(r.Cells["Note"].Tag))));
+                Assert.True(Pump(() => rows.Count() == 2 && rows.All(r => "finished".Equals(r.Cells["Note"].Tag))),
+                    string.Join(", ", rows.Select(r => r.Cells["Type"].Value + " " + r.Cells["Note"].Tag)));
                 Assert.Equal(new[] { "Webcam", "onvif" }, rows.Select(r => (string)r.Cells["Type"].Value).OrderBy(t => t, StringComparer.Ordinal));
                 Assert.All(rows, r => Assert.True(((System.Drawing.Image)r.Cells["Preview"].Value).Width <= 100));
             }
