@@ -81,10 +81,11 @@ namespace Tests.WebRTCTests
             Clip(hour, "Alarm_2021-03-04_10-00-40.mp4", Day.AddHours(10).AddMinutes(1), thumbs);
             Clip(hour, "Alarm_2021-03-04_10-20-00.mp4", Day.AddHours(10).AddMinutes(20).AddSeconds(30), thumbs);
             Clip(Path.Combine(grabs, dayName, "10"), "Alarm_2021-03-04_10-05-00.123.jpg", Day.AddHours(10).AddMinutes(5).AddSeconds(1));
-            // For playback, the next day: 20 frames at 10 fps, then 10 frames at 5 fps an hour later.
+            // For playback, the next day: 10 frames at 5 fps, then 6 frames at 2 fps an hour later. The sender
+            // paces faster sources to its display rate; at rate x speed of 5 or less it sends every frame.
             DateTime next = Day.AddDays(1);
-            Recording(Path.Combine(video, next.ToString("yyyy-MM-dd"), "10"), "Alarm_2021-03-05_10-00-00.mp4", 10, 20, next.AddHours(10).AddSeconds(2));
-            Recording(Path.Combine(video, next.ToString("yyyy-MM-dd"), "11"), "Alarm_2021-03-05_11-00-00.mp4", 5, 10, next.AddHours(11).AddSeconds(2));
+            Recording(Path.Combine(video, next.ToString("yyyy-MM-dd"), "10"), "Alarm_2021-03-05_10-00-00.mp4", 5, 10, next.AddHours(10).AddSeconds(2));
+            Recording(Path.Combine(video, next.ToString("yyyy-MM-dd"), "11"), "Alarm_2021-03-05_11-00-00.mp4", 2, 6, next.AddHours(11).AddSeconds(3));
 
             string account = WellaNoSystem.Instance.username ?? "";
             typeof(MainForm).GetMethod("startWebRTCServer", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, null);
@@ -135,9 +136,9 @@ namespace Tests.WebRTCTests
                         Assert.True(up.Wait(20000));
                         Assert.True(form.webRTCServer.UserList.ContainsKey("pc151"));
 
-                        // Playback sends every frame: the 5 fps recording at speed 2, then from the
-                        // 10 fps one at speed 1 (both recordings, one after the other).
-                        foreach (var play in new[] { Tuple.Create("2", next.AddHours(11), 10), Tuple.Create("1", next.AddHours(10), 30) })
+                        // Playback sends every frame: the 2 fps recording at speed 2, then from the
+                        // 5 fps one at speed 1 (both recordings, one after the other).
+                        foreach (var play in new[] { Tuple.Create("2", next.AddHours(11), 6), Tuple.Create("1", next.AddHours(10), 16) })
                         {
                             frames = 0;
                             viewer.Send("51", new JObject { ["type"] = "speed", ["speed"] = play.Item1 });
