@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -71,9 +73,15 @@ namespace Tests.MainFormTests
             using (var rtsp = new RtspServer(0, "admin", "1234", CameraProfile.Parse(new[] { "main 640 480 15 512 rtsp://127.0.0.1/main" })))
             using (var camera = StartCamera(rtsp.Port))
             using (var scan = new FormAutoScanandAdd(new objectsCamera()))
+            using (var silent = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp))
             {
+                // A device that takes connections and never answers: the sweep waits for it (6 s) as for the other
+                // addresses of a network, so the webcam's first frame comes during the sweep (rows are listed only
+                // then), also when it is the run's first webcam and the ONVIF camera answers at once.
+                silent.Bind(new IPEndPoint(IPAddress.Loopback, 0));
+                silent.Listen(10);
                 IntPtr made = scan.Handle;
-                scan.ScanPorts = new List<int> { camera.Port };
+                scan.ScanPorts = new List<int> { camera.Port, ((IPEndPoint)silent.LocalEndPoint).Port };
                 Get<TextBox>(scan, "tbPassword").Text = "1234";
                 Run(scan, "btnSearch_Click");
                 var rows = Get<DataGridView>(scan, "dgvCameraList").Rows.Cast<DataGridViewRow>();

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -16,7 +17,7 @@ using Xunit;
 namespace Tests.SettingsTests
 {
     // The settings work on statics (MainForm.Conf, Program.Conf, WellaNoSystem's host): these tests
-    // run alone, after the others.
+    // run one at a time, each on a main window with its own camera and microphone lists.
     [CollectionDefinition("Settings", DisableParallelization = true)]
     public class SettingsCollection
     {
@@ -36,6 +37,8 @@ namespace Tests.SettingsTests
             main = new MainForm();
             MainForm.LoadConfig();
             MainForm.Conf.MediaDirectory = media;
+            MainForm.Cameras = new List<objectsCamera>();
+            MainForm.Microphones = new List<objectsMicrophone>();
             Directory.CreateDirectory(media);
         }
 
