@@ -198,10 +198,11 @@ namespace SecCamSystem.AppCode
 			for (int i = 0; i < discardCount; i++)
 			{
 				FrameAction fa;
-				_videoWriterBuffer.TryDequeue(out fa);
+				_videoWriterBuffer.TryPeek(out fa);
 				if (fa == null || !DateTimeUtil.TotalSceondMoreThan(MainForm.BUFFERSECONDS, fa.Timestamp))
 					break;
-				fa.Dispose();
+				if (_videoWriterBuffer.TryDequeue(out fa) && fa != null)
+					fa.Dispose();
 			}
 		}
 
@@ -315,7 +316,8 @@ namespace SecCamSystem.AppCode
 					// The start time is set inside the task, so it marks when writing actually
 					// began.
 					lastrecordTime = System.DateTime.Now;
-					Thread.CurrentThread.Name = "Recording Thread (" + cameraWindow.Camobject.name + " isNormalRecorder=)" + (!isLocalRecorder).ToString();
+					if (Thread.CurrentThread.Name == null)
+						Thread.CurrentThread.Name = "Recording Thread (" + cameraWindow.Camobject.name + " isNormalRecorder=)" + (!isLocalRecorder).ToString();
 					VideoRecord();
 				});
 				return true;
