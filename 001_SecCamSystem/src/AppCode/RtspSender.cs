@@ -27,6 +27,7 @@ namespace SecCamSystem.AppCode
         private AForge.Video.FFMPEG.VideoFileWriter Writer;
         private bool _supportAudio = true;
         private DateTime lastData = DateTime.Now;
+        private System.Threading.Thread audioThread;
         public RtspSender(CameraWindow cwd, objectsCamera ocamera)
         {
             this.cameraWindow = cwd;
@@ -120,6 +121,7 @@ namespace SecCamSystem.AppCode
                         timeSpan = DateTime.Now - lastFrameTime;
                         lastFrameTime = DateTime.Now;
                         Writer.RtspSendVideoFrame(img, timeSpan, _CameraOBJ.name);
+                        img.Dispose();
                     }
                     else
                     {
@@ -133,9 +135,11 @@ namespace SecCamSystem.AppCode
                 }
             }
 
-            // The writer is closed only by the video thread, after its loop sees the stop flag.
+            // The writer is closed only by the video thread, after its loop sees the stop flag
+            // and the audio thread has finished.
             try
             {
+                audioThread.Join();
                 Writer.Close();
                 Writer.Dispose();
             }
@@ -207,11 +211,12 @@ namespace SecCamSystem.AppCode
 
                         System.Threading.Thread thread = new System.Threading.Thread(SendImgs);
                         thread.Name = "rtsp_send_img_" + this.rtsp_name;
-                        thread.Start();
 
                         System.Threading.Thread thread_audio = new System.Threading.Thread(SendAudios);
                         thread_audio.Name = "rtsp_send_audio_" + this.rtsp_name;
+                        audioThread = thread_audio;
                         thread_audio.Start();
+                        thread.Start();
                         this.isRunning = true;
 
                     }
@@ -275,6 +280,11 @@ namespace SecCamSystem.AppCode
             catch (Exception ex)
             {
                 LogUtil.LogError(ex);
+                if (videoWriter != null)
+                {
+                    videoWriter.Dispose();
+                }
+                videoWriter = null;
             }
 
             return videoWriter;
