@@ -249,10 +249,10 @@ namespace SecCamSystem.AppCode
 
             }
             DirectoryInfo[] subDirs = di.GetDirectories();
-            // Only the hour parts are compared and the dates are ignored. 10:30 to 12:10 gives 2
-            // and scans folders 10, 11 and 12. 23:00 to 01:00 gives -22, so only the start hour's
-            // folder is scanned.
-            int hour = end.Hour - start.Hour;
+            // Counts the hours between the start and end hours, dates included. 10:30 to 12:10
+            // gives 2 and scans folders 10, 11 and 12. 23:00 to 01:00 the next day gives 2 and
+            // scans folders 23, 00 and 01. A range of a day or more scans every hour folder once.
+            int hour = (int)(new DateTime(end.Year, end.Month, end.Day, end.Hour, 0, 0) - new DateTime(start.Year, start.Month, start.Day, start.Hour, 0, 0)).TotalHours;
             foreach (DirectoryInfo hourdir in subDirs)
             {
                 if (hour <= 0)
@@ -264,7 +264,7 @@ namespace SecCamSystem.AppCode
                 }
                 else
                 {
-                    for (int i = 0; i <= hour; i++)
+                    for (int i = 0; i <= Math.Min(hour, 23); i++)
                     {
                         if (hourdir.Name == start.AddHours(i).ToString("HH") || hourdir.Name == start.AddHours(i).ToString("HH-00-00"))
                         {
@@ -528,6 +528,8 @@ namespace SecCamSystem.AppCode
                         ms.Position = 0;
                         ms.Read(arr, 0, (int)ms.Length);
                         ms.Close();
+                        image.Dispose();
+                        img.Dispose();
                         string str = Convert.ToBase64String(arr);
                         JObject thumbnailJObject = new JObject();
                         thumbnailJObject["content"] = str;
@@ -799,8 +801,11 @@ namespace SecCamSystem.AppCode
                                         if (FileTime <= time)
                                         {
                                             isFind = true;
-                                            imageTime = FileTime;
-                                            // Each match overwrites imageTime. Matches are counted
+                                            if (FileTime > imageTime)
+                                            {
+                                                imageTime = FileTime;
+                                            }
+                                            // The latest match is kept in imageTime. Matches are counted
                                             // across all hour folders, and the search stops at the
                                             // tenth.
                                             count++;
@@ -829,9 +834,12 @@ namespace SecCamSystem.AppCode
                     }
                 }
 
-                // The later of the two times is used. When neither search found a file, both are
-                // MinValue, and MinValue is what gets reported below.
-                time = videoTime > imageTime ? videoTime : imageTime;
+                // The later of the two times is used. When neither search found a file, the
+                // requested time is kept and reported below.
+                if (isFind)
+                {
+                    time = videoTime > imageTime ? videoTime : imageTime;
+                }
                 //给debug栏增加本地时间
                 if (MainForm.CurrentMainForm.webRTCServer.UserList.ContainsKey(srcViewerID + dstCameraID.ToString()))
                 {
