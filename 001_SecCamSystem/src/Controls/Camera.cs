@@ -584,14 +584,18 @@ namespace SecCamSystem.Controls
             {
                 pacemaker.Diagnosis();
             }
-            //预先计算视频采集帧率
-            var captureFramerate = CameraControl.CaptureFramerate;
-
             DateTime time = DateTime.Now;
             if (CameraControl == null)
             {
+                if (e != null && e.Frame != null)
+                {
+                    e.Frame.Dispose();
+                }
                 return;
             }
+
+            //预先计算视频采集帧率
+            var captureFramerate = CameraControl.CaptureFramerate;
 
             if (!CameraControl.Camobject.supportTCP && VideoSource != null)
             {
@@ -701,8 +705,12 @@ namespace SecCamSystem.Controls
 
                                             ResizeNearestNeighbor resizeNN = new ResizeNearestNeighbor(bmOrig.Width, bmOrig.Height);
                                             Crop crop = new Crop(ViewRectangle);
-                                            bmOrig = crop.Apply(bmOrig);
-                                            bmOrig = resizeNN.Apply(bmOrig);
+                                            using (Bitmap bmCrop = crop.Apply(bmOrig))
+                                            using (Bitmap bmZoom = resizeNN.Apply(bmCrop))
+                                            using (Graphics gZoom = Graphics.FromImage(bmOrig))
+                                            {
+                                                gZoom.DrawImage(bmZoom, 0, 0, bmOrig.Width, bmOrig.Height);
+                                            }
                                         }
                                     }
 
