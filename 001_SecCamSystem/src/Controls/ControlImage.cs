@@ -147,6 +147,11 @@ namespace SecCamSystem.Controls
             {
                 components.Dispose();
             }
+            if (disposing && timer != null)
+            {
+                timer.Stop();
+                timer.Dispose();
+            }
             base.Dispose(disposing);
         }
 
