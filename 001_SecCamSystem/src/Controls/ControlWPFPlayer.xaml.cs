@@ -143,6 +143,7 @@ namespace SecCamSystem.Controls
                     RulerCanvas.Visibility = Visibility.Visible;
                     LineCanvas.Visibility = Visibility.Visible;
                     PointCanvas.Visibility = Visibility.Visible;
+                    myLayoutRoot.Visibility = Visibility.Visible;
                     if (btnClose.ImageSource.Contains("Open"))
                     {
                         videoimage.Margin = new Thickness(20, 0, 20, 80);
@@ -648,8 +649,12 @@ namespace SecCamSystem.Controls
                 endPlay();
                 if (bmp != null)
                 {
+                    if (pb.Image == bmp)
+                    {
+                        pb.Image = null;
+                    }
                     bmp.Dispose();
-
+                    bmp = null;
                 }
                 if (VideoDayChange != null)
                 {
@@ -746,7 +751,16 @@ namespace SecCamSystem.Controls
             try{
             if(File.Exists(imgpath))
             {          
+                Bitmap old = bmp;
                 bmp = new Bitmap(imgpath);//创建Bitmap对象
+                if (old != null)
+                {
+                    if (pb.Image == old)
+                    {
+                        pb.Image = bmp;
+                    }
+                    old.Dispose();
+                }
             }
             }
             catch
@@ -934,6 +948,10 @@ namespace SecCamSystem.Controls
 
                 if (currentFrame != null)
                 {
+                    if (pb.Image == currentFrame)
+                    {
+                        pb.Image = null;
+                    }
                     currentFrame.Dispose();
                     currentFrame = null;
                 }
