@@ -22,7 +22,7 @@ namespace SecCamSystem.Controls
             {
                 ComboBox cbo = (ComboBox)sender;
                 //判断索引是否无效
-
+                if (e.Index < 0) return;
                 if (IsItemDisabled(e.Index))
                 {
                     // Fills with the plain window brush instead of DrawBackground, so a disabled
