@@ -59,7 +59,7 @@ namespace SecCamSystem.Controls
             float x = 0;
             StringFormat stringFormat = new StringFormat();
             int line = 0;
-            int i = 0, index = 0, lastIndex = 0;
+            int i = 0, index = 0, lastIndex = -1;
             int len = str.Length;
             for (i = index; i < len; i++)
             {
@@ -79,6 +79,10 @@ namespace SecCamSystem.Controls
                     else
                     {
                         /// 在这行绘制出这些文字
+                        if (lastIndex < index)
+                        {
+                            lastIndex = i;
+                        }
 
                         singleStr = str.Substring(index, lastIndex - index + 1);
                         // Text without any punctuation never breaks here and is drawn as one line
@@ -87,6 +91,10 @@ namespace SecCamSystem.Controls
                             Convert.ToInt16(sizef.Height * line) + line * this.LineDistance, stringFormat);
                         line++;
                         index = lastIndex + 1;
+                        if (lastIndex < i)
+                        {
+                            i--;
+                        }
                     }
                 }
                  
