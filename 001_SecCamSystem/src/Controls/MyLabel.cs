@@ -52,7 +52,7 @@ namespace SecCamSystem.Controls
                 if (StringUtil.IsPunctuation(txt[i]))
                 {
                     string tmp = txt.Substring(currIndex, i - currIndex + 1);
-                    if (e.Graphics.MeasureString(tmp, this.Font).Width <= this.Width)
+                    if (tmpIndex < currIndex || e.Graphics.MeasureString(tmp, this.Font).Width <= this.Width)
                     {
                         tmpIndex = i;
                     }
