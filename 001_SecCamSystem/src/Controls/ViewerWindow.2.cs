@@ -44,6 +44,7 @@ namespace SecCamSystem.Controls
         private GCHandle imgBufRemoteHandle;
 
         private Bitmap remoteImg;
+        private readonly object remoteImgLock = new object();
         private bool isupdatememory = false;
         private SafeBitmap safeBitmap;
         public ViewerWindow(string remoteID, WebRTCServerSignalR.CameraSource cam)
@@ -111,9 +112,10 @@ namespace SecCamSystem.Controls
 
         private void EnsureRemoteBuffer(uint w, uint h)
         {
-            // Counted in long so that w*h*3 can be checked against int.MaxValue before the array
-            // is allocated. For example, 1280x720 needs 2764800 bytes.
-            long required = (long)w * h * 3;
+            // Counted in long so that the row size (w*3 rounded up to a multiple of four) times h
+            // can be checked against int.MaxValue before the array is allocated. For example,
+            // 1280x720 needs 2764800 bytes.
+            long required = (((long)w * 3 + 3) & ~3L) * h;
             if (w == 0 || h == 0 || required > int.MaxValue)
             {
                 throw new ArgumentOutOfRangeException("w", "invalid remote frame size: " + w + "x" + h);
@@ -144,24 +146,32 @@ namespace SecCamSystem.Controls
         {
             try
             {
+                lock (remoteImgLock)
+                {
                 // A zero or oversized frame throws here, so that frame is logged and skipped.
                 EnsureRemoteBuffer(w, h);
+                int stride = ((int)w * 3 + 3) & ~3;
                 if (remoteImg == null)
                 {
-                    // The Bitmap shares the pinned buffer, with a stride of w*3, so decoding into
-                    // the buffer updates the image without a copy.
-                    remoteImg = new Bitmap((int)w, (int)h, (int)w*3,
+                    // The Bitmap shares the pinned buffer, with rows of w*3 bytes padded to a
+                    // multiple of four, so decoding into the buffer updates the image in place.
+                    remoteImg = new Bitmap((int)w, (int)h, stride,
                         System.Drawing.Imaging.PixelFormat.Format24bppRgb, imgBufRemotePtr);
                 }
                 else if (remoteImg.Width != (int)w || remoteImg.Height != (int) h)
                 {
                     remoteImg.Dispose();   
-                    remoteImg = new Bitmap((int)w, (int)h, (int)w * 3,
+                    remoteImg = new Bitmap((int)w, (int)h, stride,
                         System.Drawing.Imaging.PixelFormat.Format24bppRgb, imgBufRemotePtr);
                  }
 
                 yuvEncoder.EncodeI420toRGB24(yuv, w, h, (byte*)((IntPtr)imgBufRemotePtr).ToPointer());
+                for (int row = (int)h - 1; row > 0 && stride != (int)w * 3; row--)
+                {
+                    Array.Copy(imgBufRemote, row * (int)w * 3, imgBufRemote, row * stride, (int)w * 3);
+                }
                 this.safeBitmap = new SafeBitmap(remoteImg);     
+                }
                 Image = remoteImg;
                 if (!isupdatememory)
                 {
@@ -327,6 +337,8 @@ namespace SecCamSystem.Controls
                 }
                 else
                 {
+                    lock (remoteImgLock)
+                    {
                     if (remoteImg != null)
                     {
                         this.safeBitmap.LockandExecute(() =>
@@ -357,6 +369,7 @@ namespace SecCamSystem.Controls
                             ImageUtil.DrawimageUniform(r1, gCam, remoteImage, 0, 0);
 
                         });
+                    }
                     }
                 }
             }
