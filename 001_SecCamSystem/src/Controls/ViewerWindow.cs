@@ -45,6 +45,8 @@ namespace SecCamSystem.Controls
 
         private SafeBitmap safeBitmap;
 
+        private readonly object remoteImgLock = new object();
+
         /// <summary>
         /// The default size is one 24bpp frame at screenWidth × screenHeight: 640 × 480 × 3 =
         /// 921,600 bytes.
@@ -191,6 +193,12 @@ namespace SecCamSystem.Controls
                 {
                     return;
                 }
+                lock (remoteImgLock)
+                {
+                if (imgBufRemotePtr == IntPtr.Zero)
+                {
+                    return;
+                }
                 // The buffer only grows. The bitmap built over the old buffer is disposed first,
                 // and the new array is pinned before the old handle is freed, so no live Bitmap
                 // ever points at unpinned memory.
@@ -225,6 +233,8 @@ namespace SecCamSystem.Controls
                     if (remoteWidh != w || remoteHeight != h)
                     {
                         remoteImg.Dispose();
+                        remoteWidh = (int)w;
+                        remoteHeight = (int)h;
                         remoteImg = new Bitmap((int)w, (int)h, (int)w * 3, System.Drawing.Imaging.PixelFormat.Format24bppRgb, imgBufRemotePtr);
                     };
                 }
@@ -235,6 +245,7 @@ namespace SecCamSystem.Controls
                 // viewerfullimage. Invalidate only queues the repaint that draws it in OnPaint.
                 safeBitmap = new SafeBitmap(remoteImg);
                 this.cw.viewerfullimage = safeBitmap;
+                }
                 this.Invalidate();
 
 
@@ -415,6 +426,8 @@ namespace SecCamSystem.Controls
                 }
                 else if (remoteImg != null)
                 {
+                    lock (remoteImgLock)
+                    {
                     safeBitmap.LockandExecute(() =>
                     {
                         var image = safeBitmap.Bitmap;
@@ -442,6 +455,7 @@ namespace SecCamSystem.Controls
                         gCam.Clear(MainForm.BackgroundColor);
                         ImageUtil.DrawimageUniform(cwRect, gCam, image, 0, 0);
                     });
+                    }
 
                 }
 
@@ -670,6 +684,34 @@ namespace SecCamSystem.Controls
             {
                 // Clears queued audio so nothing stale plays after a disconnect.
                 this.waveProvider.ClearBuffer();
+            }
+
+            lock (locker)
+            {
+                if (this.waveOut != null)
+                {
+                    this.waveOut.Stop();
+                    this.waveOut.Dispose();
+                    this.waveOut = null;
+                }
+            }
+
+            lock (remoteImgLock)
+            {
+                if (this.cw != null && this.safeBitmap != null && this.cw.viewerfullimage == this.safeBitmap)
+                {
+                    this.cw.viewerfullimage = null;
+                }
+                if (remoteImg != null)
+                {
+                    remoteImg.Dispose();
+                    remoteImg = null;
+                }
+                if (imgBufRemoteHandle.IsAllocated)
+                {
+                    imgBufRemoteHandle.Free();
+                }
+                imgBufRemotePtr = IntPtr.Zero;
             }
 
             MainForm.CurrentMainForm.RemoveCameraRTC(this);
