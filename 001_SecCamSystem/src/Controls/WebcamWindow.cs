@@ -149,10 +149,14 @@ namespace SecCamSystem.Controls
             }
 
             Region _Region = new System.Drawing.Region(FormPath);
+            Region oldRegion = this.Region;
             this.Region = _Region;
 
             FormPath.Dispose();
-            _Region.Dispose();
+            if (oldRegion != null)
+            {
+                oldRegion.Dispose();
+            }
 
             // OnResize reads camSharp to rebuild the region, so it is stored only once the region
             // has been applied.
@@ -515,6 +519,10 @@ namespace SecCamSystem.Controls
             g.Clear(MainForm.BackgroundColor);
             // The frame is fitted into the full control rectangle.
             ImageUtil.DrawimageUniform(rect,g,myBitmap,0,0);
+            using (Pen borderPen = new Pen(isselected ? MainForm.BorderHighlightColor : MainForm.BorderDefaultColor, 2))
+            {
+                g.DrawRectangle(borderPen, 0, 0, this.ClientRectangle.Width - 1, this.ClientRectangle.Height - 1);
+            }
             
         }
     }
