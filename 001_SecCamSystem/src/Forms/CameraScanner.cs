@@ -28,6 +28,8 @@ namespace SecCamSystem.Forms
 
         public string streamurl;
 
+        private readonly object previewLock = new object();
+
         /// <summary>
         /// Both counters start at 1 and are updated by Scan and by the probes to report progress.
         /// </summary>
@@ -328,14 +330,21 @@ namespace SecCamSystem.Forms
                         }
                         else if (response == EnumResponseType.OK)
                         {
-                            Preview = GetCameraContent(addr);
-                            if (Preview != null)
+                            Bitmap bmp = GetCameraContent(addr);
+                            if (bmp != null)
                             {
-                                VideoSourceType = _videosource;
-                                // A working address also cancels the remaining probes, so the
-                                // first probe that yields a frame wins.
-                                interCancellation.Cancel();
-                                CameraURL = addr;
+                                lock (previewLock)
+                                {
+                                    if (Preview == null)
+                                    {
+                                        VideoSourceType = _videosource;
+                                        // A working address also cancels the remaining probes, so the
+                                        // first probe that yields a frame wins.
+                                        interCancellation.Cancel();
+                                        CameraURL = addr;
+                                        Preview = bmp;
+                                    }
+                                }
                             }
                         }
                         if (actProgress != null)
@@ -364,6 +373,7 @@ namespace SecCamSystem.Forms
                     break;
                 }
             }
+            SpinWait.SpinUntil(() => runningThread == 0);
             if (Preview != null)
             {
                 return true;
