@@ -566,6 +566,7 @@ namespace SecCamSystem.Forms
             });
             if (bitMap2 == null)
                 return;
+            bitMap2.Dispose();
             _videoWriterBuffer.Enqueue(new FrameAction(safeBitmap, DateTime.Now));
         }
 
