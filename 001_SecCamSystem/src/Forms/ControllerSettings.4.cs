@@ -112,7 +112,7 @@ namespace SecCamSystem.Forms
                                 // bytes shows as 3 GB. This figure is the drive's free space, not
                                 // the cache size.
                                 int cacheDir_GB = (int)(di.AvailableFreeSpace / 1073741824);
-                                if (MessageBoxGalriTra.Show(this, string.Format("There is no enough space on drive: {0}, the local cache need at least {1} GB. Are you sure to save to drive: {0}?", di.Name, cacheDir_GB), "", MessageBoxButtons.YesNo) == DialogResult.Yes)
+                                if ((DialogResult)this.Invoke(new Func<DialogResult>(() => MessageBoxGalriTra.Show(this, string.Format("There is no enough space on drive: {0}, the local cache need at least {1} GB. Are you sure to save to drive: {0}?", di.Name, cacheDir_GB), "", MessageBoxButtons.YesNo))) == DialogResult.Yes)
                                 {
                                     // In this branch the copy only happens if the user answers
                                     // Yes. Answering No leaves error empty, so the success message
@@ -218,9 +218,9 @@ namespace SecCamSystem.Forms
                 WellaNoSystem.Instance.UseSSL = Program.Conf.EnableSSL;
                 Program.SaveConfig();
 
-                // Runs only when monitor turn-off has just been switched on. Under this condition
-                // the argument passed below is always "0".
-                if (IsWindows8OrNewer() && turnOffMonitorChanged && MainForm.Conf.EnableAutoTurnOffMonitor)
+                // Runs only when monitor turn-off has just been switched on or off. The argument
+                // passed below is "0" when it is switched on and "1" when it is switched off.
+                if (IsWindows8OrNewer() && turnOffMonitorChanged)
                 {
                     Process p = new Process();
                     p.StartInfo.UseShellExecute = true;
@@ -856,12 +856,12 @@ namespace SecCamSystem.Forms
         {
             if (tabEventLog.SelectedIndex == 0)
             {
-                if (txtInfoLog.Text != null)
+                if (!string.IsNullOrEmpty(txtInfoLog.Text))
                     Clipboard.SetText(txtInfoLog.Text);
             }
             else
             {
-                if (txtErrorLog.Text != null)
+                if (!string.IsNullOrEmpty(txtErrorLog.Text))
                     Clipboard.SetText(txtErrorLog.Text);
             }
         }
