@@ -103,8 +103,8 @@ namespace SecCamSystem.Forms
                                                                     }
                                                                     // The minimum is configured in MB and compared in
                                                                     // bytes, e.g. 500 MB is 524,288,000 bytes. Only this
-                                                                    // branch sets an error; every other path ends with
-                                                                    // the success message.
+                                                                    // branch and the catch below set an error; every other
+                                                                    // path ends with the success message.
                                                                     if (driveInfo.AvailableFreeSpace < ((long)MainForm.Conf.MinDriveSpaceMB * 1024 * 1024))
                                                                         error = string.Format(SecCamSystem.Resources.AppResource.NotEnoughSpaceOnDrive, driveInfo.Name, MainForm.Conf.MinDriveSpaceMB);
                                                                     else if (driveInfo.AvailableFreeSpace <= dirsize)
@@ -113,9 +113,9 @@ namespace SecCamSystem.Forms
                                                                         // GB of free space gives 3.
                                                                         int sizeGB = (int)(driveInfo.AvailableFreeSpace / (1024 * 1024 * 1024));
 
-                                                                        if (SecCamSystem.AppCode.MessageBoxGalriTra.Show(this
+                                                                        if ((DialogResult)this.Invoke(new Func<DialogResult>(() => SecCamSystem.AppCode.MessageBoxGalriTra.Show(this
                                                                             , string.Format("There is no enough space on drive: {0}, the local cache need at least {1} GB. Are you sure to save to drive: {0}?", driveInfo.Name, sizeGB)
-                                                                            , "", System.Windows.Forms.MessageBoxButtons.YesNo) ==
+                                                                            , "", System.Windows.Forms.MessageBoxButtons.YesNo))) ==
 DialogResult.Yes)
                                                                             TALRORO.Common.Util.FileSystemUtil.CopyAllFiles(currentcacheDir, newCacheDir, true, true, true, 0);
                                                                     }
@@ -126,6 +126,7 @@ DialogResult.Yes)
                                                                 catch (Exception ex)
                                                                 {
                                                                     TALRORO.Common.Util.LogUtil.LogError(ex);
+                                                                    error = ex.Message;
                                                                 }
                                                                 // Marshals back to the UI thread because the
                                                                 // controls belong to it. This runs whether the copy
@@ -717,7 +718,8 @@ DialogResult.Yes)
                 {
                     btnrefresh.Enabled = true;
                     SecCamSystem.AppCode.MessageBoxGalriTra.Show(this, e.Arg);
-                    loadData();
+                    if (SecCamSystem.ViewModels.StaticViewModels.VMCameraAccount.CameraAccount != null)
+                        loadData();
                 }));
             }
         }
