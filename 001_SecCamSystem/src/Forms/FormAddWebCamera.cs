@@ -284,7 +284,12 @@ namespace SecCamSystem.Forms
                 {
                     // The first frame that arrives proves the connection, so the retries stop.
                     reconnect.Stop();
+                    var oldImage = picBox.Image;
                     picBox.Image = localbit;
+                    if (oldImage != null)
+                    {
+                        oldImage.Dispose();
+                    }
                 }
             });
         }
