@@ -81,8 +81,12 @@ namespace SecCamSystem.Forms
                             lvi.SubItems.Add("Last Activity: " + camera.FormatedModifyTime);
                             lvi.ImageIndex = listView1.Items.Count;
                             var bmp = new Bitmap(183, 108);
-                            Stream stream = WebRequest.Create(url).GetResponse().GetResponseStream();
-                            bmp = (Bitmap)Image.FromStream(stream); //<-- Converted to Bitmap
+                            try
+                            {
+                                Stream stream = WebRequest.Create(url).GetResponse().GetResponseStream();
+                                bmp = (Bitmap)Image.FromStream(stream); //<-- Converted to Bitmap
+                            }
+                            catch (Exception ex) { LogUtil.LogError(ex); }
 
                             mUISync.Execute(() =>
                             {
@@ -308,6 +312,7 @@ namespace SecCamSystem.Forms
                                     }
                                     else
                                     {
+                                        Pagebox.Items.Clear();
                                         pbprecamera.Visible = false;
                                         Pagebox.Visible = false;
                                         pbNextCamera.Visible = false;
@@ -316,6 +321,14 @@ namespace SecCamSystem.Forms
                                     isEnableAddCamera = true;
                                     updateCameraList();
                                     MainForm.thisform.HideMessage();
+                                });
+                            }
+                            else
+                            {
+                                MainForm.thisform.mUISync.Execute(() =>
+                                {
+                                    MainForm.thisform.HideMessage();
+                                    MessageBoxGalriTra.Show(this, "Failed to delete camera.", "error");
                                 });
                             }
 
@@ -416,6 +429,10 @@ namespace SecCamSystem.Forms
                 int page = (int)Math.Ceiling((decimal)searchCameras.Count / 20);
                 if (page > 1)
                 {
+                    Pagebox.Items.Clear();
+                    pbprecamera.Visible = true;
+                    Pagebox.Visible = true;
+                    pbNextCamera.Visible = true;
                     for (int i = 1; i <= page; i++)
                     {
                         this.Pagebox.Items.Add(i.ToString() + "/" + page.ToString());
