@@ -114,17 +114,32 @@ namespace SecCamSystem.Forms
                         lvi.SubItems.Add("Last Activity: " + camera.FormatedModifyTime);
                         
                         lvi.ImageIndex = this.listView1.Items.Count;
-                        var request = WebRequest.Create(thumURL);
-                        var stream = request.GetResponse().GetResponseStream();
-                        bitmap = (Bitmap)System.Drawing.Image.FromStream(stream);
+                        try
+                        {
+                            var request = WebRequest.Create(thumURL);
+                            using (var response = request.GetResponse())
+                            using (var stream = response.GetResponseStream())
+                            using (var image = System.Drawing.Image.FromStream(stream))
+                            {
+                                bitmap = new Bitmap(image);
+                            }
+                        }
+                        catch (Exception ex)
+                        {
+                            bitmap = null;
+                            LogUtil.LogError(ex);
+                        }
                         
                         // The image and the item are added inside mUISync. Control access stays in
                         // that delegate while the download above stays outside it.
                         mUISync.Execute(() => 
                         {
-                            var point = new Point(bitmap.Width, bitmap.Height);
-                            bitmaplist.Add(camera.ObjName, point);
-                            imageList1.Images.Add(camera.ObjName, bitmap);
+                            if (bitmap != null)
+                            {
+                                var point = new Point(bitmap.Width, bitmap.Height);
+                                bitmaplist.Add(camera.ObjName, point);
+                                imageList1.Images.Add(camera.ObjName, bitmap);
+                            }
                             listView1.Items.Add(lvi); 
                         });
                         // Only the first page of 21 is loaded here. Other pages download their
@@ -194,7 +209,7 @@ namespace SecCamSystem.Forms
                 }
                 catch (Exception ex) 
                 {
-                    MainForm.thisform.HideMessage();
+                    mUISync.Execute(() => MainForm.thisform.HideMessage());
                     LogUtil.LogError(ex);
                 }
             });
@@ -308,6 +323,15 @@ namespace SecCamSystem.Forms
                     {
                         APIUtil.Instance.APIDeleteFolder("\\" + cameraname, true, (_retCloudCameras) =>
                         {
+                            if (!_retCloudCameras.Result)
+                            {
+                                mUISync.Execute(() =>
+                                {
+                                    MainForm.thisform.HideMessage();
+                                    MessageBoxGalriTra.Show(this, "Failed to delete the camera.", "error");
+                                });
+                                return;
+                            }
 
                             if (_retCloudCameras.Result)
                             {
@@ -654,12 +678,19 @@ namespace SecCamSystem.Forms
                         string thumURL = string.Format(DictUtil.GetValueWithDefault("thumbnailhost", "https://thumbnails.example") + "{0}?sesID={1}&height=108&width=144&objPath={2}", "/API/Camera/GetCameraThumbnail.ashx", WellaNoSystem.Instance.SessionID, tmpCameras[i].ObjPath);
                         var bitmap = new Bitmap(120, 80);
                         //对 image 进行解码
-                        using (var stream = WebRequest.Create(thumURL).GetResponse().GetResponseStream())
+                        try
                         {
-                            bitmap = (Bitmap)System.Drawing.Image.FromStream(stream);
-                            var point = new Point(bitmap.Width, bitmap.Height);
-                            bitmaplist.Add(tmpCameras[i].ObjName, point);
-                            imageList1.Images.Add(tmpCameras[i].ObjName, bitmap);
+                            using (var stream = WebRequest.Create(thumURL).GetResponse().GetResponseStream())
+                            {
+                                bitmap = (Bitmap)System.Drawing.Image.FromStream(stream);
+                                var point = new Point(bitmap.Width, bitmap.Height);
+                                bitmaplist.Add(tmpCameras[i].ObjName, point);
+                                imageList1.Images.Add(tmpCameras[i].ObjName, bitmap);
+                            }
+                        }
+                        catch (Exception ex)
+                        {
+                            LogUtil.LogError(ex);
                         }
                     }
 
