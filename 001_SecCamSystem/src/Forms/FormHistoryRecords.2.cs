@@ -295,7 +295,10 @@ namespace SecCamSystem.Forms
             if (listView1.Items.Count > 0)
             {
                 if (mouthselect + "/" + dayselect == listView1.SelectedItems[0].Text)
+                {
+                    isloading = false;
                     return;
+                }
             }
             listView1.Items.Clear();
             lstDay.Clear();
@@ -854,7 +857,8 @@ namespace SecCamSystem.Forms
         private void reload()
         {
             this.Text = "History records of " + cw.Camobject.name;
-            LoadPreviews();
+            Oldhour = -1;
+            listView2_SelectedIndexChanged(listView2, EventArgs.Empty);
         }
 
         #region Methods 
@@ -1253,6 +1257,11 @@ namespace SecCamSystem.Forms
         {
             // Rebuilds the year-month-day folder name from the selected year and the day strip's
             // month/day text.
+            if (daylistselect == null)
+            {
+                MessageBoxGalriTra.Show(this, "The folder is not exist.");
+                return;
+            }
             string[] mouthday = daylistselect.Split('/');
 
             string daylogFolder = yearselect + "-" + mouthday[0] + "-" + mouthday[1];
