@@ -291,6 +291,7 @@ namespace SecCamSystem.Forms
                 // combo.
                 if (mouthselect + "/" + dayselect == listView1.SelectedItems[0].Text)
                 {
+                    isloading = false;
                     return;
                 }
             }
@@ -821,6 +822,16 @@ namespace SecCamSystem.Forms
         private void reload()
         {
             this.Text = "History records of " + cw.Camobject.name;
+            largIconListView1.Items.Clear();
+            displayList.Clear();
+            foreach (FileInfo f in lst)
+            {
+                DateTime dt = VideoFileStartTime.GetVideoFileStartTime(f.Name);
+                if (dt.ToString("MM/dd") == daylistselect && dt.ToString("hh tt") == hourlistselect)
+                {
+                    displayList.Add(f);
+                }
+            }
             LoadPreviews();
         }
 
@@ -1201,6 +1212,10 @@ namespace SecCamSystem.Forms
 
         private void btnOpenFolder_Click(object sender, EventArgs e)
         {
+            if (daylistselect == null)
+            {
+                return;
+            }
             string[] temp = daylistselect.Split('/');
             string day = yearselect + "-" + temp[0] + "-" + temp[1];
             if (!Directory.Exists(videofolder + day))
@@ -1222,6 +1237,10 @@ namespace SecCamSystem.Forms
                 }
                 controlWPFPlayer1.Width = elementHost1.Width;
                 controlWPFPlayer1.Height = elementHost1.Height;
+                controlWPFPlayer1.TimeLineChange -= controlWPFPlayer1_TimeLineChange;
+                controlWPFPlayer1.VideoHourChange -= PlayTimeChange;
+                controlWPFPlayer1.VideoDayChange -= PlayDayChange;
+                controlWPFPlayer1.pb.MouseDown -= MouseLeftButtonDown;
                 controlWPFPlayer1.TimeLineChange += controlWPFPlayer1_TimeLineChange;
                 controlWPFPlayer1.VideoHourChange += PlayTimeChange;
                 controlWPFPlayer1.VideoDayChange += PlayDayChange;
