@@ -414,6 +414,10 @@ namespace SecCamSystem.Forms
                 if (MainForm.CurrentMainForm.ExistScreen(comScreen.SelectedIndex.ToString()) && VideoSourceString != comScreen.SelectedIndex.ToString())
                 {
 
+                    if (screenCam != null)
+                    {
+                        screenCam.Stop();
+                    }
                     lblConected.Visible = true;
                     lblConected.Text = AppResource.CameraAdded;
                     return;
@@ -495,7 +499,12 @@ namespace SecCamSystem.Forms
                 if (bitMap2 != null)
                 {
                     this.lblConected.Visible = false;
+                    Image oldImage = picimage.Image;
                     picimage.Image = bitMap2;
+                    if (oldImage != null)
+                    {
+                        oldImage.Dispose();
+                    }
                 }
             });
         }
