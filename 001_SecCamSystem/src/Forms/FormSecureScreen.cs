@@ -529,7 +529,12 @@ namespace SecCamSystem.Forms
 				if (bitMap != null)
 				{
 					this.lblConected.Visible = false;
+					Image oldImage = picimage.Image;
 					picimage.Image = (Image)bitMap;
+					if (oldImage != null)
+					{
+						oldImage.Dispose();
+					}
 				}
 			});
 		}
