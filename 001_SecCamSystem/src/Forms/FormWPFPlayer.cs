@@ -132,6 +132,10 @@ namespace SecCamSystem.Forms
 
 		private void FormWPFPlayer_FormClosed(object sender, FormClosedEventArgs e)
 		{
+			controlWPFPlayer1.PlayAtEnd -= controlWPFPlayer1_PlayAtEnd;
+			watchtimer.Stop();
+			watchtimer.Tick -= timer_Tick;
+			watchtimer.Dispose();
 			controlWPFPlayer1.StopPlayer();
 
 			// Detaches the handlers attached in Load.
