@@ -217,6 +217,13 @@ namespace SecCamSystem.Forms
                             this.shareurl = WellaNoSystem.Instance.UrlBase + APIURLsPool.API_GetShareURL + "parentID" + this.parentID.ToString() + "/shareID" + this.shareID.ToString() + "/isEmbeddedtrue/" + this.textBoPublish.Text;
                             FuncResult<Sharedetails> objsharedetails = APIUtil.Instance.SyncAPIGetsharedetails(this.shareID);
 
+                            if (!objsharedetails.Result || objsharedetails.ObjValue == null)
+                            {
+                                MessageBoxGalriTra.Show(this, "Failed to connect to " + WellaNoSystem.Instance.UrlBase + ". Please check your Internet connection status, or try again later.", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                                this.Close();
+                                return;
+                            }
+
                             StaticViewModels.VMCameraAccount.Sharedetails = objsharedetails.ObjValue;
 
                             // Only "Y" counts as searchable; any other value unchecks the box.
@@ -485,6 +492,11 @@ namespace SecCamSystem.Forms
 
                 String sharename = this.textBoPublish.Text;
                 String foldername = this.cw.Camobject.name;
+                if (this.combCategory.SelectedIndex == -1)
+                {
+                    MessageBoxGalriTra.Show(this, "Category can't be empty, Please select.", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                    return;
+                }
                 this.catID = SelectedIndex[this.combCategory.SelectedIndex];
 
                 sharename = UriUtil.EscapeDataString(sharename);
