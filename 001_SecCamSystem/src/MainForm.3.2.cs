@@ -647,7 +647,7 @@ namespace SecCamSystem
             int SpaceWidth = this.Width - _pnlCameras.Width;
             int SpaceHeight = this.Height - _pnlCameras.Height;
             WindowNativeAPI.SetWinFullScreen(this.Handle, _pnlCameras.Top * -1, _pnlCameras.Left * -1, mainScreen.Bounds.Width + SpaceWidth, mainScreen.Bounds.Height + SpaceHeight);
-            this.Location = new Point(0, 0);
+            this.Location = new Point(_pnlCameras.Left * -1, _pnlCameras.Top * -1);
         }
 
 
