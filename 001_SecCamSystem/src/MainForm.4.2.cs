@@ -157,11 +157,20 @@ namespace SecCamSystem
                 // If your app is a Desktop app or a UWP app, you need to initialize the dialog with the HWND:
                 ((IInitializeWithWindow)(object)context).Initialize(System.Diagnostics.Process.GetCurrentProcess().MainWindowHandle);
 
-                // The try block covers only the setup; failures inside the awaited request do not
-                // reach the catch below.
+                // The try block covers only the setup; failures inside the awaited request are
+                // handled within the lambda.
                 mUISync.Execute(new Action(async () =>
                 {
-                    var result = await context.RequestRateAndReviewAppAsync();
+                    StoreRateAndReviewResult result;
+                    try
+                    {
+                        result = await context.RequestRateAndReviewAppAsync();
+                    }
+                    catch (Exception)
+                    {
+                        Windows.System.Launcher.LaunchUriAsync(new Uri("ms-windows-store://review/?ProductId=YOUR_PRODUCT_ID"));
+                        return;
+                    }
 
                     switch (result.Status)
                     {
