@@ -539,7 +539,7 @@ namespace SecCamSystem
                         camList[j].Show();
                         camList[j].BringToFront();
 
-                        camList[j - k].Hide();
+                        camList[k].Hide();
                     }
                 }
             }
