@@ -959,8 +959,8 @@ namespace SecCamSystem
                     Conf.LayoutMode_cols = _pnlCameras.ColumnNum;
                     break;
                 case EnumLayout.UserDefined:
-                    int width = _pnlCameras.Width / _pnlCameras.RowNum;
-                    int height = _pnlCameras.Height / _pnlCameras.ColumnNum;
+                    int width = _pnlCameras.Width / _pnlCameras.ColumnNum;
+                    int height = _pnlCameras.Height / _pnlCameras.RowNum;
                     LayoutObjects(width, height);
                     Conf.LayoutMode_rows = _pnlCameras.RowNum;
                     Conf.LayoutMode_cols = _pnlCameras.ColumnNum;
