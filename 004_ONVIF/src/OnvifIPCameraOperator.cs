@@ -231,16 +231,16 @@ namespace ONVIF
                     doc.LoadXml(retContent);
 
                     XmlNode CapabilitiesNode = null;
-                    // The response is reached by position: the second child of the root is taken
-                    // to be the envelope, and when it has a header as well as a body, the body is
+                    // The response is reached by position: the document element is taken to be
+                    // the envelope, and when it has a header as well as a body, the body is
                     // child 1 rather than child 0.
-                    if (doc.ChildNodes[0].NextSibling.ChildNodes.Count > 1)
+                    if (doc.DocumentElement.ChildNodes.Count > 1)
                     {
-                        CapabilitiesNode = doc.ChildNodes[0].NextSibling.ChildNodes[1].ChildNodes[0].ChildNodes[0];
+                        CapabilitiesNode = doc.DocumentElement.ChildNodes[1].ChildNodes[0].ChildNodes[0];
                     }
                     else
                     {
-                        CapabilitiesNode = doc.ChildNodes[0].NextSibling.ChildNodes[0].ChildNodes[0].ChildNodes[0];
+                        CapabilitiesNode = doc.DocumentElement.ChildNodes[0].ChildNodes[0].ChildNodes[0];
                     }
                      foreach (XmlNode child in CapabilitiesNode.ChildNodes)
                      {
@@ -326,6 +326,7 @@ namespace ONVIF
                                     return null;
                                 }
                             }
+                            return null;
                             
                         }
 
@@ -410,13 +411,13 @@ namespace ONVIF
 
                     doc.LoadXml(retContent);
                     XmlNode getProfileResponse = null;
-                    if (doc.ChildNodes[0].NextSibling.ChildNodes.Count > 1)
+                    if (doc.DocumentElement.ChildNodes.Count > 1)
                     {
-                        getProfileResponse = doc.ChildNodes[0].NextSibling.ChildNodes[1].ChildNodes[0];
+                        getProfileResponse = doc.DocumentElement.ChildNodes[1].ChildNodes[0];
                     }
                     else
                     {
-                        getProfileResponse = doc.ChildNodes[0].NextSibling.ChildNodes[0].ChildNodes[0];
+                        getProfileResponse = doc.DocumentElement.ChildNodes[0].ChildNodes[0];
                     }
 
                     foreach (var item in getProfileResponse.ChildNodes)
@@ -455,13 +456,13 @@ namespace ONVIF
                 
                 doc.LoadXml(retContent);
                 XmlNode getProfileResponse = null;
-                if (doc.ChildNodes[0].NextSibling.ChildNodes.Count > 1)
+                if (doc.DocumentElement.ChildNodes.Count > 1)
                 {
-                    getProfileResponse = doc.ChildNodes[0].NextSibling.ChildNodes[1].ChildNodes[0].ChildNodes[0].ChildNodes[0];
+                    getProfileResponse = doc.DocumentElement.ChildNodes[1].ChildNodes[0].ChildNodes[0].ChildNodes[0];
                 }
                 else
                 {
-                    getProfileResponse = doc.ChildNodes[0].NextSibling.ChildNodes[0].ChildNodes[0].ChildNodes[0].ChildNodes[0];
+                    getProfileResponse = doc.DocumentElement.ChildNodes[0].ChildNodes[0].ChildNodes[0].ChildNodes[0];
                 }
                 streamUri = getProfileResponse.InnerText;
 
