@@ -26,8 +26,8 @@ namespace TALRORO.ControlLibrary.Base
 		/// <param name="e"></param>	
 		protected override void OnMouseLeave(MouseEventArgs e)
 		{
-			// Backdating the press by one day makes a release after leaving measure at least 86400
-			// seconds, which exceeds the default 1000, so no click is raised.
+			// Backdating the press by one day makes a release after leaving measure at least a day,
+			// far above the default 1000 ms, so no click is raised.
 			dtDown = DateTime.Now.AddDays(-1);
 			base.OnMouseLeave(e);
 		}
@@ -47,9 +47,9 @@ namespace TALRORO.ControlLibrary.Base
 		protected override void OnMouseLeftButtonUp(MouseButtonEventArgs e)
 		{
 			TimeSpan t = DateTime.Now - dtDown;
-			// Compared in seconds; with no press recorded, the elapsed time from DateTime.MinValue
+			// Compared in milliseconds; with no press recorded, the elapsed time from DateTime.MinValue
 			// is far above the limit, so no click is raised.
-			if (t.TotalSeconds > 0 && t.TotalSeconds < clickTime)
+			if (t.TotalMilliseconds > 0 && t.TotalMilliseconds < clickTime)
 			{
 				if (Click != null)
 				{
