@@ -16,7 +16,7 @@ namespace TALRORO.ControlLibrary.Base
 
         public string ImageSource
         {
-            get { return this.GetValue(ImageSourceProperty).ToString(); }
+            get { return (string)this.GetValue(ImageSourceProperty); }
             set { this.SetValue(ImageSourceProperty, value);}
         }
         private static void ImageSourceProperty_Changed(DependencyObject d, DependencyPropertyChangedEventArgs e)
