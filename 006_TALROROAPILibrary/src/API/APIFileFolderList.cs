@@ -103,7 +103,7 @@ namespace TALRORO.APILibrary.API
             {
                 // The format is month first, with a 24 hour clock, for example 03/07/2024
                 // 14:05:09.
-                subURL = subURL + "&lastModifyTimeInUTC=" + LastModifyTimeUTC.ToString("MM/dd/yyyy HH:mm:ss");
+                subURL = subURL + "&lastModifyTimeInUTC=" + UriUtil.EscapeDataString(LastModifyTimeUTC.ToString("MM/dd/yyyy HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture));
             }
 
             subURL += "&wellanozip=true" + "&Base64Encode=false";
