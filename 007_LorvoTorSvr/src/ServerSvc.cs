@@ -60,13 +60,13 @@ namespace LorvoTorSvr
             {
                 checkingVSSProcess = true;
                 // The process check runs only when more than 60 s have passed since the stored
-                // time and Isquitvss is false. Otherwise the stored time is refreshed, so
-                // config.xml is rewritten on every tick.
+                // time and Isquitvss is false. While Isquitvss is true the stored time is
+                // refreshed, so config.xml is rewritten on every tick.
                 if ((System.DateTime.Now - Program.Conf.servicestarttime).TotalMilliseconds > 60 * 1000 && Program.Conf.Isquitvss == false)
                 {
                     servicestop();
                 }
-                else
+                else if (Program.Conf.Isquitvss)
                 {
                     Program.Conf.servicestarttime = System.DateTime.Now;
                     Program.SaveConfig();
