@@ -265,6 +265,7 @@ namespace AutoUpdate
                     this.Download();
                     return;
                 }
+                this.autoResetEvent.Set();
             }
 
         }
@@ -464,7 +465,7 @@ namespace AutoUpdate
                 DirectoryInfo directoryInfo = new DirectoryInfo(s);
                 if (directoryInfo.Exists)
                 {
-                    this.CopyFiles(s, Path.Combine(destFolder, directoryInfo.Name), false);
+                    this.CopyFiles(s, Path.Combine(destFolder, directoryInfo.Name), ignoreException);
                 }
             }
             return true;
