@@ -232,11 +232,12 @@ namespace SecCamSystem.AppCode
             for (int i = 0; i < tocount; i++)
             {
                 FrameAction action = null;
-                _videoWriterBuffer.TryDequeue(out action);
+                _videoWriterBuffer.TryPeek(out action);
                 if (action == null || !DateTimeUtil.TotalSceondMoreThan(MainForm.BUFFERSECONDS, action.Timestamp))
                     break;
                 
-                action.Dispose();//(for gc)
+                if (_videoWriterBuffer.TryDequeue(out action) && action != null)
+                    action.Dispose();//(for gc)
             }
 
         }
@@ -399,7 +400,8 @@ namespace SecCamSystem.AppCode
                 _recordingTask = Task.Factory.StartNew(() =>
                 {
                     lastrecordTime = DateTime.Now;
-                    Thread.CurrentThread.Name = "Recording Thread (" + cameraWindow.Camobject.name + " isNormalRecorder=)" + (!isLocalRecorder).ToString();
+                    if (Thread.CurrentThread.Name == null)
+                        Thread.CurrentThread.Name = "Recording Thread (" + cameraWindow.Camobject.name + " isNormalRecorder=)" + (!isLocalRecorder).ToString();
                     VideoRecord();
                 });
 
