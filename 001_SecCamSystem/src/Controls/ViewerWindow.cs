@@ -184,11 +184,11 @@ namespace SecCamSystem.Controls
         {
             try
             {
-                // Computed in long because w * h * 3 can overflow uint on large frames. Anything
-                // above int.MaxValue is dropped, since array and Bitmap sizes take int. Example:
-                // 1920 × 1080 × 3 = 6,220,800 bytes, which forces a regrow of the 921,600-byte
-                // default.
-                long needed = (long)w * h * 3;
+                // Computed in long because the row size (w * 3 rounded up to a multiple of four)
+                // times h can overflow uint on large frames. Anything above int.MaxValue is
+                // dropped, since array and Bitmap sizes take int. Example: 1920 × 1080 × 3 =
+                // 6,220,800 bytes, which forces a regrow of the 921,600-byte default.
+                long needed = (((long)w * 3 + 3) & ~3L) * h;
                 if (needed > int.MaxValue)
                 {
                     return;
@@ -219,14 +219,15 @@ namespace SecCamSystem.Controls
                     }
                 }
 
+                int stride = ((int)w * 3 + 3) & ~3;
                 if (remoteImg == null)
                 {
                     remoteWidh = (int)w;
                     remoteHeight = (int)h;
                     // The Bitmap wraps imgBufRemotePtr rather than copying it, so each
-                    // EncodeI420toRGB24 call below updates its pixels in place. Stride w * 3 means
-                    // unpadded rows: 640 wide gives 1920 bytes per row.
-                    remoteImg = new Bitmap((int)w, (int)h, (int)w * 3, System.Drawing.Imaging.PixelFormat.Format24bppRgb, imgBufRemotePtr);
+                    // EncodeI420toRGB24 call below updates its pixels in place. Rows are w * 3
+                    // bytes padded to a multiple of four: 640 wide gives 1920 bytes per row.
+                    remoteImg = new Bitmap((int)w, (int)h, stride, System.Drawing.Imaging.PixelFormat.Format24bppRgb, imgBufRemotePtr);
                 }
                 else
                 {
@@ -235,11 +236,15 @@ namespace SecCamSystem.Controls
                         remoteImg.Dispose();
                         remoteWidh = (int)w;
                         remoteHeight = (int)h;
-                        remoteImg = new Bitmap((int)w, (int)h, (int)w * 3, System.Drawing.Imaging.PixelFormat.Format24bppRgb, imgBufRemotePtr);
+                        remoteImg = new Bitmap((int)w, (int)h, stride, System.Drawing.Imaging.PixelFormat.Format24bppRgb, imgBufRemotePtr);
                     };
                 }
 
                 yuvEncoder.EncodeI420toRGB24(yuv, w, h, (byte*)imgBufRemotePtr.ToPointer());
+                for (int row = (int)h - 1; row > 0 && stride != (int)w * 3; row--)
+                {
+                    Array.Copy(imgBufRemote, row * (int)w * 3, imgBufRemote, row * stride, (int)w * 3);
+                }
 
                 // Each frame gets a new SafeBitmap that is shared with the camera window's
                 // viewerfullimage. Invalidate only queues the repaint that draws it in OnPaint.
