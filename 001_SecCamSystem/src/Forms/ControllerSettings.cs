@@ -227,9 +227,9 @@ DialogResult.Yes)
 
                 Program.SaveConfig();
                 // The helper runs only on Windows 8 or newer, and only when automatic power-off
-                // was just switched on. Because of that condition, the argument built below is
-                // always "0".
-                if (IsWindows8OrNewer() && _isMonitoroff && MainForm.Conf.EnableAutoTurnOffMonitor)
+                // was just switched on or off. The argument built below is "0" when it was
+                // switched on and "1" when it was switched off.
+                if (IsWindows8OrNewer() && _isMonitoroff)
                 {
                     System.Diagnostics.Process process = new System.Diagnostics.Process()
                     {
