@@ -101,11 +101,11 @@ namespace SecCamSystem.Forms
             // Tab 0 copies the info log; any other tab copies the error log.
             if (tabEventLog.SelectedIndex == 0)
             {
-                if (txtInfoLog.Text != null) Clipboard.SetText(txtInfoLog.Text);
+                if (!string.IsNullOrEmpty(txtInfoLog.Text)) Clipboard.SetText(txtInfoLog.Text);
             }
             else
             {
-                if (txtErrorLog.Text != null) Clipboard.SetText(txtErrorLog.Text);
+                if (!string.IsNullOrEmpty(txtErrorLog.Text)) Clipboard.SetText(txtErrorLog.Text);
             }
         }
 
