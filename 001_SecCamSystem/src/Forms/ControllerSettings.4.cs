@@ -661,7 +661,8 @@ namespace SecCamSystem.Forms
                 {
                     btnrefresh.Enabled = true;
                     MessageBoxGalriTra.Show(this, e.Arg);
-                    loadData();
+                    if (StaticViewModels.VMCameraAccount.CameraAccount != null)
+                        loadData();
                 });
             }
         }
