@@ -439,6 +439,10 @@ namespace SecCamSystem.Forms
 				{
 					if (VideoSourceString != comScreen.SelectedIndex.ToString())
 					{
+						if (this.screenCam != null)
+						{
+							this.screenCam.Stop();
+						}
 						this.lblConected.Visible = true;
 						this.lblConected.Text = Resources.AppResource.CameraAdded;
 						return;
