@@ -1084,7 +1084,16 @@ namespace SecCamSystem
                 mUISync.Execute(async () =>
                 {
 
-                    var result = await context.RequestRateAndReviewAppAsync();
+                    Windows.Services.Store.StoreRateAndReviewResult result;
+                    try
+                    {
+                        result = await context.RequestRateAndReviewAppAsync();
+                    }
+                    catch (Exception)
+                    {
+                        await Windows.System.Launcher.LaunchUriAsync(new Uri("ms-windows-store://review/?ProductId=YOUR_STORE_PRODUCT_ID"));
+                        return;
+                    }
                     switch (result.Status)
                     {
                         case Windows.Services.Store.StoreRateAndReviewStatus.Succeeded:
