@@ -81,6 +81,9 @@ namespace Tests.WebRTCTests
             Clip(hour, "Alarm_2021-03-04_10-00-40.mp4", Day.AddHours(10).AddMinutes(1), thumbs);
             Clip(hour, "Alarm_2021-03-04_10-20-00.mp4", Day.AddHours(10).AddMinutes(20).AddSeconds(30), thumbs);
             Clip(Path.Combine(grabs, dayName, "10"), "Alarm_2021-03-04_10-05-00.123.jpg", Day.AddHours(10).AddMinutes(5).AddSeconds(1));
+            // Around the midnight before: one clip in the last hour of the day before, one in the first of this day.
+            Clip(Path.Combine(video, Day.AddDays(-1).ToString("yyyy-MM-dd"), "23"), "Alarm_2021-03-03_23-50-00.mp4", Day.AddMinutes(-5));
+            Clip(Path.Combine(video, dayName, "00"), "Alarm_2021-03-04_00-10-00.mp4", Day.AddMinutes(15));
             // For playback, the next day: 10 frames at 5 fps, then 6 frames at 2 fps an hour later. The sender
             // paces faster sources to its display rate; at rate x speed of 5 or less it sends every frame.
             DateTime next = Day.AddDays(1);
@@ -106,6 +109,11 @@ namespace Tests.WebRTCTests
                         F(Day.AddHours(10).AddMinutes(5).AddMilliseconds(123)) + "-" + F(Day.AddHours(10).AddMinutes(5).AddSeconds(1)),
                         F(Day.AddHours(10).AddMinutes(20)) + "-" + F(Day.AddHours(10).AddMinutes(20).AddSeconds(30))
                     }, spans);
+
+                    // A minute timeline across midnight holds the clips of both days (in the order of their folders).
+                    viewer.Send("51", new JObject { ["type"] = "GetTimeLine", ["unit"] = "1min", ["startTime"] = Utc(Day.AddMinutes(-20)), ["endTime"] = Utc(Day.AddMinutes(30)), ["clientToken"] = "t3" });
+                    Assert.Equal(new[] { F(Day.AddMinutes(-10)) + "-" + F(Day.AddMinutes(-5)), F(Day.AddMinutes(10)) + "-" + F(Day.AddMinutes(15)) },
+                        viewer.Next("GetTimeLine")["time"].Select(t => (string)t["startTime"] + "-" + (string)t["endTime"]).OrderBy(t => t));
 
                     // Thumbnails of the hour: each clip's mirrored JPEG and the snapshot, each folder ended by isend.
                     viewer.Send("51", new JObject { ["type"] = "GetCameraThumbnail", ["CameraDate"] = Utc(Day.AddHours(10)), ["width"] = "32", ["height"] = "24", ["ReturnSets"] = "-1", ["clientToken"] = "t2" });
@@ -135,6 +143,14 @@ namespace Tests.WebRTCTests
                         peer.OnOfferReply("answer", (string)viewer.Next("answer")["sdp"]);
                         Assert.True(up.Wait(20000));
                         Assert.True(form.webRTCServer.UserList.ContainsKey("pc151"));
+
+                        // The phone's video, 50 pixels wide (rows of 150 bytes), reaches the camera's window.
+                        peer.VideoCapturerI420Buffer(50, 20);
+                        peer.PushFrame();
+                        Size shown = Size.Empty;
+                        for (int i = 0; i < 100 && shown.IsEmpty; i++, Thread.Sleep(100))
+                            cw.viewerfullimage?.LockandExecute(() => shown = cw.viewerfullimage.Bitmap.Size);
+                        Assert.Equal(new Size(50, 20), shown);
 
                         // Playback sends every frame: the 2 fps recording at speed 2, then from the
                         // 5 fps one at speed 1 (both recordings, one after the other).
