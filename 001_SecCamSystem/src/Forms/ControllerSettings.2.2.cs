@@ -111,8 +111,8 @@ namespace SecCamSystem.Forms
                                 Environment.NewLine + "to use remote desktop type rdp url in IE browser.";
 
                     body = body + Environment.NewLine + "Machine name:" + System.Environment.MachineName;
-                    body = body + Environment.NewLine +"all resources:"+ GetNC();
-                    body = body + Environment.NewLine +"usage of resources:"+ GetNCZYL() + "%";
+                    body = body + Environment.NewLine +"all resources:"+ GetInstalledMemoryMB();
+                    body = body + Environment.NewLine +"usage of resources:"+ GetMemoryUsagePercent() + "%";
 
                     if (mFiles.Count == 0)
                     {
@@ -588,18 +588,18 @@ namespace SecCamSystem.Forms
                 LogUtil.LogError(ex);
             }
         }
-        public string GetNCZYL() {
+        public string GetMemoryUsagePercent() {
             // Percent of physical memory in use, rounded to 2 decimals. With 16384 MB installed
             // and 4096 MB available, this gives (16384 - 4096) / 16384 * 100 = 75. If WMI reports
             // no memory modules, the total is 0, and the double division yields "NaN" rather than
             // throwing.
-            return Math.Round(((GetNC() - GetKYNC()) / GetNC() * 100), 2).ToString();
+            return Math.Round(((GetInstalledMemoryMB() - GetAvailableMemoryMB()) / GetInstalledMemoryMB() * 100), 2).ToString();
         }
         /// <summary>
         /// Sums the AvailableBytes performance counter, in megabytes. This is free memory, despite
         /// the local variable's name.
         /// </summary>
-        public double GetKYNC()
+        public double GetAvailableMemoryMB()
         {
             double usedrAMBytes = 0;
             ManagementObjectSearcher query = new ManagementObjectSearcher("select * from Win32_PerfRawData_PerfOS_Memory");
@@ -613,7 +613,7 @@ namespace SecCamSystem.Forms
         /// Sums the Capacity of every installed memory module, in bytes, and returns the total in
         /// megabytes.
         /// </summary>
-        public double GetNC()
+        public double GetInstalledMemoryMB()
         {
             double totalrAMBytes = 0;
             ManagementObjectSearcher query = new ManagementObjectSearcher("select * from Win32_PhysicalMemory");

@@ -195,8 +195,8 @@ namespace SecCamSystem.Forms
                     body = body + Environment.NewLine + "Server run state: " + server_run_state;
 
                     body = body + Environment.NewLine + "Machine name:" + System.Environment.MachineName;
-                    body = body + Environment.NewLine +"all resources:"+ GetNC();
-                    body = body + Environment.NewLine +"usage of resources:"+ GetNCZYL() + "%";
+                    body = body + Environment.NewLine +"all resources:"+ GetInstalledMemoryMB();
+                    body = body + Environment.NewLine +"usage of resources:"+ GetMemoryUsagePercent() + "%";
 
                     if (mFiles.Count == 0)
                     {
@@ -622,28 +622,28 @@ namespace SecCamSystem.Forms
         /// 2048 MB available, (8192 - 2048) / 8192 * 100 = 75. With no modules returned, the
         /// divisor is 0 and the result is not a finite number.
         /// </summary>
-        public string GetNCZYL()
+        public string GetMemoryUsagePercent()
         {
-            return (Math.Round((GetNC() - GetKYNC()) / GetNC() * 100, 2)).ToString();
+            return (Math.Round((GetInstalledMemoryMB() - GetAvailableMemoryMB()) / GetInstalledMemoryMB() * 100, 2)).ToString();
         }
-        public double GetKYNC()
+        public double GetAvailableMemoryMB()
         {
             double available = 0;
             var searcher = new ManagementObjectSearcher("select * from Win32_PerfRawData_PerfOS_Memory");
-            foreach (ManagementObject wniPART in searcher.Get())
+            foreach (ManagementObject memoryObject in searcher.Get())
             {
-                available += Convert.ToDouble(wniPART.GetPropertyValue("Availablebytes"));
+                available += Convert.ToDouble(memoryObject.GetPropertyValue("Availablebytes"));
             }
-            // Both figures are in MiB, so the ratio in GetNCZYL needs no further scaling.
+            // Both figures are in MiB, so the ratio in GetMemoryUsagePercent needs no further scaling.
             return available / (1024 * 1024);
         }
-        public double GetNC()
+        public double GetInstalledMemoryMB()
         {
             double capacity = 0;
             var searcher = new ManagementObjectSearcher("select * from Win32_PhysicalMemory");
-            foreach (ManagementObject wniPART in searcher.Get())
+            foreach (ManagementObject memoryObject in searcher.Get())
             {
-                capacity += Convert.ToDouble(wniPART.GetPropertyValue("Capacity"));
+                capacity += Convert.ToDouble(memoryObject.GetPropertyValue("Capacity"));
             }
             return capacity / (1024 * 1024);
         }
