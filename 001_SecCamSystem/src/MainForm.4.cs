@@ -1102,12 +1102,12 @@ namespace SecCamSystem
                         // A cancelled system prompt is followed by the app's own dialog. Enter
                         // picks "Yes, do it!" (index 0) and Esc picks "No, thanks!" (index 2).
                         case Windows.Services.Store.StoreRateAndReviewStatus.CanceledByUser:
-                            bool firstddo = true;
+                            bool firstPrompt = true;
                             while (true)
                             {
-                                if (firstddo)
+                                if (firstPrompt)
                                 {
-                                    firstddo = false;
+                                    firstPrompt = false;
                                 }
                                 else
                                 {

@@ -59,7 +59,7 @@ namespace SecCamSystem.Forms
         private DateTime dateSelected = DateTime.Now.Date;
 
         private string yearselect;
-        private string mouthselect;
+        private string monthselect;
         private string dayselect;
         private string daylistselect;
         private int length = 0;
@@ -205,7 +205,7 @@ namespace SecCamSystem.Forms
             //加载月
             DirectoryInfo folder = new DirectoryInfo(videofolder);
             DirectoryInfo[] folders = folder.GetDirectories();
-            string mouthold = "";
+            string monthold = "";
             comMouth.Items.Clear();
             yearselect=comYear.SelectedItem.ToString();
 
@@ -216,13 +216,13 @@ namespace SecCamSystem.Forms
                 {
                     if (folders[i].Name != "grabs" && folders[i].Name != "thumbs")
                     {
-                        string[] mouth = folders[i].Name.Split('-');
+                        string[] month = folders[i].Name.Split('-');
                         // Same adjacency rule as for years: only a month equal to the previous one
                         // is skipped.
-                        if (mouth[0] == yearselect && mouthold != mouth[1])
+                        if (month[0] == yearselect && monthold != month[1])
                         {
-                            lstlistview.Add(mouth[1]);
-                            mouthold = mouth[1];
+                            lstlistview.Add(month[1]);
+                            monthold = month[1];
                         }
                     }
                 }
@@ -249,7 +249,7 @@ namespace SecCamSystem.Forms
             DirectoryInfo[] folders = folder.GetDirectories();
             string dayold = "";
             comDay.Items.Clear();
-            mouthselect=comMouth.SelectedItem.ToString();
+            monthselect=comMouth.SelectedItem.ToString();
             lstlistview.Clear();
 
             ThreadPool.QueueUserWorkItem(obj =>
@@ -259,7 +259,7 @@ namespace SecCamSystem.Forms
                     if (folders[i].Name != "grabs" && folders[i].Name != "thumbs")
                     {
                         string[] day = folders[i].Name.Split('-');
-                        if (day[0] == yearselect && day[1] == mouthselect && dayold != day[2])
+                        if (day[0] == yearselect && day[1] == monthselect && dayold != day[2])
                         {
                             lstlistview.Add(day[2]);
                             dayold= day[2];
@@ -294,7 +294,7 @@ namespace SecCamSystem.Forms
             // combos. This happens when the strip itself changed the combos.
             if (listView1.Items.Count > 0)
             {
-                if (mouthselect + "/" + dayselect == listView1.SelectedItems[0].Text)
+                if (monthselect + "/" + dayselect == listView1.SelectedItems[0].Text)
                 {
                     isloading = false;
                     return;
@@ -312,13 +312,13 @@ namespace SecCamSystem.Forms
                 {
                     if (folders[i].Name != "grabs" && folders[i].Name != "thumbs")
                     {
-                        string[] mouthday = folders[i].Name.Split('-');
-                        if (mouthday[0] == yearselect)
+                        string[] monthday = folders[i].Name.Split('-');
+                        if (monthday[0] == yearselect)
                         {
                             // Collects every day of the selected year across all months, in folder
                             // order. selectnum is the position of the picked day in that list.
-                            lstDay.Add(mouthday[1] + "/" + mouthday[2]);
-                            if (mouthselect + "/" + dayselect == mouthday[1] + "/" + mouthday[2])
+                            lstDay.Add(monthday[1] + "/" + monthday[2]);
+                            if (monthselect + "/" + dayselect == monthday[1] + "/" + monthday[2])
                             {
                                 selectnum = lstDay.Count - 1;
                             }
@@ -336,7 +336,7 @@ namespace SecCamSystem.Forms
                     for (int i = 0; i < lstDay.Count; i++)
                     {
                         lstlistview.Add(lstDay[i]);
-                        if (mouthselect + "/" + dayselect == lstDay[i])
+                        if (monthselect + "/" + dayselect == lstDay[i])
                         {
                             listday = i;
                         }
@@ -347,7 +347,7 @@ namespace SecCamSystem.Forms
                     for (int i = 0; i < 5; i++)
                     {
                         lstlistview.Add(lstDay[i]);
-                        if (mouthselect + "/" + dayselect == lstDay[i])
+                        if (monthselect + "/" + dayselect == lstDay[i])
                         {
                             listday = i;
                         }
@@ -358,7 +358,7 @@ namespace SecCamSystem.Forms
                     for (int i = lstDay.Count - 5; i < lstDay.Count; i++)
                     {
                         lstlistview.Add(lstDay[i]);
-                        if (mouthselect + "/" + dayselect == lstDay[i])
+                        if (monthselect + "/" + dayselect == lstDay[i])
                         {
                             listday = i - (lstDay.Count - 5);
                         }
@@ -369,7 +369,7 @@ namespace SecCamSystem.Forms
                     for (int i = selectnum - 2; i < selectnum + 3; i++)
                     {
                         lstlistview.Add(lstDay[i]);
-                        if (mouthselect + "/" + dayselect == lstDay[i])
+                        if (monthselect + "/" + dayselect == lstDay[i])
                         {
                             listday = i - (selectnum - 2);
                         }
@@ -542,10 +542,10 @@ namespace SecCamSystem.Forms
             // starts.
             if (comMouth.SelectedItem.ToString() + "/" + comDay.SelectedItem.ToString()!=listView1.SelectedItems[0].Text)
             {
-                string[] mouthDay = listView1.SelectedItems[0].Text.Split('/');
+                string[] monthDay = listView1.SelectedItems[0].Text.Split('/');
                 for (int i = 0; i < comMouth.Items.Count; i++)
                 {
-                    if (mouthDay[0] == comMouth.Items[i].ToString())
+                    if (monthDay[0] == comMouth.Items[i].ToString())
                     {
                         comMouth.SelectedIndex = i;
                         break;
@@ -553,7 +553,7 @@ namespace SecCamSystem.Forms
                 }
                 for (int i = 0; i < comDay.Items.Count; i++)
                 {
-                    if (mouthDay[1] == comDay.Items[i].ToString())
+                    if (monthDay[1] == comDay.Items[i].ToString())
                     {
                         comDay.SelectedIndex = i;
                         break;
@@ -572,9 +572,9 @@ namespace SecCamSystem.Forms
             ThreadPool.QueueUserWorkItem(obj =>
             {
 
-                string[] mouthday = daylistselect.Split('/');
+                string[] monthday = daylistselect.Split('/');
 
-                string daylogFolder = yearselect + "-" + mouthday[0] + "-" + mouthday[1];
+                string daylogFolder = yearselect + "-" + monthday[0] + "-" + monthday[1];
                 LogUtil.LogInfo("videofolder path: "+videofolder + daylogFolder + @"\");
                 DirectoryInfo direct = new DirectoryInfo(videofolder + daylogFolder + @"\");
                 DirectoryInfo[] fold = direct.GetDirectories();
@@ -1262,9 +1262,9 @@ namespace SecCamSystem.Forms
                 MessageBoxGalriTra.Show(this, "The folder is not exist.");
                 return;
             }
-            string[] mouthday = daylistselect.Split('/');
+            string[] monthday = daylistselect.Split('/');
 
-            string daylogFolder = yearselect + "-" + mouthday[0] + "-" + mouthday[1];
+            string daylogFolder = yearselect + "-" + monthday[0] + "-" + monthday[1];
             if (!Directory.Exists(videofolder + daylogFolder))
             {
                 MessageBoxGalriTra.Show(this, "The folder is not exist.");

@@ -55,7 +55,7 @@ namespace SecCamSystem.Forms
         List<FileInfo> lst = new List<FileInfo>();
         List<FileInfo> displayList = new List<FileInfo>();
         private string yearselect;
-        private string mouthselect;
+        private string monthselect;
         private string dayselect;
         private string daylistselect;
         private int length;
@@ -235,7 +235,7 @@ namespace SecCamSystem.Forms
             DirectoryInfo[] dics = dicInfo.GetDirectories();
             string day = "";
             comDay.Items.Clear();
-            mouthselect = comMouth.SelectedItem.ToString();
+            monthselect = comMouth.SelectedItem.ToString();
             lstlistview.Clear();
             System.Threading.ThreadPool.QueueUserWorkItem((obj) =>
             {
@@ -246,7 +246,7 @@ namespace SecCamSystem.Forms
                         string[] suballfolders = dics[i].Name.Split('-');
                         if (suballfolders[0] == yearselect)
                         {
-                            if (suballfolders[1] == mouthselect)
+                            if (suballfolders[1] == monthselect)
                             {
                                 if (day != suballfolders[2])
                                 {
@@ -289,7 +289,7 @@ namespace SecCamSystem.Forms
                 // If the day strip already shows this month/day as selected, the strip is not
                 // rebuilt. This happens when listView1_SelectedIndexChanged itself moved the
                 // combo.
-                if (mouthselect + "/" + dayselect == listView1.SelectedItems[0].Text)
+                if (monthselect + "/" + dayselect == listView1.SelectedItems[0].Text)
                 {
                     isloading = false;
                     return;
@@ -311,7 +311,7 @@ namespace SecCamSystem.Forms
                         if (suballfolders[0] == yearselect)
                         {
                             lstDay.Add(suballfolders[1] + "/" + suballfolders[2]);
-                            if (mouthselect + "/" + dayselect == suballfolders[1] + "/" + suballfolders[2])
+                            if (monthselect + "/" + dayselect == suballfolders[1] + "/" + suballfolders[2])
                             {
                                 selectnum = lstDay.Count - 1;
                             }
@@ -326,7 +326,7 @@ namespace SecCamSystem.Forms
                     for (int i = 0; i < lstDay.Count; i++)
                     {
                         lstlistview.Add(lstDay[i]);
-                        if (mouthselect + "/" + dayselect == lstDay[i])
+                        if (monthselect + "/" + dayselect == lstDay[i])
                         {
                             listday = i;
                         }
@@ -341,7 +341,7 @@ namespace SecCamSystem.Forms
                         for (int i = 0; i < 5; i++)
                         {
                             lstlistview.Add(lstDay[i]);
-                            if (mouthselect + "/" + dayselect == lstDay[i])
+                            if (monthselect + "/" + dayselect == lstDay[i])
                             {
                                 listday = i;
                             }
@@ -356,7 +356,7 @@ namespace SecCamSystem.Forms
                         for (int i = lstDay.Count - 5; i < lstDay.Count; i++)
                         {
                             lstlistview.Add(lstDay[i]);
-                            if (mouthselect + "/" + dayselect == lstDay[i])
+                            if (monthselect + "/" + dayselect == lstDay[i])
                             {
                                 listday = i - (lstDay.Count - 5);
                             }
@@ -369,7 +369,7 @@ namespace SecCamSystem.Forms
                         for (int i = selectnum - 2; i < selectnum + 3; i++)
                         {
                             lstlistview.Add(lstDay[i]);
-                            if (mouthselect + "/" + dayselect == lstDay[i])
+                            if (monthselect + "/" + dayselect == lstDay[i])
                             {
                                 listday = i - (selectnum - 2);
                             }
