@@ -69,7 +69,9 @@ namespace Tests.CameraTests
             service.QueueFiles.Enqueue(NewFile("2020-01-02\\a.mp4", "clip"));
             service.Start();
 
-            Assert.True(done.WaitOne(20000));
+            // Under Mono the client's socket waits complete on pool threads: while other work holds them, a
+            // connection can time out (after 15 s), and the file is tried again 5 s later.
+            Assert.True(done.WaitOne(60000));
             string remote = Path.Combine(dir, "root", "Door", "2020-01-02", "a.mp4");
             Assert.Equal("clip", File.ReadAllText(remote));
             Assert.Equal(new DateTime(2020, 1, 2, 3, 4, 5, DateTimeKind.Utc), File.GetLastWriteTimeUtc(remote));
