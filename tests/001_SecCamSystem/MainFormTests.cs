@@ -70,6 +70,8 @@ namespace Tests.MainFormTests
         [Fact]
         public void ScanListsTheWebcamAndTheOnvifCameraWithTheirPreviews()
         {
+            // As the program's start sets it (Program.Main): the camera's requests each hold a connection.
+            ServicePointManager.DefaultConnectionLimit = 1000;
             using (var rtsp = new RtspServer(0, "admin", "1234", CameraProfile.Parse(new[] { "main 640 480 15 512 rtsp://127.0.0.1/main" })))
             using (var camera = StartCamera(rtsp.Port))
             using (var scan = new FormAutoScanandAdd(new objectsCamera()))
@@ -89,6 +91,23 @@ namespace Tests.MainFormTests
                     string.Join(", ", rows.Select(r => r.Cells["Type"].Value + " " + r.Cells["Note"].Tag)));
                 Assert.Equal(new[] { "Webcam", "onvif" }, rows.Select(r => (string)r.Cells["Type"].Value).OrderBy(t => t, StringComparer.Ordinal));
                 Assert.All(rows, r => Assert.True(((System.Drawing.Image)r.Cells["Preview"].Value).Width <= 100));
+
+                // The user stops the search, then retries the ONVIF row with the login typed into it: the camera is
+                // asked again at the port the search found it on.
+                typeof(FormAutoScanandAdd).GetMethod("StopSearching", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(scan, new object[] { true });
+                var grid = Get<DataGridView>(scan, "dgvCameraList");
+                DataGridViewRow onvif = rows.Single(r => "onvif".Equals(r.Cells["Type"].Value));
+                onvif.Cells["Username"].Value = "admin";
+                onvif.Cells["Password"].Value = "1234";
+                grid.CurrentCell = onvif.Cells["Research"];
+                using (var driver = new Driver())
+                {
+                    typeof(FormAutoScanandAdd).GetMethod("dgvCameraList_CellContentClick", BindingFlags.NonPublic | BindingFlags.Instance)
+                        .Invoke(scan, new object[] { grid, new DataGridViewCellEventArgs(grid.Columns["Research"].Index, onvif.Index) });
+                    Assert.Empty(driver.Shown);
+                }
+                Assert.Null(onvif.Cells["Research"].Value);
+                Assert.Equal(camera.Port, ((ONVIF.Data.IPCamera)onvif.Tag).Port);
             }
         }
 

@@ -228,8 +228,9 @@ namespace SecCamSystem.Forms
 				try
 				{
 					iPCamera.IPAddress = dataGridViewRow.Cells["IPAddress"].Value.ToString();
-					iPCamera.Port = 80;
-					iPCamera.PresentantionUrl = "";
+					// The port and device address found by the search (a camera need not answer on 80).
+					iPCamera.Port = GetCameraObj(dataGridViewRow).Port;
+					iPCamera.PresentantionUrl = GetCameraObj(dataGridViewRow).PresentantionUrl;
 					iPCamera.ProtocalType = dataGridViewRow.Cells["Type"].Value.ToString();
 					iPCamera.ModelName = dataGridViewRow.Cells["CameraName"].Value.ToString();
 					iPCamera.Username = dataGridViewRow.Cells["Username"].Value.ToString();
@@ -241,6 +242,9 @@ namespace SecCamSystem.Forms
 					{
 						iPCamera.Password = dataGridViewRow.Cells["Password"].Value.ToString();
 					}
+					// A stopped search has cancelled the shared token; the retry then gets a fresh one.
+					if (cancellation.IsCancellationRequested)
+						cancellation = new CancellationTokenSource();
 					if (cameraScanner.Scan(iPCamera, cancellation))
 					{
 						dataGridViewRow.Cells["Username"].ReadOnly = true;
