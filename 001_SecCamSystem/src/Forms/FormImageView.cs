@@ -26,6 +26,8 @@ namespace SecCamSystem.Forms
         private int frequency;
         private int index;
         private System.Timers.Timer timer = new System.Timers.Timer();
+        // The one tick handler: LoadImage runs again on a speed change and replaces it.
+        private ElapsedEventHandler tick;
 
         private System.ComponentModel.IContainer components = null;
         private System.Windows.Forms.PictureBox pictureBox1;
@@ -40,6 +42,8 @@ namespace SecCamSystem.Forms
             InitializeComponent();
             cw = formhistoryrecords;
             lstView = formhistoryrecords.lstDisplay;
+            // Ticks run on the window's thread, like Next and Back.
+            timer.SynchronizingObject = this;
             comboBox1.SelectedItem = "1X";
             frequency = 1000;
             LoadImage();
@@ -83,10 +87,12 @@ namespace SecCamSystem.Forms
             // flag is the position the next tick moves index to. It wraps to 0 after the last
             // path, so the slideshow loops.
             int flag = 0;
-            timer.Elapsed += delegate
+            timer.Elapsed -= tick;
+            tick = delegate
             {
                 Image img = Image.FromFile(lstView[index]);
-                pictureBox1.Image = img;
+                // The picture shown before is released, and its file with it.
+                using (pictureBox1.Image) pictureBox1.Image = img;
                 index = flag;
                 flag++;
                 if (flag == lstView.Count)
@@ -95,6 +101,7 @@ namespace SecCamSystem.Forms
                 }
 
             };
+            timer.Elapsed += tick;
             timer.Start();
 
 
@@ -114,7 +121,7 @@ namespace SecCamSystem.Forms
                 index = lstView.Count - 1;
             }
             Image img = Image.FromFile(lstView[index]);
-            pictureBox1.Image = img;
+            using (pictureBox1.Image) pictureBox1.Image = img;
 
         }
 
@@ -127,7 +134,7 @@ namespace SecCamSystem.Forms
                 index = 0;
             }
             Image img = Image.FromFile(lstView[index]);
-            pictureBox1.Image = img;
+            using (pictureBox1.Image) pictureBox1.Image = img;
         }
 
         void button3_Click(object sender, EventArgs e)
