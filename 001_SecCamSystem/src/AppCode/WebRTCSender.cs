@@ -763,23 +763,27 @@ namespace SecCamSystem.AppCode
                 {
                     try
                     {
-                        if (lstplay.Count - 1 >= currentindex && File.Exists(lstplay[currentindex].path))
+                        if (lstplay.Count - 1 >= currentindex)
                         {
                             DateTime beforeRead = DateTime.Now;
-                            SafeBitmap safeBitmap = new SafeBitmap(new Bitmap(lstplay[currentindex].path));
-
-                            WebRTCSendVideo(safeBitmap, sessionID);
-
-                            // The first image of a run reports its time and the current speed mode
-                            // once.
-                            if (beforeSend == DateTime.MinValue)
+                            // A picture deleted since the list was made is not sent; playback goes on to the next.
+                            if (File.Exists(lstplay[currentindex].path))
                             {
-                                speedMode = (speed == 1 || speed == 1) ? "1" : "2";
-                                SendSyncVideoProgressByRemote(lstplay[currentindex].playTime, "0", "2", speedMode, cw.cameraStatus);
-                                beforeSend = lstplay[currentindex].playTime;
-                            }
+                                SafeBitmap safeBitmap = new SafeBitmap(new Bitmap(lstplay[currentindex].path));
 
-                            safeBitmap.Dispose();
+                                WebRTCSendVideo(safeBitmap, sessionID);
+
+                                // The first image of a run reports its time and the current speed mode
+                                // once.
+                                if (beforeSend == DateTime.MinValue)
+                                {
+                                    speedMode = (speed == 1 || speed == 1) ? "1" : "2";
+                                    SendSyncVideoProgressByRemote(lstplay[currentindex].playTime, "0", "2", speedMode, cw.cameraStatus);
+                                    beforeSend = lstplay[currentindex].playTime;
+                                }
+
+                                safeBitmap.Dispose();
+                            }
 
                             // playNext can switch to the video path. Its viewStop then cancels
                             // this thread's own token, so this loop ends.
@@ -852,7 +856,8 @@ namespace SecCamSystem.AppCode
                                 }
                             }
 
-                            Thread.Sleep((int)((waittime / speed) - diff.TotalMilliseconds));
+                            // A load longer than the wait leaves none.
+                            Thread.Sleep(Math.Max(0, (int)((waittime / speed) - diff.TotalMilliseconds)));
 
                             // beforeSend holds recorded time, not wall-clock time. It is the
                             // playTime of the image just handled.
@@ -877,6 +882,9 @@ namespace SecCamSystem.AppCode
             bool isopenSucceed = false;
             try
             {
+                // The reader of the file played before is released first.
+                if (vfr != null)
+                    vfr.Dispose();
                 vfr = new VideoFileReader();
                 // Open runs on its own task and is given 30 s. If it has not finished by then,
                 // this returns false and playback does not start.
