@@ -44,10 +44,10 @@ namespace SecCamSystem.Controls
             this.SelectedIndexChanged += new EventHandler(delegate
             {
                 int index=this.SelectedIndex;
-                if (IsItemDisabled(this.SelectedIndex))
+                if (IsItemDisabled(this.SelectedIndex) && this.SelectedIndex != DefaultIndex)
                 {
                     // Assigning SelectedIndex raises this event again, so the new index is checked
-                    // against the disabled list as well.
+                    // against the disabled list as well; a disabled DefaultIndex is then left as it is.
                     this.SelectedIndex = DefaultIndex;
                 }
             });

@@ -44,8 +44,8 @@ namespace SecCamSystem.Controls
              {
                  var index = this.SelectedIndex;
                  // A disabled pick is replaced by DefaultIndex. The reassignment raises this event
-                 // once more for the new index.
-                 if (IsItemDisabled(this.SelectedIndex))
+                 // once more for the new index; a disabled DefaultIndex is then left as it is.
+                 if (IsItemDisabled(this.SelectedIndex) && this.SelectedIndex != DefaultIndex)
                  {
                      this.SelectedIndex = DefaultIndex;
                 }
