@@ -790,9 +790,10 @@ namespace SecCamSystem.Forms
 
             var vInfo = AutoUpdate.GetServerVersion();
             var tipsMessage = "";
-            // An update is offered only when the server version string sorts after the current one
-            // and a download address is present.
-            if (string.Compare(vInfo.SerVerNumber, vInfo.CurrVerNumber, true) > 0 && !string.IsNullOrEmpty(vInfo.SerVerDFUrl))
+            // An update is offered only when the server's version number is higher than the current
+            // one, part by part (1.10 after 1.9), and a download address is present.
+            Version server;
+            if (Version.TryParse(vInfo.SerVerNumber, out server) && server > new Version(vInfo.CurrVerNumber) && !string.IsNullOrEmpty(vInfo.SerVerDFUrl))
             {
                 tipsMessage = "A new version of VSS software (V{0}) is available. Do you want to upgrade now?";
                 if (AppCode.MessageBoxBingLing.Show(this, string.Format(tipsMessage, vInfo.SerVerNumber), "Confirmation"

@@ -595,6 +595,7 @@ namespace SecCamSystem.Forms
             safeBitmap.LockandExecute(() =>
             { bitMap2 = BitmapExtension.MemoryClone(safeBitmap.Bitmap); });
             if (bitMap2 == null) return;
+            bitMap2.Dispose();
             _videoWriterBuffer.Enqueue(new Controls.FrameAction(safeBitmap, DateTime.Now));
 
         }
@@ -800,9 +801,10 @@ namespace SecCamSystem.Forms
             if (Program.RunningInStore) return;
             var version = AutoUpdate.GetServerVersion();
             string str = "";
-            // An update is offered only when the server version sorts after the current one as
-            // case-insensitive text and a download URL is present.
-            if (string.Compare(version.SerVerNumber, version.CurrVerNumber, true) > 0 && !string.IsNullOrEmpty(version.SerVerDFUrl))
+            // An update is offered only when the server's version number is higher than the
+            // current one, part by part (1.10 after 1.9), and a download URL is present.
+            Version server;
+            if (Version.TryParse(version.SerVerNumber, out server) && server > new Version(version.CurrVerNumber) && !string.IsNullOrEmpty(version.SerVerDFUrl))
             {
                 str = "A new version of VSS software (V{0}) is available. Do you want to upgrade now?";
                 if (MessageBoxGalriTra.Show(this, string.Format(str, version.SerVerNumber), "Confirmation", MessageBoxButtons.OKCancel) == DialogResult.OK)
