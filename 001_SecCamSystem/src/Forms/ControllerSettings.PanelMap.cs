@@ -21,7 +21,8 @@ namespace SecCamSystem.Forms
         /// </summary>
         void StartScreenRecordingThread(object o)
         {
-            Thread.CurrentThread.Name = "Recording Screen Thread ";
+            if (Thread.CurrentThread.Name == null)
+                Thread.CurrentThread.Name = "Recording Screen Thread ";
             Screenrecording();
         }
         /// <summary>

@@ -47,7 +47,8 @@ namespace SecCamSystem.Forms
     {
         private void jm(object o)
         {
-            Thread.CurrentThread.Name = "Recording Screen Thread ";
+            if (Thread.CurrentThread.Name == null)
+                Thread.CurrentThread.Name = "Recording Screen Thread ";
             Screenrecording();
         }
         private void sendemail()
@@ -186,8 +187,9 @@ namespace SecCamSystem.Forms
                         this.Hide();
                         ScreenRecording tempdialog = new ScreenRecording(this);
                         tempdialog.Show();
-                        ThreadPool.QueueUserWorkItem(new WaitCallback(o2 => { Thread.CurrentThread.Name = "Recording Screen Thread "; Screenrecording(); }));
-                        timer.Start();
+                        // The timer that sends the report starts once the recording thread has closed the
+                        // clip and listed it.
+                        ThreadPool.QueueUserWorkItem(new WaitCallback(o2 => { if (Thread.CurrentThread.Name == null) Thread.CurrentThread.Name = "Recording Screen Thread "; Screenrecording(); mUISync.Execute(() => timer.Start()); }));
 
 
                     }

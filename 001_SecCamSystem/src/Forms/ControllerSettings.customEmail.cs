@@ -174,12 +174,14 @@ namespace SecCamSystem.Forms
                         // prompt's thread free.
                         ThreadPool.QueueUserWorkItem(new WaitCallback((o) =>
                         {
-                            Thread.CurrentThread.Name = "Recording Screen Thread ";
+                            if (Thread.CurrentThread.Name == null)
+                                Thread.CurrentThread.Name = "Recording Screen Thread ";
                             Screenrecording();
+                            // The timer that sends the report starts once the clip is closed and listed.
+                            mUISync.Execute(() => timer.Start());
                         }));
                         _worker = new Task(Encode);
                         _worker.Start();
-                        timer.Start();
 
                     }
                     else
